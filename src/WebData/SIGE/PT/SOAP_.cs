@@ -1,0 +1,407 @@
+using System;
+using System.Web;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Web.Services;
+
+using QuabeLor;
+using QuabeLor.Applications;
+using QuabeLor.Sige3.Business;
+using WebData.SIGE.PT;
+using WebData.SIGE.PT.DataObjects;
+using QuabeLor.Sige3.Consumidor;
+using QuabeLor.Business.Produtos.Refeicoes;
+using QuabeLor.Business.Config.RedeSIGE.Refeitorios;
+using QuabeLor.Sige3.Refeicoes;
+using WebData.Refeicoes;
+using QuabeLor.Business.Utilizadores;
+using QuabeLor.Business.Agenda;
+using QuabeLor.Business.Produtos;
+using QuabeLor.Business.Refeicoes;
+using QuabeLor.Sige3.Pos;
+using QuabeLor.Business.CalteviaApplication.SIGE;
+using QuabeLor.Types.Enums;
+using QuabeLor.Sige3.Servicos;
+using QuabeLor.Business.Ementas;
+using QuabeLor.Business.Clientes;
+using QuabeLor.Business.Servicos;
+
+using System.IO;
+using QuabeLor.Xml;
+using QuabeLor.Strings;
+using QuabeLor.Core;
+using QuabeLor.Business.ProvidersSoap;
+
+using QuabeLor.Business.Produtos.Categorias;
+
+using Newtonsoft.Json;
+
+
+namespace WebData.SIGE.PT
+{
+    public class RefeicaoController
+    {
+        public static List<Refeicao> GetByUtilizador(Int64 UtilizadorID, DateTime dataInicio, DateTime dataFim, Int64 RefeitorioID, Int64 PeriodoID)
+        {
+            ProdutoList knownProdutos = ProdutoList.SelectByTipo(Sige3AppBase.Database, ProdutoTipos.Refeicao);
+            RefeitorioList knownRefeitorios = new RefeitorioList(Sige3AppBase.Database);
+            knownRefeitorios.Add(Refeitorio.GetByID(RefeitorioID));
+            RefeicaoRegraList knownRegras = RefeicaoRegraList.SelectAll(Sige3AppBase.Database);
+            ProdPeriodoList knownPeriodos = new ProdPeriodoList(Sige3AppBase.Database);
+            knownPeriodos.Add(Periodo.GetByID(PeriodoID));
+
+            Utilizador knownUt = Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
+            if (knownUt == null)
+                return new List<Refeicao>();
+
+            AgendaRefeicaoList agendaRefeicao = AgendaRefeicaoList.GetFromUtilizador(UtilizadorID, dataInicio, dataFim);
+            agendaRefeicao.FilterByRestricao(knownUt);
+            RefeicaoViewerList refeicoesVendas = new RefeicaoViewerList(agendaRefeicao, knownUt);
+            List<Refeicao> refeicoes = new List<Refeicao>();
+            foreach (RefeicaoViewer rv in refeicoesVendas)
+            {
+                if (rv.RefeitorioID == RefeitorioID && rv.PeriodoID == PeriodoID && knownUt.Refeitorios.Refeitorios.Contains(rv.RefeitorioID))
+                {
+                    Fill(rv.Agenda, knownProdutos, knownRefeitorios, knownRegras, knownPeriodos);
+                    refeicoes.Add(Convert(rv, knownUt));
+                }
+            }
+
+            return refeicoes;
+        }
+
+        public static List<global::Sige.pt.Business.DataObjects.Refeitorio> GetRefeitorios(Int64 UtilizadorID)
+        {
+            Utilizador ut = Utilizador.GetByID(UtilizadorID);
+            return ut.Refeitorios.Refeitorios.ConvertAll(p => new global::Sige.pt.Business.DataObjects.Refeitorio() { ID = p.ID, Name = p.Nome });
+        }
+
+        public static List<global::Sige.pt.Business.DataObjects.Periodo> GetPeriodos()
+        {
+            ProdPeriodoList periodos = new ProdPeriodoList(Sige3AppBase.Database);
+            periodos.SelectAll();
+            return periodos.ConvertAll(p => new global::Sige.pt.Business.DataObjects.Periodo() { ID = p.ID, Name = p.Nome });
+        }
+
+        public static string Marca(Int64 UtilizadorID, Int64 RefeicaoAgendaID, DateTime data, Int64 RefeitorioID, Int64 regraid, int Quantidade)
+        {
+            CalteviaApplicationBase.Log("1");
+            Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
+            CalteviaApplicationBase.Log("2");
+            if (ut == null)
+                return RefeicaoVendaResult.Results.UtilizadorInvalido.ToString();
+
+            RefeicaoAgenda ra = RefeicaoAgenda.GetByID(Sige3AppBase.Database, RefeicaoAgendaID);
+            CalteviaApplicationBase.Log("3");
+            if (ra == null)
+                return RefeicaoVendaResult.Results.AgendaInvalida.ToString();
+
+            CalteviaApplicationBase.Log("4");
+            ItblRefeitorioList refeitorios;
+            if (QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.RefeicoesChooseRefeitorio)
+            {
+                CalteviaApplicationBase.Log("5");
+                refeitorios = GetRefeitorio(ut, ra, RefeitorioID).GetAsList();
+            }
+            else
+            {
+                CalteviaApplicationBase.Log("6");
+                RefeitorioList refeitoriosValidos = new RefeitorioList(Sige3AppBase.Database);
+                List<Refeitorio> refeitoriosUt = ut.GetRefeitorios();
+                foreach (Refeitorio r in refeitoriosUt)
+                {
+                    CalteviaApplicationBase.Log("7");
+                    if (ra.Refeitorios.Contains(r.ID) && !refeitoriosValidos.Contains(r.ID))
+                        refeitoriosValidos.Add(r);
+                }
+                refeitorios = refeitoriosValidos;
+            }
+
+            if (refeitorios.Count == 0)
+                return "Utilizador sem permissões para o refeitório escolhido.";
+
+            RefeicaoRegra regra = GetRegra(ra, regraid);
+            CalteviaApplicationBase.Log("8");
+            ProdutoPrecoCategoria precoClasse = null;
+            ProdutoPrecoCategoria precoTabela = null;
+            if (ut.UtilizadorClasse != null)
+            {
+                UtilizadorClasse classe = ut.UtilizadorClasse;
+                List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.UtilizadorClasse && classe.ID == p.refUtilizadorClasse);
+                if (knowPrecos.Count > 0)
+                {
+                    bool multa = regra.GetBusiness().IsMulta(data, data);
+                    precoClasse = knowPrecos[0];
+                    precoClasse.MultaActiva = multa && precoClasse.MultaActiva;
+                }
+            }
+            CalteviaApplicationBase.Log("9");
+            if (QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.TabelaPreco != null)
+            {
+                List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.TabelaPreco && QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.TabelaPreco.ID == p.refTabelaPreco);
+                if (knowPrecos.Count > 0)
+                {
+                    bool multa = regra.GetBusiness().IsMulta(data, data);
+                    precoTabela = knowPrecos[0];
+                    precoTabela.MultaActiva = multa && precoTabela.MultaActiva;
+                }
+            }
+
+            ProdutoRefeicao produtoRefeicao = new ProdutoRefeicao(data, refeitorios, ra.Periodo, ra.Produto, regra, null, ra, 0);
+            RefeicaoVendaResult result = produtoRefeicao.SellTicket(true, QuabeLor.Business.CalteviaApplication.SIGE.Params.Serie.GetSerie(Sige3AppBase.Now, TipoConfiguracaoSerie.Refeicoes), ut.Conta, refeitorios, Quantidade, true, true, true, null, precoClasse, precoTabela, false, null);
+            if (result.IsOk())
+                return "Ok";
+            return result.GetErrorMsg();
+        }
+
+        public static string Desmarca(Int64 UtilizadorID, Int64 RefeicaoAgendaID, DateTime data, Int64 RefeitorioID, int Quantidade)
+        {
+            RefeicaoAgenda ra = RefeicaoAgenda.GetByID(Sige3AppBase.Database, RefeicaoAgendaID);
+            Utilizador ut = Utilizador.Select(Sige3AppBase.Database, UtilizadorID);
+            if (ut == null)
+                return "Utilizador Inválido";
+            if (ra == null)
+                return "Sem Agenda";
+
+            int desmarcadas = 0;
+            string resultado = "";
+            while (desmarcadas < Quantidade)
+            {
+                QuabeLor.Business.Produtos.Refeicoes.Refeicao refeicao = new QuabeLor.Business.Produtos.Refeicoes.Refeicao(Sige3AppBase.Database);
+                foreach (QuabeLor.Business.Produtos.Refeicoes.Refeicao r in ut.Refeicoes.GetRefeicoes() as QuabeLor.Business.Produtos.Refeicoes.RefeicaoList)
+                {
+                    if (r.Saldo > 0 && RefeitorioID == r.refRefeitorio && r.refProduto == ra.refProduto && r.refPeriodo == ra.refPeriodo && CalteviaCompare.Dates(data, r.Data) == 0 && VerificaRefeitorios(r.refRefeitorio, ra))
+                    {
+                        refeicao = r;
+                        break;
+                    }
+                }
+
+                RefeicaoAnulacaoResult anulacao = Pos_Refeicoes.Cancelar(true, refeicao, ra);
+                if (anulacao.IsOk())
+                {
+                    resultado = "Ok";
+                    ut.Refeicoes.Refresh();
+                    desmarcadas++;
+                }
+                else
+                {
+                    if (desmarcadas > 0)
+                        resultado = string.Format("Foram desmarcadas {0} refeições.", desmarcadas.ToString());
+                    else
+                        resultado = anulacao.GetErrorMsg();
+                    break;
+                }
+            }
+
+            return resultado;
+        }
+
+        static bool VerificaRefeitorios(Int64 RefeitorioID, RefeicaoAgenda ra)
+        {
+            if (RefeitorioID == ra.refRefeitorio)
+                return true;
+
+            RefeitorioList refeitorios = ra.GetRefeitorios();
+            foreach (Refeitorio r in refeitorios)
+            {
+                if (r.ID == RefeitorioID)
+                    return true;
+            }
+            return false;
+        }
+
+        static void Fill(AgendaRefeicao agendaRefeicao, ProdutoList Produtos, RefeitorioList Refeitorios, RefeicaoRegraList Regras, ProdPeriodoList Periodos)
+        {
+            agendaRefeicao.Produto = Produtos.Find(p => p.ID == agendaRefeicao.refProduto);
+            agendaRefeicao.Refeitorio = Refeitorios.Find(p => p.ID == agendaRefeicao.refRefeitorio);
+            agendaRefeicao.RefeicaoRegra = Regras.Find(p => p.ID == agendaRefeicao.refRefeicaoRegra);
+            agendaRefeicao.Periodo = Periodos.Find(p => p.ID == agendaRefeicao.refPeriodo);
+        }
+
+        static Refeitorio GetRefeitorio(Utilizador ut, RefeicaoAgenda ra, Int64 RefeitorioID)
+        {
+            Refeitorio refeitorio;
+            if (RefeitorioID > 0)
+            {
+                refeitorio = new Refeitorio(Sige3AppBase.Database);
+                refeitorio.Select(RefeitorioID);
+            }
+            else
+                refeitorio = ra.Refeitorio;
+
+            if (ut.Refeitorios.IsValid(refeitorio))
+                return refeitorio;
+            return null;
+        }
+
+        static RefeicaoRegra GetRegra(RefeicaoAgenda ra, Int64 regraid)
+        {
+            RefeicaoRegra regra;
+            if (regraid > 0)
+            {
+                regra = new RefeicaoRegra(Sige3AppBase.Database);
+                regra.Select(regraid);
+            }
+            else
+                regra = ra.GetRegraDefault();
+            return regra;
+        }
+
+        static Refeicao Convert(RefeicaoViewer rv, Utilizador ut)
+        {
+            Refeicao refeicao = new Refeicao();
+            refeicao.Data = rv.DataHora;
+            refeicao.Estado = rv.IsMarcada ? "Marcada" : rv.CanBuy ? "Por Marcar" : rv.CanBuyError;
+
+            refeicao.PodeMarcar = rv.CanBuy;
+            refeicao.PodeCancelar = rv.CanCancel && rv.PodeAnular();
+            refeicao.Prato = rv.Prato1;
+            refeicao.PratoAlternativo = rv.Prato2;
+            refeicao.Sopa = rv.Sopa;
+            refeicao.Sobremesa = rv.Sobremesa;
+            refeicao.RegraID = rv.RegraID;
+            refeicao.RefeitorioID = rv.RefeitorioID;
+            refeicao.RefeicaoAgendaID = rv.ID;
+            refeicao.PeriodoID = rv.PeriodoID;
+            refeicao.Marcadas = rv.Marcadas;
+            refeicao.Preco = rv.Preco;
+            refeicao.EstadoEnum = rv.GetEstado();
+
+            return refeicao;
+        }
+    }
+
+    public class RequestToken
+    {
+        string _Token;
+
+        DateTime _LastRequest;
+
+        public string Token { get => _Token; set => _Token = value; }
+        public DateTime LastRequest { get => _LastRequest; set => _LastRequest = value; }
+
+
+
+
+        public bool IsOld()
+        {
+            return (DateTime.Now - LastRequest).TotalMinutes > 15;
+        }
+
+        public RequestTokenResponse GetResponse()
+        {
+            RequestTokenResponse r = new RequestTokenResponse();
+            r.Token = Token;
+            return r;
+        }
+    }
+
+    public class SecurityController
+    {
+        static object Key = new object();
+
+        static List<RequestToken> Tokens = new List<RequestToken>();
+
+        static System.Timers.Timer _CleanUpTime;
+
+
+        static void EnsureTimer()
+        {
+            lock (Key)
+            {
+                if (_CleanUpTime == null)
+                {
+
+                    _CleanUpTime = new System.Timers.Timer();
+                    _CleanUpTime.Interval = 30000;
+                    _CleanUpTime.Elapsed += _CleanUpTime_Elapsed;
+
+                    _CleanUpTime.Start();
+                }
+            }
+        }
+
+        private static void _CleanUpTime_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            lock (Tokens)
+            {
+                Tokens.RemoveAll(p => p.IsOld());
+            }
+        }
+
+        public static RequestTokenResponse GetRequestTokenExternalID(string ExternalID)
+        {
+            Utilizador ut = Utilizador.GetByExternalID(ExternalID);
+            if (ut == null)
+                return new RequestTokenResponse();
+            return GetRequestTokenByID(ut.ID, ut.Pin);
+        }
+
+        public static RequestTokenResponse GetRequestToken(Int64 UtilizadorID)
+        {
+            Utilizador ut = Utilizador.GetByID(UtilizadorID);
+            if (ut == null)
+                return new RequestTokenResponse();
+            return GetRequestTokenByID(ut.ID, ut.Pin);
+        }
+
+        static public RequestTokenResponse GetRequestTokenProcesso(Int64 Processo)
+        {
+            Utilizador ut = Utilizador.GetByProcessoTipo(Processo, 0);
+            if (ut == null)
+                return new RequestTokenResponse();
+            return GetRequestTokenByID(ut.ID, ut.Pin);
+        }
+
+        public static RequestTokenResponse GetRequestTokenTerceiro(Int64 TerceiroID)
+        {
+            QuabeLor.Business.Terceiros.Terceiro t = QuabeLor.Business.Terceiros.Terceiro.GetByID(TerceiroID);
+            if (t == null)
+                return new RequestTokenResponse();
+            return GetRequestTokenByID(t.ID, t.Pin);
+        }
+
+
+        public static RequestTokenResponse GetRequestTokenByID(Int64 ID, string pin)
+        {
+            lock (Tokens)
+            {
+                RequestToken t = new RequestToken();
+                t.LastRequest = DateTime.Now;
+                using (var rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+                {
+                    byte[] bytes = new byte[16];
+                    rng.GetBytes(bytes);
+                    t.Token = ToHexString(bytes);
+                }
+                Tokens.Add(t);
+                EnsureTimer();
+                return t.GetResponse();
+            }
+        }
+
+        public static string ToHexString(byte[] ba)
+        {
+            StringBuilder hex = new StringBuilder(ba.Length * 2);
+            foreach (byte b in ba)
+                hex.AppendFormat("{0:x2}", b);
+            return hex.ToString();
+        }
+
+        public static bool ValidateRequestToken(string token)
+        {
+            lock (Tokens)
+            {
+                RequestToken rt = Tokens.Find(p => p.Token == token);
+                if (rt != null)
+                {
+                    rt.LastRequest = DateTime.Now;
+                    return true;
+                }
+                return false;
+            }
+        }
+    }
+}
