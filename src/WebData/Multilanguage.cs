@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using QuabeLor.Regional;
 using QuabeLor.Data;
+using QuabeLor.Multilanguage;
 
 namespace WebData
 {
@@ -92,7 +93,7 @@ namespace WebData
         {
             WebTraducaoList vData = new WebTraducaoList();
             vData.NumerodePaginas = NumerodePaginas;
-            vData.AddRange(base.GetPage(PageNumber));
+            vData.AddRange(GetPage(this, PageNumber));
 
             return vData;
         }

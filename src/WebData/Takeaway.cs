@@ -51,7 +51,7 @@ namespace WebData
         {
             WebTakeawayAgendaList vData = new WebTakeawayAgendaList();
             vData.NumerodePaginas = NumerodePaginas;
-            vData.AddRange(base.GetPage(PageNumber));
+            vData.AddRange(GetPage(this, PageNumber));
 
             return vData;
         }
@@ -116,7 +116,7 @@ namespace WebData
         {
             WebTakeawayBebidasList vData = new WebTakeawayBebidasList();
             vData.NumerodePaginas = NumerodePaginas;
-            vData.AddRange(base.GetPage(PageNumber));
+            vData.AddRange(GetPage(this, PageNumber));
 
             return vData;
         }
@@ -244,7 +244,7 @@ namespace WebData
         {
             WebTakeawayPeriodoList vData = new WebTakeawayPeriodoList();
             vData.NumerodePaginas = NumerodePaginas;
-            vData.AddRange(base.GetPage(PageNumber));
+            vData.AddRange(GetPage(this, PageNumber));
 
             return vData;
         }
@@ -296,7 +296,7 @@ namespace WebData
         {
             WebTakeawayPostoList vData = new WebTakeawayPostoList();
             vData.NumerodePaginas = NumerodePaginas;
-            vData.AddRange(base.GetPage(PageNumber));
+            vData.AddRange(GetPage(this, PageNumber));
 
             return vData;
         }

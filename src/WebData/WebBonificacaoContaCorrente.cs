@@ -1,10 +1,5 @@
 using QuabeLor.Business.Bonificacoes;
-using QuabeLor.Business.Sige3Properties;
-using QuabeLor.Data.Bonificacoes;
 using QuabeLor.Data.Sige3;
-using QuabeLor.Folha.Rubricas.Bonificacoes;
-using QuabeLor.Folha.Rubricas.CarregaRubricaTipoRubrica;
-using QuabeLor.Property;
 using QuabeLor.Sige3.Business;
 using System;
 

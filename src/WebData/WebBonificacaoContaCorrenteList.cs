@@ -1,7 +1,5 @@
 using QuabeLor.Business.Bonificacoes;
-using QuabeLor.Data.Bonificacoes;
 using QuabeLor.Data.Sige3;
-using QuabeLor.Property;
 using System.Collections.Generic;
 
 namespace WebData

@@ -1,5 +1,4 @@
 using System;
-using QuabeLor.Business.CansoesLetras;
 using QuabeLor.Sige3.Business;
 
 namespace WebData

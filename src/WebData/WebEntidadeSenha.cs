@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using QuabeLor.Sige3.Business;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Utils;
-using QuabeLor.Business.MioApplication.SIGE.Web;
 using QuabeLor.Business.Senhas;
 using WebData.Bases;
 using SecurityNS;

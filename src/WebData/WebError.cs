@@ -1,4 +1,3 @@
-using QuabeLor.Business.CansoesLetras;
 
 namespace WebData
 {

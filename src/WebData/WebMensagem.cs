@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QuabeLor.Xml;
 using QuabeLor.Sige3.Business;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Mensagens2;

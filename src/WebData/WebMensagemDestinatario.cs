@@ -1,9 +1,7 @@
-using QuabeLor.Xml;
 using QuabeLor.Business.Mensagens2;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Utilizadores.Grupos;
 using QuabeLor.Business.Turmas;
-using QuabeLor.Property;
 using QuabeLor.Types.Enums2;
 
 namespace WebData

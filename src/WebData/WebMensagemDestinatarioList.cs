@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using QuabeLor.Business.Mensagens2;
-using QuabeLor.Xml;
 using QuabeLor.Sige3.Business;
 using QuabeLor.Business.Utilizadores;
-using QuabeLor.Property;
 
 namespace WebData
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using QuabeLor.Xml;
 using QuabeLor.Sige3.Business;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Mensagens2;

@@ -1,7 +1,6 @@
 using System;
 using QuabeLor.Business.Produtos;
 using QuabeLor.Business.Produtos.IOs;
-using QuabeLor.BusinessLayer.IOs;
 using QuabeLor.Sige3.Business;
 
 namespace WebData

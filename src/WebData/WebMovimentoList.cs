@@ -39,7 +39,7 @@ namespace WebData
             // Documents from other companies are gathered only when several companies exist and
             // multi-company documents are enabled; plan rows still come from the current company
             // only.
-            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.CalteviaApplication.Params.DocumentosMultiportal)
+            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.MioApplication.Params.DocumentosMultiportal)
             {
                 // The current company is saved so it can be restored after the loop, since
                 // switching company changes what every later query reads.
@@ -77,7 +77,7 @@ namespace WebData
                     mov.Descricao = pc[i].Descricao;
                 // Balance is shown as stored here, unlike the user-account methods, which flip its
                 // sign.
-                mov.Saldo = QuabeLor.CalteviaConv.ToStr(pc[i].Saldo);
+                mov.Saldo = QuabeLor.MioConv.ToStr(pc[i].Saldo);
                 mov.Montante = pc[i].Valor;
                 Add(mov);
             }
@@ -95,7 +95,7 @@ namespace WebData
             QuabeLor.Business.Utilizadores.Contas.UtilizadorConta conta = new QuabeLor.Business.Utilizadores.Contas.UtilizadorConta(QuabeLor.Sige3.Business.Sige3AppBase.Database);
             QuabeLor.Business.Planos.PlanoCCList item = new QuabeLor.Business.Planos.PlanoCCList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
             QuabeLor.Business.Documentos.DocumentoList dll = new QuabeLor.Business.Documentos.DocumentoList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
-            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.CalteviaApplication.Params.DocumentosMultiportal)
+            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.MioApplication.Params.DocumentosMultiportal)
             {
                 var last = QuabeLor.Sige3.Business.Sige3AppBase.Database.EntidadeActual;
                 // Switches to the main company before reading the account, so account and plan
@@ -149,7 +149,7 @@ namespace WebData
                 movimento.Internal = GetCachedDocumentoByID(dll, item[i].refDocumento, item[i].Descricao);
                 movimento.DataHora = item[i].Data;
                 movimento.Descricao = item[i].Descricao;
-                movimento.Saldo = QuabeLor.CalteviaConv.ToStr(-(item[i].Saldo));
+                movimento.Saldo = QuabeLor.MioConv.ToStr(-(item[i].Saldo));
                 movimento.Montante = item[i].Valor;
                 Add(movimento);
             }
@@ -162,7 +162,7 @@ namespace WebData
         /// </summary>
         QuabeLor.Business.Documentos.Documento GetCachedDocumentoByID(QuabeLor.Business.Documentos.DocumentoList dll, long docID,string descricao)
         {
-            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.CalteviaApplication.Params.DocumentosMultiportal && !string.IsNullOrEmpty(descricao) && descricao.IndexOf("Transf ") != -1)
+            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.MioApplication.Params.DocumentosMultiportal && !string.IsNullOrEmpty(descricao) && descricao.IndexOf("Transf ") != -1)
             {
                 int j = descricao.IndexOf(' ');
 
@@ -184,15 +184,15 @@ namespace WebData
         /// </summary>
         void SelectByUtilizadorTipoConta(long UtilizadorID, int tipo)
         {
-            QuabeLor.Applications.CalteviaApplicationBase.Log("SelectByUtilizadorTipoConta 1");
+            QuabeLor.Applications.MioApplicationBase.Log("SelectByUtilizadorTipoConta 1");
             QuabeLor.Business.Utilizadores.Utilizador utl = new QuabeLor.Business.Utilizadores.Utilizador(QuabeLor.Sige3.Business.Sige3AppBase.Database);
             if (!utl.Select(UtilizadorID))
                 return;
             QuabeLor.Business.Planos.PlanoCCList pc;
             QuabeLor.Business.Documentos.DocumentoList dll = new QuabeLor.Business.Documentos.DocumentoList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
-            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.CalteviaApplication.Params.DocumentosMultiportal)
+            if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.MioApplication.Params.DocumentosMultiportal)
             {
-                QuabeLor.Applications.CalteviaApplicationBase.Log("SelectByUtilizadorTipoConta 1-1");
+                QuabeLor.Applications.MioApplicationBase.Log("SelectByUtilizadorTipoConta 1-1");
                 var last = QuabeLor.Sige3.Business.Sige3AppBase.Database.EntidadeActual;
                 QuabeLor.Sige3.Business.Sige3AppBase.MudarEntidadeSeNecessarioPrincipal(); 
                 // Current accounts are read through the user's own account; other types by user
@@ -249,7 +249,7 @@ namespace WebData
                         continue;
                 }
                 else
-                    mov.Saldo = QuabeLor.CalteviaConv.ToStr(-(pc[i].Saldo));
+                    mov.Saldo = QuabeLor.MioConv.ToStr(-(pc[i].Saldo));
                 // Amount is negated for display, like the balance.
                 mov.Montante = -pc[i].Valor;
                 Add(mov);
@@ -262,7 +262,7 @@ namespace WebData
         /// </summary>
         public void SelectByUtilizadorTipoConta(long UtilizadorID, QuabeLor.Business.Utilizadores.Contas.ContaTipos tipo, long sector)
         {
-            QuabeLor.Applications.CalteviaApplicationBase.Log("SelectByUtilizadorTipoConta 2");
+            QuabeLor.Applications.MioApplicationBase.Log("SelectByUtilizadorTipoConta 2");
             if (sector == 0)
             {
                 SelectByUtilizadorTipoConta(UtilizadorID, (int) tipo);
@@ -285,9 +285,9 @@ namespace WebData
                 QuabeLor.Business.Documentos.DocumentoList dll = new QuabeLor.Business.Documentos.DocumentoList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
                 dll.SelectByrefUtilizador(UtilizadorID);
 
-                if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.CalteviaApplication.Params.DocumentosMultiportal)
+                if (QuabeLor.Sige3.Business.Sige3AppBase.Entidades.Count > 0 && QuabeLor.Business.MioApplication.Params.DocumentosMultiportal)
                 {
-                    QuabeLor.Applications.CalteviaApplicationBase.Log("SelectByUtilizadorTipoConta 2-1");
+                    QuabeLor.Applications.MioApplicationBase.Log("SelectByUtilizadorTipoConta 2-1");
                     var last = QuabeLor.Sige3.Business.Sige3AppBase.Database.EntidadeActual;
                     foreach (QuabeLor.Business.Entidades.Entidade item in QuabeLor.Sige3.Business.Sige3AppBase.Entidades)
                     {
@@ -318,7 +318,7 @@ namespace WebData
                             continue;
                     }
                     else
-                        mov.Saldo = QuabeLor.CalteviaConv.ToStr(-(pc[i].Saldo));
+                        mov.Saldo = QuabeLor.MioConv.ToStr(-(pc[i].Saldo));
                     mov.DataHora = pc[i].Data;
                     if (mov.Internal != null)
                         mov.Descricao = mov.Internal.Descricao;
@@ -336,7 +336,7 @@ namespace WebData
         {
             WebMovimentoList mvList = new WebMovimentoList();
             mvList.NumerodePaginas = this.NumerodePaginas;
-            mvList.AddRange(base.GetPage(PageNumber));
+            mvList.AddRange(GetPage(this, PageNumber));
             return mvList;
         }
     }

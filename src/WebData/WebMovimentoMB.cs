@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using QuabeLor;
 using QuabeLor.Business;
 using QuabeLor.PlataformaMB;
-using QuabeLor.Business.Reports;
 using QuabeLor.Business.Documentos;
 using System.Xml.Serialization;
 

@@ -1,11 +1,9 @@
 using System;
 using QuabeLor;
 using QuabeLor.Business;
-using QuabeLor.Business.Reports;
 using WebData.SIGE.PT;
 using QuabeLor.PlataformaMB;
 using System.Xml.Serialization;
-using QuabeLor.Business.Contas;
 using QuabeLor.Business.Config;
 using QuabeLor.Business.Documentos.FechosCaixa;
 using QuabeLor.Strings;

@@ -6,10 +6,9 @@ namespace WebData {
   using QuabeLor.Strings;
   using QuabeLor.Types.Enums2;
   using QuabeLor.Sige3.Business;
-  using BusinessLayer;
   using QuabeLor.Business.Utilizadores;
   using QuabeLor.Business.Utilizadores.Grupos;
-  using QuabeLor.Business.MioApplication.SIGE.Params;
+  using static QuabeLor.Business.MioApplication.SIGE.Params;
   using QuabeLor.Business.Licences;
   using QuabeLor.Business.SectorEquitracs;
   using QuabeLor.Business.Menus;

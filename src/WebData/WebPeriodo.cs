@@ -7,7 +7,6 @@ namespace WebData {
   using QuabeLor.Strings;
   using QuabeLor.Types.Enums2;
   using QuabeLor.Sige3.Business;
-  using BusinessLayer;
 
   /// <summary>
   /// Read-only view of a grading period for XML serialization; the setters do nothing, so values

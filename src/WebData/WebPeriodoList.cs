@@ -7,7 +7,6 @@ namespace WebData {
   using QuabeLor.Strings;
   using QuabeLor.Types.Enums2;
   using QuabeLor.Sige3.Business;
-  using BusinessLayer;
 
   public class WebPeriodoList : WebListBase<WebPeriodo> {
     /// <summary>
@@ -16,7 +15,7 @@ namespace WebData {
     /// </summary>
     public override object GetPage(int PageNumber) {
       WebPeriodoList ret = new WebPeriodoList();
-      ret.AddRange(base.GetPage(PageNumber));
+      ret.AddRange(GetPage(this, PageNumber));
       return ret;
     }
 

@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 using QuabeLor.Business.ControloAcessos;
 using QuabeLor.Data.Sige3;
 using SIGE3WebService;
-using SIGE3WebService.DataClasses;
 using WebData;
 
 namespace WebData

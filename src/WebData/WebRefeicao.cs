@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using QuabeLor.IO;
 using QuabeLor.Business;
 
 using QuabeLor.Business.Menus;

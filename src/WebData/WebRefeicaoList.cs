@@ -8,18 +8,12 @@ using QuabeLor;
 using QuabeLor.Applications;
 using QuabeLor.Business;
 using QuabeLor.Business.Agenda;
-using QuabeLor.Business.ApanhaDisparta;
 using QuabeLor.Business.Config.RedeSIGE.Refeitorios;
 using QuabeLor.Business.Documentos.Tipos;
-using QuabeLor.Business.Encomendas.Consumos;
 using QuabeLor.Business.Feriados;
 using QuabeLor.Business.Familias;
-using QuabeLor.Business.Faturas;
-using QuabeLor.Business.Locais;
-using QuabeLor.Business.MioApplication;
-using QuabeLor.Business.MioApplication.SIGE.Refeicoes;
 using QuabeLor.Business.Menus;
-using QuabeLor.Business.MioApplication.SIGE;
+using static QuabeLor.Business.MioApplication.SIGE;
 using QuabeLor.Business.Produtos;
 using QuabeLor.Business.Produtos.Categorias;
 using QuabeLor.Business.Produtos.Refeicoes;
@@ -28,11 +22,9 @@ using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Utilizadores.Contas;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
-using QuabeLor.SIGE3.Reports.Charts.Template;
+using QuabeLor.Multilanguage;
 using QuabeLor.Sige3.Business;
-using QuabeLor.Sige3.Docs.Faturas;
 using QuabeLor.Sige3.Menus;
-using QuabeLor.Sige3.Menus.Cliente;
 using QuabeLor.Sige3.Pos;
 using QuabeLor.Sige3.Refeicoes;
 using QuabeLor.Strings;
@@ -42,6 +34,8 @@ using MioApplication = QuabeLor.Business.MioApplication;
 
 namespace WebData
 {
+    using Refeicao = QuabeLor.Business.Produtos.Refeicoes.Refeicao;
+
     /// <summary>
     /// Web-facing list of meal bookings. Besides holding WebRefeicao rows for paging, it books,
     /// cancels and swaps meals on the shared Sige3AppBase.Database.
@@ -235,7 +229,7 @@ namespace WebData
                     List<ProdutoPrecoCategoria> precoProdutoFiltred =
                         precoProduto.FindAll(
                             p =>
-                            p.Tipo == ProdutoPrecoCategoriaTipos.Classe &&
+                            p.Tipo == ProdutoPrecoCategoriaTipos.UtilizadorClasse &&
                             u.UtilizadorClasse.ID == p.refUtilizadorClasse);
 
                     if (precoProdutoFiltred.Count > 0)
@@ -662,7 +656,7 @@ namespace WebData
                 List<ProdutoPrecoCategoria> precoProdutoFiltred =
                     precoProduto.FindAll(
                         p =>
-                        p.Tipo == ProdutoPrecoCategoriaTipos.Classe &&
+                        p.Tipo == ProdutoPrecoCategoriaTipos.UtilizadorClasse &&
                         ut.UtilizadorClasse.ID == p.refUtilizadorClasse);
 
                 if (precoProdutoFiltred.Count > 0)

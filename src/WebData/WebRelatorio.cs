@@ -7,11 +7,9 @@ using System.Xml.Serialization;
 using QuabeLor;
 using QuabeLor.Business;
 using QuabeLor.Business.Documentos;
-using QuabeLor.Business.CalteviaApplication.SIGE;
 using QuabeLor.Data;
 using QuabeLor.Sige3;
 using QuabeLor.Sige3.Business;
-using QuabeLor.Sige3.Business.Dao;
 using QuabeLor.SIGE3.Reports.Financeiros.Documentos;
 
 namespace WebData
@@ -35,10 +33,10 @@ namespace WebData
             string filename = doc.Descricao.Replace('/', '_');
             filename = filename.Replace(' ', '_');
 
-            string path = QuabeLor.Business.CalteviaApplication.SIGE.Web.Params.WebCaminhoReport;
+            string path = QuabeLor.Business.MioApplication.SIGE.Web.Params.WebCaminhoReport;
             if (path == null) return "";
 
-            if (QuabeLor.Business.CalteviaApplication.SIGE.Params.Documento.DocumentPrintA5)
+            if (QuabeLor.Business.MioApplication.SIGE.Params.Documento.DocumentPrintA5)
             {
                 NewDocumento_PrintA5.PrintPDF(doc, Path.Combine(path, HttpUtility.UrlEncode(filename) + ".pdf"));
             }
@@ -59,7 +57,7 @@ namespace WebData
             Documento doc = Documento.GetByID(Sige3AppBase.Database, docid);
             if (doc == null) return null;
 
-            if (QuabeLor.Business.CalteviaApplication.SIGE.Params.Documento.DocumentPrintA5)
+            if (QuabeLor.Business.MioApplication.SIGE.Params.Documento.DocumentPrintA5)
             {
                 return NewDocumento_PrintA5.PrintPDF(doc);
             }
@@ -76,7 +74,7 @@ namespace WebData
         /// <returns></returns>
         public static bool ClearPDF(string ficheiro)
         {
-            string path = QuabeLor.Business.CalteviaApplication.SIGE.Web.Params.WebCaminhoReport;
+            string path = QuabeLor.Business.MioApplication.SIGE.Web.Params.WebCaminhoReport;
             if (string.IsNullOrEmpty(path)) return false;
             if (path.Substring(path.Length - 1, 1) != @"\") path += @"\";
             try

@@ -5,7 +5,6 @@ using QuabeLor.Business.Requisicoes;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Strings;
 using WebData.Bases;
-using QuabeLor.Sige3.Requisicoes;
 using QuabeLor.Sige3.Business;
 
 
@@ -47,7 +46,7 @@ namespace WebData
 
         public string Preco
         {
-            get { return CalteviaConv.MoneyToStr(Internal.GetPreco(Utilizador)); }
+            get { return MioConv.MoneyToStr(Internal.GetPreco(Utilizador)); }
             set { }
         }
 

@@ -81,7 +81,7 @@ namespace WebData
         {
             WebTakeawayAcompanhamentosList mvList = new WebTakeawayAcompanhamentosList();
             mvList.NumerodePaginas = this.NumerodePaginas;
-            mvList.AddRange(base.GetPage(PageNumber));
+            mvList.AddRange(GetPage(this, PageNumber));
             return mvList;
         }
     }

@@ -1,37 +1,22 @@
 using System;
 using QuabeLor;
 using QuabeLor.Business;
-using QuabeLor.Business.Centros;
 using QuabeLor.Business.Cartoes;
-using QuabeLor.Business.Curso;
-using QuabeLor.Business.Definicoes;
-using QuabeLor.Business.Disciplinas;
-using QuabeLor.Business.Enums;
-using QuabeLor.Business.Mio;
-using QuabeLor.Business.QueryObjects;
 using QuabeLor.Business.Sistema;
-using QuabeLor.Business.Tolerancias;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Data;
-using QuabeLor.Data.Mio;
 using QuabeLor.Sige3.Business;
 using WebData.Bases;
-using WebData.DB;
 using System.Net;
 using WebData.SIGE.PT;
 using WebData.SIGE.PT.DataObjects;
 using QuabeLor.Business.Documentos;
-using BusinessLayer;
 using QuabeLor.WebServices;
 using QuabeLor.Data.Sige3;
-using WebData.Reports;
-using QuabeLor.Business.Mail;
 using System.Text;
 using Newtonsoft.Json;
 using Microsoft.Win32;
-using WebData.SIGE.PT.DataObjectsDB;
 using QuabeLor.Strings;
-using WebData.SIGE.PT.DataObjectsFT;
 
 
 

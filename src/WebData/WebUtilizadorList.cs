@@ -2,32 +2,13 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Data;
 
-using QuabeLor.IO;
 using QuabeLor.Business;
 using QuabeLor.Sige3.Business;
-using QuabeLor.Sige3.Business.Clientes;
-using QuabeLor.Sige3.Business.Grupos;
-using QuabeLor.Sige3.Business.ShareQuota;
-using QuabeLor.Sige3.Business.Produtos;
-using WebData.Produtos;
-using WebData.Utilizadores.Alertas;
-using QuabeLor.Business.Menus.Dietas;
 using QuabeLor.Business.Turmas;
-using QuabeLor.Business.Eventos ;
-using WebData.Eventos;
-using WebData.Utilizadores;
-using WebData.Utilizadores.SPack;
-using QuabeLor.Business.Utentes;
 using QuabeLor.Business.Utilizadores;
-using QuabeLor.Business.Utilizadores.Actividades;
-using QuabeLor.Business.Utilizadores.Alertas;
 using QuabeLor.Business.Utilizadores.Grupos;
-using QuabeLor.Business.Utilizadores.Programador;
-using QuabeLor.Business.Utilizadores.Marcacoes;
 using WebData.Refeicoes;
-using WebData.Atendimento;
 
-using Web = QuabeLor.Web.Business;
 
 namespace WebData
 {

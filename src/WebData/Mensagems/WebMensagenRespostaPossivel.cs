@@ -1,4 +1,3 @@
-using QuabeLor.Xml;
 using QuabeLor.Business.Mensagens2;
 
 namespace WebData.Mensagems

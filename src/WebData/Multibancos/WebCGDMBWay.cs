@@ -2,8 +2,6 @@ using QuabeLor.Business;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.CGD_GateWay;
 using QuabeLor.Data.Sige3;
-using QuabeLor.Log;
-using QuabeLor.Property;
 using QuabeLor.Sige3.Business;
 using Newtonsoft.Json;
 using System;

@@ -8,9 +8,7 @@ using QuabeLor.Business.Feriados;
 using QuabeLor.Business.Agenda;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Utilizadores.Contas;
-using QuabeLor.Business.Regras;
 using QuabeLor.Business.Produtos;
-using QuabeLor.Business.Produtos.Validacao;
 using QuabeLor.Business.Refeicoes;
 using QuabeLor.Sige3.Pos;
 using QuabeLor.Business.Produtos.Categorias;
@@ -20,6 +18,8 @@ using QuabeLor.Data.Sige3;
 
 namespace WebData.Refeicoes
 {
+    using Refeicao = QuabeLor.Business.Produtos.Refeicoes.Refeicao;
+
     /// <summary>
     /// Wraps one scheduled meal (AgendaRefeicao) for one user; sale, cancel, price and menu results
     /// are computed on first read and cached for the life of the instance.

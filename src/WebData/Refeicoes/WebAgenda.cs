@@ -1,6 +1,5 @@
 using System.Web;
 using System.Xml.Serialization;
-using QuabeLor.Business.CalteviaApplication.SIGE;
 using QuabeLor.Sige3;
 using QuabeLor.Sige3.Refeicoes;
 

@@ -40,7 +40,7 @@ namespace WebData.Refeicoes
                            {
                                PresenteValor = Internal.Cat1,
                                Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat1),
-                               Texto = CalteviaResources.Alergenicos_cat1
+                               Texto = MioResources.Alergenicos_cat1
                            };
             }
             set { }
@@ -60,7 +60,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat2,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat2),
-                    Texto = CalteviaResources.Alergenicos_cat2
+                    Texto = MioResources.Alergenicos_cat2
                 };
             }
             set { }
@@ -80,7 +80,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat3,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat3),
-                    Texto = CalteviaResources.Alergenicos_cat3
+                    Texto = MioResources.Alergenicos_cat3
                 };
             }
             set { }
@@ -100,7 +100,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat4,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat4),
-                    Texto = CalteviaResources.Alergenicos_cat4
+                    Texto = MioResources.Alergenicos_cat4
                 };
             }
             set { }
@@ -120,7 +120,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat5,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat5),
-                    Texto = CalteviaResources.Alergenicos_cat5
+                    Texto = MioResources.Alergenicos_cat5
                 };
             }
             set { }
@@ -140,7 +140,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat6,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat6),
-                    Texto = CalteviaResources.Alergenicos_cat6
+                    Texto = MioResources.Alergenicos_cat6
                 };
             }
             set { }
@@ -160,7 +160,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat7,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat7),
-                    Texto = CalteviaResources.Alergenicos_cat7
+                    Texto = MioResources.Alergenicos_cat7
                 };
             }
             set { }
@@ -180,7 +180,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat8,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat8),
-                    Texto = CalteviaResources.Alergenicos_cat8
+                    Texto = MioResources.Alergenicos_cat8
                 };
             }
             set { }
@@ -200,7 +200,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat9,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat9),
-                    Texto = CalteviaResources.Alergenicos_cat9
+                    Texto = MioResources.Alergenicos_cat9
                 };
             }
             set { }
@@ -220,7 +220,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat10,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat10),
-                    Texto = CalteviaResources.Alergenicos_cat10
+                    Texto = MioResources.Alergenicos_cat10
                 };
             }
             set { }
@@ -240,7 +240,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat11,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat11),
-                    Texto = CalteviaResources.Alergenicos_cat11
+                    Texto = MioResources.Alergenicos_cat11
                 };
             }
             set { }
@@ -260,7 +260,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat12,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat12),
-                    Texto = CalteviaResources.Alergenicos_cat12
+                    Texto = MioResources.Alergenicos_cat12
                 };
             }
             set { }
@@ -280,7 +280,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat13,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat13),
-                    Texto = CalteviaResources.Alergenicos_cat13
+                    Texto = MioResources.Alergenicos_cat13
                 };
             }
             set { }
@@ -300,7 +300,7 @@ namespace WebData.Refeicoes
                 {
                     PresenteValor = Internal.Cat14,
                     Presente = EnumT.ToString((AlergenicoTipos)Internal.Cat14),
-                    Texto = CalteviaResources.Alergenicos_cat14
+                    Texto = MioResources.Alergenicos_cat14
                 };
             }
             set { }

@@ -9,8 +9,7 @@ using QuabeLor.Business.Documentos.Multibanco;
 using QuabeLor.Applications;
 using QuabeLor.Business.Documentos;
 using QuabeLor.Sige3.Business;
-using QuabeLor.Business.MioApplication;
-using QuabeLor.Business.MioApplication.SIGE;
+using static QuabeLor.Business.MioApplication.SIGE;
 
 namespace WebData.SIGE.PT
 {

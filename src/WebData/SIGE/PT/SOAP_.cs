@@ -10,7 +10,6 @@ using QuabeLor.Applications;
 using QuabeLor.Sige3.Business;
 using WebData.SIGE.PT;
 using WebData.SIGE.PT.DataObjects;
-using QuabeLor.Sige3.Consumidor;
 using QuabeLor.Business.Produtos.Refeicoes;
 using QuabeLor.Business.Config.RedeSIGE.Refeitorios;
 using QuabeLor.Sige3.Refeicoes;
@@ -20,18 +19,11 @@ using QuabeLor.Business.Agenda;
 using QuabeLor.Business.Produtos;
 using QuabeLor.Business.Refeicoes;
 using QuabeLor.Sige3.Pos;
-using QuabeLor.Business.CalteviaApplication.SIGE;
 using QuabeLor.Types.Enums;
-using QuabeLor.Sige3.Servicos;
-using QuabeLor.Business.Ementas;
-using QuabeLor.Business.Clientes;
-using QuabeLor.Business.Servicos;
 
 using System.IO;
-using QuabeLor.Xml;
 using QuabeLor.Strings;
 using QuabeLor.Core;
-using QuabeLor.Business.ProvidersSoap;
 
 using QuabeLor.Business.Produtos.Categorias;
 
@@ -49,7 +41,7 @@ namespace WebData.SIGE.PT
             knownRefeitorios.Add(Refeitorio.GetByID(RefeitorioID));
             RefeicaoRegraList knownRegras = RefeicaoRegraList.SelectAll(Sige3AppBase.Database);
             ProdPeriodoList knownPeriodos = new ProdPeriodoList(Sige3AppBase.Database);
-            knownPeriodos.Add(Periodo.GetByID(PeriodoID));
+            knownPeriodos.Add(ProdPeriodo.GetByID(PeriodoID));
 
             Utilizador knownUt = Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
             if (knownUt == null)
@@ -86,32 +78,32 @@ namespace WebData.SIGE.PT
 
         public static string Marca(Int64 UtilizadorID, Int64 RefeicaoAgendaID, DateTime data, Int64 RefeitorioID, Int64 regraid, int Quantidade)
         {
-            CalteviaApplicationBase.Log("1");
+            MioApplicationBase.Log("1");
             Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
-            CalteviaApplicationBase.Log("2");
+            MioApplicationBase.Log("2");
             if (ut == null)
                 return RefeicaoVendaResult.Results.UtilizadorInvalido.ToString();
 
             RefeicaoAgenda ra = RefeicaoAgenda.GetByID(Sige3AppBase.Database, RefeicaoAgendaID);
-            CalteviaApplicationBase.Log("3");
+            MioApplicationBase.Log("3");
             if (ra == null)
                 return RefeicaoVendaResult.Results.AgendaInvalida.ToString();
 
-            CalteviaApplicationBase.Log("4");
+            MioApplicationBase.Log("4");
             ItblRefeitorioList refeitorios;
-            if (QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.RefeicoesChooseRefeitorio)
+            if (QuabeLor.Business.MioApplication.SIGE.POS.Params.RefeicoesChooseRefeitorio)
             {
-                CalteviaApplicationBase.Log("5");
+                MioApplicationBase.Log("5");
                 refeitorios = GetRefeitorio(ut, ra, RefeitorioID).GetAsList();
             }
             else
             {
-                CalteviaApplicationBase.Log("6");
+                MioApplicationBase.Log("6");
                 RefeitorioList refeitoriosValidos = new RefeitorioList(Sige3AppBase.Database);
                 List<Refeitorio> refeitoriosUt = ut.GetRefeitorios();
                 foreach (Refeitorio r in refeitoriosUt)
                 {
-                    CalteviaApplicationBase.Log("7");
+                    MioApplicationBase.Log("7");
                     if (ra.Refeitorios.Contains(r.ID) && !refeitoriosValidos.Contains(r.ID))
                         refeitoriosValidos.Add(r);
                 }
@@ -122,7 +114,7 @@ namespace WebData.SIGE.PT
                 return "Utilizador sem permissões para o refeitório escolhido.";
 
             RefeicaoRegra regra = GetRegra(ra, regraid);
-            CalteviaApplicationBase.Log("8");
+            MioApplicationBase.Log("8");
             ProdutoPrecoCategoria precoClasse = null;
             ProdutoPrecoCategoria precoTabela = null;
             if (ut.UtilizadorClasse != null)
@@ -136,10 +128,10 @@ namespace WebData.SIGE.PT
                     precoClasse.MultaActiva = multa && precoClasse.MultaActiva;
                 }
             }
-            CalteviaApplicationBase.Log("9");
-            if (QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.TabelaPreco != null)
+            MioApplicationBase.Log("9");
+            if (QuabeLor.Business.MioApplication.SIGE.POS.Params.TabelaPreco != null)
             {
-                List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.TabelaPreco && QuabeLor.Business.CalteviaApplication.SIGE.POS.Params.TabelaPreco.ID == p.refTabelaPreco);
+                List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.TabelaPreco && QuabeLor.Business.MioApplication.SIGE.POS.Params.TabelaPreco.ID == p.refTabelaPreco);
                 if (knowPrecos.Count > 0)
                 {
                     bool multa = regra.GetBusiness().IsMulta(data, data);
@@ -149,7 +141,7 @@ namespace WebData.SIGE.PT
             }
 
             ProdutoRefeicao produtoRefeicao = new ProdutoRefeicao(data, refeitorios, ra.Periodo, ra.Produto, regra, null, ra, 0);
-            RefeicaoVendaResult result = produtoRefeicao.SellTicket(true, QuabeLor.Business.CalteviaApplication.SIGE.Params.Serie.GetSerie(Sige3AppBase.Now, TipoConfiguracaoSerie.Refeicoes), ut.Conta, refeitorios, Quantidade, true, true, true, null, precoClasse, precoTabela, false, null);
+            RefeicaoVendaResult result = produtoRefeicao.SellTicket(true, QuabeLor.Business.MioApplication.SIGE.Params.Serie.GetSerie(Sige3AppBase.Now, TipoConfiguracaoSerie.Refeicoes), ut.Conta, refeitorios, Quantidade, true, true, true, null, precoClasse, precoTabela, false, null);
             if (result.IsOk())
                 return "Ok";
             return result.GetErrorMsg();
@@ -171,7 +163,7 @@ namespace WebData.SIGE.PT
                 QuabeLor.Business.Produtos.Refeicoes.Refeicao refeicao = new QuabeLor.Business.Produtos.Refeicoes.Refeicao(Sige3AppBase.Database);
                 foreach (QuabeLor.Business.Produtos.Refeicoes.Refeicao r in ut.Refeicoes.GetRefeicoes() as QuabeLor.Business.Produtos.Refeicoes.RefeicaoList)
                 {
-                    if (r.Saldo > 0 && RefeitorioID == r.refRefeitorio && r.refProduto == ra.refProduto && r.refPeriodo == ra.refPeriodo && CalteviaCompare.Dates(data, r.Data) == 0 && VerificaRefeitorios(r.refRefeitorio, ra))
+                    if (r.Saldo > 0 && RefeitorioID == r.refRefeitorio && r.refProduto == ra.refProduto && r.refPeriodo == ra.refPeriodo && MioCompare.Dates(data, r.Data) == 0 && VerificaRefeitorios(r.refRefeitorio, ra))
                     {
                         refeicao = r;
                         break;

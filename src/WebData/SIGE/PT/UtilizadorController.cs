@@ -6,11 +6,8 @@ using System.Web.Services;
 using System.IO;
 using System.Drawing.Imaging;
 using WebData.SIGE.PT.DataObjects;
-using QuabeLor.Business.Escolas;
 using QuabeLor.Sige3.Business;
-using QuabeLor.LDAPDataObject;
 using QuabeLor.Business.Utilizadores.Horarios;
-using QuabeLor.Sige3.Reports;
 
 namespace WebData.SIGE.PT
 {

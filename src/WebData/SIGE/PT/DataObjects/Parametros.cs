@@ -1,6 +1,6 @@
 using System;
-using QuabeLor.Business.MioApplication.SIGE.Web;
-using QuabeLor.Business.MioApplication.SIGE.Params;
+using static QuabeLor.Business.MioApplication.SIGE.Web;
+using static QuabeLor.Business.MioApplication.SIGE.Params;
 using QuabeLor.Business.Licences;
 
 namespace WebData.SIGE.PT.DataObjects

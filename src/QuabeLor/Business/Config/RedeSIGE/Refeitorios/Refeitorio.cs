@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using QuabeLor.Data;
+using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
+
+namespace QuabeLor.Business.Config.RedeSIGE.Refeitorios
+{
+    /// <summary>
+    /// Canteens as a sale takes them.
+    /// </summary>
+    public interface ItblRefeitorioList
+    {
+        int Count { get; }
+    }
+
+    public class Refeitorio : tblRefeitorio
+    {
+        public Refeitorio()
+        {
+        }
+
+        public Refeitorio(Database db)
+            : base(db)
+        {
+        }
+
+        public static Refeitorio GetByID(long id)
+        {
+            return Obter<Refeitorio>(Sige3AppBase.Database, id);
+        }
+
+        /// <summary>
+        /// This canteen alone, as a list.
+        /// </summary>
+        public ItblRefeitorioList GetAsList()
+        {
+            RefeitorioList lst = new RefeitorioList(Database);
+            lst.Add(this);
+            return lst;
+        }
+    }
+
+    public class RefeitorioList : DataList<Refeitorio>, ItblRefeitorioList
+    {
+        public RefeitorioList()
+        {
+        }
+
+        public RefeitorioList(Database db)
+            : base(db)
+        {
+        }
+
+        public bool Contains(long id)
+        {
+            return Exists(r => r != null && r.ID == id);
+        }
+
+        public static RefeitorioList SelectAll(Database db)
+        {
+            RefeitorioList lst = new RefeitorioList(db);
+            lst.SelectAll();
+            return lst;
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using QuabeLor.Data;
+using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
+
+namespace QuabeLor.Business.Refeicoes
+{
+    public interface ItblRefeicaoRegra
+    {
+        long ID { get; set; }
+    }
+
+    /// <summary>
+    /// A meal rule: until when a meal may be booked or cancelled, and from when a fine applies.
+    /// </summary>
+    public class RefeicaoRegra : tblRefeicaoRegra, ItblRefeicaoRegra
+    {
+        public RefeicaoRegra()
+        {
+        }
+
+        public RefeicaoRegra(Database db)
+            : base(db)
+        {
+        }
+
+        public static RefeicaoRegra GetByID(Database db, long id)
+        {
+            return Obter<RefeicaoRegra>(db, id);
+        }
+
+        /// <summary>
+        /// The rule that a booking was made under.
+        /// </summary>
+        public static RefeicaoRegra GetBy(QuabeLor.Business.Produtos.Refeicoes.Refeicao refeicao)
+        {
+            return refeicao == null ? null : Obter<RefeicaoRegra>(refeicao.Database, refeicao.refRefeicaoRegra);
+        }
+
+        public RefeicaoRegraBusiness GetBusiness()
+        {
+            return new RefeicaoRegraBusiness(this);
+        }
+    }
+
+    /// <summary>
+    /// The rule's checks on dates.
+    /// </summary>
+    public class RefeicaoRegraBusiness
+    {
+        private readonly RefeicaoRegra _Regra;
+
+        public RefeicaoRegraBusiness(RefeicaoRegra regra)
+        {
+            _Regra = regra;
+        }
+
+        public bool IsMulta(DateTime dia, DateTime agora)
+        {
+            throw new NotImplementedException();
+        }
+
+        public RefeicaoAnulacaoResult CanCancel(DateTime dia)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public class RefeicaoRegraList : DataList<RefeicaoRegra>
+    {
+        public RefeicaoRegraList()
+        {
+        }
+
+        public RefeicaoRegraList(Database db)
+            : base(db)
+        {
+        }
+
+        public static RefeicaoRegraList SelectAll(Database db)
+        {
+            RefeicaoRegraList lst = new RefeicaoRegraList(db);
+            lst.SelectAll();
+            return lst;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using QuabeLor.Business.Mensagens2;
+using QuabeLor.Data;
+using QuabeLor.Data.Sige3;
+
+namespace QuabeLor.Business.Utilizadores.Grupos
+{
+    public enum UtilizadorGrupoTipos
+    {
+        No = 0,
+        Piscina = 1
+    }
+
+    public class UtilizadorGrupo : tblUtilizadorGrupo, IMessageReceiver
+    {
+        public UtilizadorGrupo()
+        {
+        }
+
+        public UtilizadorGrupo(Database db)
+            : base(db)
+        {
+        }
+
+        public static UtilizadorGrupo GetByID(Database db, long id)
+        {
+            return Obter<UtilizadorGrupo>(db, id);
+        }
+
+        public static UtilizadorGrupo Select(Database db, long id)
+        {
+            return Obter<UtilizadorGrupo>(db, id);
+        }
+
+        public bool Enviar(MensagemOrigem mensagem)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public class UtilizadorGrupoList : DataList<UtilizadorGrupo>
+    {
+        public UtilizadorGrupoList()
+        {
+        }
+
+        public UtilizadorGrupoList(Database db)
+            : base(db)
+        {
+        }
+
+        public void SelectByTipo(UtilizadorGrupoTipos tipo)
+        {
+            Select("Tipo = @p0", tipo);
+        }
+
+        public void SelectByUtilizador(long utilizadorID)
+        {
+            Select("ID IN (SELECT refUtilizadorGrupo FROM UtilizadorGrupoUtilizador WHERE deleted = 0 AND refUtilizador = @p0)", utilizadorID);
+        }
+
+        /// <summary>
+        /// The position of the group with this name, -1 when there is none.
+        /// </summary>
+        public int IndexOf(string nome)
+        {
+            return FindIndex(g => g.Nome == nome);
+        }
+
+        public static UtilizadorGrupo AddNewGroup(Database db, UtilizadorGrupo grupo)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,328 @@
+using System;
+using System.Drawing;
+using System.IO;
+using QuabeLor.Business.Cartoes;
+using QuabeLor.Business.Config.Operadores;
+using QuabeLor.Business.Config.RedeSIGE.Refeitorios;
+using QuabeLor.Business.Documentos;
+using QuabeLor.Business.Escaloes;
+using QuabeLor.Business.Mensagens2;
+using QuabeLor.Business.NotasFaltas;
+using QuabeLor.Business.Sistema;
+using QuabeLor.Business.Turmas;
+using QuabeLor.Business.Utilizadores.Contas;
+using QuabeLor.Business.Utilizadores.Grupos;
+using QuabeLor.Business.Utilizadores.Horarios;
+using QuabeLor.Data;
+using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
+using QuabeLor.Sige3.Utilizadores;
+using QuabeLor.Types.Enums2;
+
+namespace QuabeLor.Business.Utilizadores
+{
+    /// <summary>
+    /// A person of the school: student, staff, guardian's account holder or pool visitor.
+    /// </summary>
+    public class Utilizador : tblUtilizador, IMessageReceiver
+    {
+        private Utilizador_Refeicoes _Refeicoes;
+        private UtilizadorGrupos _Grupos;
+
+        public Utilizador()
+        {
+        }
+
+        public Utilizador(Database db)
+            : base(db)
+        {
+        }
+
+        public long UtilizadorID
+        {
+            get { return ID; }
+        }
+
+        public int TipoAsInt
+        {
+            get { return (int)Tipo; }
+        }
+
+        public bool IsAluno
+        {
+            get { return Tipo == UtilizadorTipos.Aluno; }
+        }
+
+        /// <summary>
+        /// The user's current card: the newest one that is not deleted, or null.
+        /// </summary>
+        public Cartao Cartao
+        {
+            get { return CartaoList.GetByUtilizador(Database, ID); }
+        }
+
+        public long CardNumber
+        {
+            get { return Cartao == null ? 0 : Cartao.CardNumber; }
+        }
+
+        public string GetMoradaCompleta()
+        {
+            return string.Join(" ", new[] { Morada, CodigoPostal, Localidade }).Trim();
+        }
+
+        /// <summary>
+        /// The user's current account, or null when none is set up.
+        /// </summary>
+        public UtilizadorConta Conta
+        {
+            get { return GetConta(ContaTipos.Corrente); }
+        }
+
+        public UtilizadorContaList ContaList
+        {
+            get
+            {
+                UtilizadorContaList lst = new UtilizadorContaList(Database);
+                lst.SelectByUtilizador(ID);
+                return lst;
+            }
+        }
+
+        public UtilizadorConta GetConta(ContaTipos tipo)
+        {
+            return ContaList.Find(c => c.Tipo == tipo);
+        }
+
+        /// <summary>
+        /// The account of this type, created (with its plan) when the user has none.
+        /// </summary>
+        public UtilizadorConta GetForcedConta(ContaTipos tipo)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Documento Carregamento(bool startTrans, decimal valor)
+        {
+            throw new NotImplementedException();
+        }
+
+        public UtilizadorClasse UtilizadorClasse
+        {
+            get { return Obter<UtilizadorClasse>(Database, refUtilizadorClasse); }
+        }
+
+        /// <summary>
+        /// The user's settings for the active school year; an empty row when there are none.
+        /// </summary>
+        public UtilizadorAnoLectivo UtilizadorAnoLectivo
+        {
+            get
+            {
+                UtilizadorAnoLectivoList lst = new UtilizadorAnoLectivoList(Database);
+                lst.SelectByUtilizadorAnoLectivo(ID, Sige3AppBase.AnoLectivoID);
+                return lst.Count > 0 ? lst[0] : new UtilizadorAnoLectivo(Database);
+            }
+        }
+
+        public dbEscalao EscalaoPrincipal
+        {
+            get { return Obter<dbEscalao>(Database, refEscalao); }
+            set { refEscalao = value == null ? 0 : value.ID; }
+        }
+
+        public Operador Operador
+        {
+            get { return Obter<Operador>(Database, refOperador); }
+        }
+
+        public bool IsOperador()
+        {
+            return refOperador != 0;
+        }
+
+        public Bitmap ImagemBmp
+        {
+            get
+            {
+                tblImagem img = Obter<tblImagem>(Database, refImagem);
+                if (img == null || img.Dados == null || img.Dados.Length == 0) return null;
+                return new Bitmap(new MemoryStream(img.Dados));
+            }
+        }
+
+        public string AlertaPontosExpirar()
+        {
+            throw new NotImplementedException();
+        }
+
+        public TurmaList Turmas
+        {
+            get
+            {
+                TurmaList lst = new TurmaList(Database);
+                lst.SelectByUtilizador(ID);
+                return lst;
+            }
+        }
+
+        public HorarioList Horario
+        {
+            get { return GetHorario(); }
+        }
+
+        public HorarioList GetHorario()
+        {
+            throw new NotImplementedException();
+        }
+
+        public UtilizadorAcessoList Acessos
+        {
+            get
+            {
+                UtilizadorAcessoList lst = new UtilizadorAcessoList(Database);
+                lst.SelectRowByUtilizador(ID);
+                return lst;
+            }
+        }
+
+        public UtilizadorGrupos Grupos
+        {
+            get
+            {
+                if (_Grupos == null) _Grupos = new UtilizadorGrupos(this);
+                return _Grupos;
+            }
+        }
+
+        public Utilizador_Refeicoes Refeicoes
+        {
+            get
+            {
+                if (_Refeicoes == null) _Refeicoes = new Utilizador_Refeicoes(this);
+                return _Refeicoes;
+            }
+        }
+
+        public Utilizador_Refeicoes GetRefeicoes()
+        {
+            return Refeicoes;
+        }
+
+        public UtilizadorRefeitorios Refeitorios
+        {
+            get { return new UtilizadorRefeitorios(this); }
+        }
+
+        public RefeitorioList GetRefeitorios()
+        {
+            return Refeitorios.Refeitorios;
+        }
+
+        public MensagemDestinoList GetMensagens()
+        {
+            throw new NotImplementedException();
+        }
+
+        public MensagemOrigemList GetMensagensEnviadas()
+        {
+            throw new NotImplementedException();
+        }
+
+        public Utilizador GetDirectorTurma()
+        {
+            throw new NotImplementedException();
+        }
+
+        public Utilizador GetGestorConta()
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool Enviar(MensagemOrigem mensagem)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static Utilizador GetByID(long id)
+        {
+            return GetByID(Sige3AppBase.Database, id);
+        }
+
+        public static Utilizador GetByID(Database db, long id)
+        {
+            return Obter<Utilizador>(db, id);
+        }
+
+        public static Utilizador Select(Database db, long id)
+        {
+            return Obter<Utilizador>(db, id);
+        }
+
+        public static Utilizador GetByCodigo(string codigo)
+        {
+            UtilizadorList lst = new UtilizadorList(Sige3AppBase.Database);
+            lst.SelectByCodigo(codigo);
+            return lst.Count > 0 ? lst[0] : null;
+        }
+
+        public static Utilizador GetByExternalID(string externalID)
+        {
+            UtilizadorList lst = new UtilizadorList(Sige3AppBase.Database);
+            lst.SelectByExternalID(externalID);
+            return lst.Count > 0 ? lst[0] : null;
+        }
+
+        public static Utilizador GetByProcessoTipo(long processo, int tipo)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    public class UtilizadorList : DataList<Utilizador>
+    {
+        public UtilizadorList()
+        {
+        }
+
+        public UtilizadorList(Database db)
+            : base(db)
+        {
+        }
+
+        public void SelectByCodigo(string codigo)
+        {
+            Select("Codigo = @p0", codigo);
+        }
+
+        public void SelectByBI(string bi)
+        {
+            Select("BI = @p0", bi);
+        }
+
+        public void SelectByNomeCompleto(string nome)
+        {
+            Select("NomeCompleto = @p0", nome);
+        }
+
+        public void SelectByExternalID(string externalID)
+        {
+            Select("ExternalID = @p0", externalID);
+        }
+
+        public void SelectRowByTerceiro(long terceiroID)
+        {
+            Select("refTerceiro = @p0", terceiroID);
+        }
+
+        public void SelectByGrupo(UtilizadorGrupo grupo)
+        {
+            Select("ID IN (SELECT refUtilizador FROM UtilizadorGrupoUtilizador WHERE deleted = 0 AND refUtilizadorGrupo = @p0)", grupo == null ? 0 : grupo.ID);
+        }
+
+        public void SelectByTurma(Turma turma)
+        {
+            Select("ID IN (SELECT refUtilizador FROM TurmaUtilizador WHERE deleted = 0 AND refTurma = @p0)", turma == null ? 0 : turma.ID);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using QuabeLor.Data;
+using QuabeLor.Data.Sige3;
+
+namespace QuabeLor.Business.Web
+{
+    /// <summary>
+    /// A failed portal login: from which IP, with which card, and until when it blocks.
+    /// </summary>
+    public class AcessoPortalInvalido : tblAcessoPortalInvalido
+    {
+        public AcessoPortalInvalido()
+        {
+        }
+
+        public AcessoPortalInvalido(Database db)
+            : base(db)
+        {
+        }
+
+        public static void Registar(string ip, string cartao, string pass, DateTime dataLimite)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

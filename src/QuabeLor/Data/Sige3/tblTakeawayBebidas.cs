@@ -1,0 +1,16 @@
+namespace QuabeLor.Data.Sige3
+{
+    public class tblTakeawayBebidas : DataObject
+    {
+        public tblTakeawayBebidas()
+        {
+        }
+
+        public tblTakeawayBebidas(Database db)
+            : base(db)
+        {
+        }
+
+        public long refProduto { get; set; }
+    }
+}
