@@ -46,7 +46,7 @@ namespace WebData
             var methods = this.GetType().GetMethods();
             for (int i = 0; i < methods.Length; i++)
             {
-                lstHelp.Add(MethodHelp(methods[i].Name));
+                lstHelp.Add(WebMethodInfo.Get(methods[i]));
             }
             return lstHelp;
 

@@ -11,6 +11,7 @@ namespace WebData
 
         MethodInfo _Info=null;
 
+        [System.Xml.Serialization.XmlIgnore]
         public MethodInfo Info
         {
             get { return _Info; }
