@@ -54,6 +54,14 @@ namespace QuabeLor.Data
             return res;
         }
 
+        /// <summary>
+        /// The first row, or null when the list is empty.
+        /// </summary>
+        public T FirstOrDefault()
+        {
+            return Count > 0 ? this[0] : null;
+        }
+
         public void SortById()
         {
             Sort((a, b) => a.ID.CompareTo(b.ID));

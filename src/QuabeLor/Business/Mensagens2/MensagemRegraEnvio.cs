@@ -112,11 +112,6 @@ namespace QuabeLor.Business.Mensagens2
             : base(db)
         {
         }
-
-        public MensagemPermissaoAluno FirstOrDefault()
-        {
-            return Count > 0 ? this[0] : null;
-        }
     }
 
     /// <summary>
@@ -149,11 +144,6 @@ namespace QuabeLor.Business.Mensagens2
         public MensagemPermissaoEncarregadoList(Database db)
             : base(db)
         {
-        }
-
-        public MensagemPermissaoEncarregado FirstOrDefault()
-        {
-            return Count > 0 ? this[0] : null;
         }
     }
 }
