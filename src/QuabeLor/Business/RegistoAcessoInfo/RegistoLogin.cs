@@ -1,6 +1,7 @@
 using System;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
 
 namespace QuabeLor.Business.RegistoAcessoInfo
 {
@@ -20,7 +21,7 @@ namespace QuabeLor.Business.RegistoAcessoInfo
 
         public static void Add(string login, string tipo, string aplicacao, bool sucesso)
         {
-            throw new NotImplementedException();
+            new RegistoLogin(Sige3AppBase.Database) { Login = login, Tipo = tipo, Aplicacao = aplicacao, Sucesso = sucesso, Data = Sige3AppBase.Now }.Insert();
         }
     }
 }

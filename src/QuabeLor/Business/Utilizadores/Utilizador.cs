@@ -151,9 +151,17 @@ namespace QuabeLor.Business.Utilizadores
             }
         }
 
+        /// <summary>
+        /// The points earned that expire within the next 30 days, as a message; empty when none.
+        /// </summary>
         public string AlertaPontosExpirar()
         {
-            throw new NotImplementedException();
+            DateTime hoje = Sige3AppBase.Now.Date;
+            object o = Database.ExecuteScalar("SELECT SUM(PontosGanhos) FROM BonificacaoContaCorrente WHERE deleted = 0 AND refUtilizador = @p0 AND Validade >= @p1 AND Validade < @p2",
+                ID, hoje, hoje.AddDays(31));
+            long pontos = o == null ? 0 : Convert.ToInt64(o);
+            if (pontos <= 0) return "";
+            return string.Format("Tem {0} pontos que expiram até {1:dd-MM-yyyy}.", pontos, hoje.AddDays(30));
         }
 
         public TurmaList Turmas
@@ -273,9 +281,18 @@ namespace QuabeLor.Business.Utilizadores
             return lst.Count > 0 ? lst[0] : null;
         }
 
+        /// <summary>
+        /// The user with this process number: of any type for tipo 0, the student for a guardian
+        /// (who signs in with the student's number), else of that type.
+        /// </summary>
         public static Utilizador GetByProcessoTipo(long processo, int tipo)
         {
-            throw new NotImplementedException();
+            UtilizadorList lst = new UtilizadorList(Sige3AppBase.Database);
+            if (tipo == 0)
+                lst.SelectByProcesso(processo);
+            else
+                lst.SelectByProcessoTipo(processo, tipo == (int)enumUtilizadorTipo.Encarregado ? (int)UtilizadorTipos.Aluno : tipo);
+            return lst.Count > 0 ? lst[0] : null;
         }
     }
 
@@ -293,6 +310,16 @@ namespace QuabeLor.Business.Utilizadores
         public void SelectByCodigo(string codigo)
         {
             Select("Codigo = @p0", codigo);
+        }
+
+        public void SelectByProcesso(long processo)
+        {
+            Select("Processo = @p0 ORDER BY ID", processo);
+        }
+
+        public void SelectByProcessoTipo(long processo, int tipo)
+        {
+            Select("Processo = @p0 AND Tipo = @p1 ORDER BY ID", processo, tipo);
         }
 
         public void SelectByBI(string bi)

@@ -1,6 +1,7 @@
 using System;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
 
 namespace QuabeLor.Business.Web
 {
@@ -20,7 +21,7 @@ namespace QuabeLor.Business.Web
 
         public static void Registar(string ip, string cartao, string pass, DateTime dataLimite)
         {
-            throw new NotImplementedException();
+            new AcessoPortalInvalido(Sige3AppBase.Database) { IP = ip, Cartao = cartao, Pass = pass, Data = Sige3AppBase.Now, DataLimite = dataLimite }.Insert();
         }
     }
 }

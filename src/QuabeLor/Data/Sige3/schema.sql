@@ -771,6 +771,7 @@ CREATE TABLE IF NOT EXISTS OperadorPermissao (
     ID INTEGER PRIMARY KEY,
     deleted INTEGER NOT NULL DEFAULT 0,
     refOperador INTEGER,
+    Tipo INTEGER,
     Accao TEXT
 );
 

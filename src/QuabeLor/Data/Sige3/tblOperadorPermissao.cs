@@ -12,6 +12,7 @@ namespace QuabeLor.Data.Sige3
         }
 
         public long refOperador { get; set; }
+        public QuabeLor.Types.Enums.ActionType Tipo { get; set; }
         public string Accao { get; set; }
     }
 }
