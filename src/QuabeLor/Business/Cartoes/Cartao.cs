@@ -36,9 +36,14 @@ namespace QuabeLor.Business.Cartoes
             set { refCartaoTipo = value == null ? 0 : value.ID; }
         }
 
+        /// <summary>
+        /// Gives the card to the user.
+        /// </summary>
         public void Atribuir(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            refUtilizador = utilizador.ID;
+            if (!Update()) throw new InvalidOperationException(ErrorMsg());
+            utilizador.SetCartao(this);
         }
 
         public static Cartao GetByCardNumber(Database db, long cardNumber)
@@ -108,9 +113,14 @@ namespace QuabeLor.Business.Cartoes
         {
         }
 
+        /// <summary>
+        /// The card type numbered tipo, null when there is none.
+        /// </summary>
         public static CartaoTipo GetByTipo(int tipo)
         {
-            throw new NotImplementedException();
+            CartaoTipoList lst = new CartaoTipoList(Sige3AppBase.Database);
+            lst.Select("Tipo = @p0 ORDER BY ID", tipo);
+            return lst.FirstOrDefault();
         }
     }
 }

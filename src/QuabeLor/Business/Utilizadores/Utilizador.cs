@@ -26,6 +26,7 @@ namespace QuabeLor.Business.Utilizadores
     /// </summary>
     public class Utilizador : tblUtilizador, IMessageReceiver
     {
+        private Cartao _Cartao;
         private Utilizador_Refeicoes _Refeicoes;
         private UtilizadorGrupos _Grupos;
 
@@ -54,11 +55,21 @@ namespace QuabeLor.Business.Utilizadores
         }
 
         /// <summary>
-        /// The user's current card: the newest one that is not deleted, or null.
+        /// The user's current card: the newest one that is not deleted, or null. It is read once,
+        /// so changes made through it stay on the same object until a new card is given.
         /// </summary>
         public Cartao Cartao
         {
-            get { return CartaoList.GetByUtilizador(Database, ID); }
+            get
+            {
+                if (_Cartao == null) _Cartao = CartaoList.GetByUtilizador(Database, ID);
+                return _Cartao;
+            }
+        }
+
+        internal void SetCartao(Cartao cartao)
+        {
+            _Cartao = cartao;
         }
 
         public long CardNumber

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using QuabeLor.Business.Utilizadores.Grupos;
+using QuabeLor.Data.Sige3;
 
 namespace QuabeLor.Business.Utilizadores
 {
@@ -36,9 +37,14 @@ namespace QuabeLor.Business.Utilizadores
             return Lista.FindIndex(g => g.Tipo == tipo);
         }
 
+        /// <summary>
+        /// Puts the user in the group, once.
+        /// </summary>
         public void AddGrupo(UtilizadorGrupo grupo)
         {
-            throw new NotImplementedException();
+            if (Lista.Exists(g => g.ID == grupo.ID)) return;
+            tblUtilizadorGrupoUtilizador membro = new tblUtilizadorGrupoUtilizador(_Utilizador.Database) { refUtilizador = _Utilizador.ID, refUtilizadorGrupo = grupo.ID };
+            if (membro.Insert() <= 0) throw new InvalidOperationException(membro.ErrorMsg());
         }
     }
 

@@ -67,9 +67,13 @@ namespace QuabeLor.Business.Utilizadores.Grupos
             return FindIndex(g => g.Nome == nome);
         }
 
+        /// <summary>
+        /// Inserts the group and returns it; null when it could not be saved.
+        /// </summary>
         public static UtilizadorGrupo AddNewGroup(Database db, UtilizadorGrupo grupo)
         {
-            throw new NotImplementedException();
+            grupo.Database = db;
+            return grupo.Insert() > 0 ? grupo : null;
         }
     }
 }
