@@ -1,12 +1,12 @@
 using System;
-using System.Collections.Generic;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
 
 namespace QuabeLor.Business.Bonificacoes
 {
     /// <summary>
-    /// Points a user earned or spent on a purchase; Saldo is the running balance.
+    /// Points a user earned or spent on a purchase; Saldo is the running balance that
+    /// CalculaSaldo works out.
     /// </summary>
     public class BonificacaoContaCorrente : tblBonificacaoContaCorrente
     {
@@ -23,30 +23,46 @@ namespace QuabeLor.Business.Bonificacoes
 
         public string Data
         {
-            get { throw new NotImplementedException(); }
+            get { return DataMovimento.ToString("dd-MM-yyyy"); }
         }
 
         public string ValidadeAsStr
         {
-            get { throw new NotImplementedException(); }
+            get { return Validade.ToString("dd-MM-yyyy"); }
         }
 
         public int Saldo
         {
             get { return _Saldo; }
         }
+
+        internal void SetSaldo(int saldo)
+        {
+            _Saldo = saldo;
+        }
     }
 
     public class BonificacaoContaCorrenteList : DataList<BonificacaoContaCorrente>
     {
+        /// <summary>
+        /// The user's points movements, oldest first.
+        /// </summary>
         public void GetByUtilizador(long utilizadorID)
         {
-            throw new NotImplementedException();
+            Select("refUtilizador = @p0 ORDER BY DataMovimento, ID", utilizadorID);
         }
 
+        /// <summary>
+        /// Each movement's running balance of points, in list order.
+        /// </summary>
         public void CalculaSaldo()
         {
-            throw new NotImplementedException();
+            int saldo = 0;
+            foreach (BonificacaoContaCorrente b in this)
+            {
+                saldo += b.PontosGanhos - b.pontosDescontados;
+                b.SetSaldo(saldo);
+            }
         }
     }
 }

@@ -96,6 +96,28 @@ namespace QuabeLor.Business.Documentos
         {
             return Obter<Documento>(db, id);
         }
+
+        /// <summary>
+        /// Issues a document of one line for a user's account: numbered in its series (described
+        /// as the series' code, year and number), or described by the line when there is no
+        /// series.
+        /// </summary>
+        public static Documento Emitir(Database db, TipoDocumentoSerie serie, DateTime data, string linha, decimal valor, long refUtilizador, long refUtilizadorConta)
+        {
+            Documento doc = new Documento(db) { Data = data, Descricao = linha, refUtilizador = refUtilizador, refUtilizadorConta = refUtilizadorConta, Total = valor };
+            if (serie != null)
+            {
+                serie.UltimoNumero++;
+                if (!serie.Update()) throw new InvalidOperationException(serie.ErrorMsg());
+                doc.refTipoDocumentoSerie = serie.ID;
+                doc.Numero = serie.UltimoNumero;
+                doc.Descricao = serie.Sigla + " " + data.Year + "/" + serie.UltimoNumero;
+            }
+            if (doc.Insert() <= 0) throw new InvalidOperationException(doc.ErrorMsg());
+            DocumentoLinha l = new DocumentoLinha(db) { refDocumento = doc.ID, Descricao = linha, Quant = 1, PrecoUnitario = valor };
+            if (l.Insert() <= 0) throw new InvalidOperationException(l.ErrorMsg());
+            return doc;
+        }
     }
 
     public class DocumentoTotais

@@ -7,6 +7,7 @@ using QuabeLor.Business.Config.RedeSIGE.Refeitorios;
 using QuabeLor.Business.Documentos;
 using QuabeLor.Business.Escaloes;
 using QuabeLor.Business.Mensagens2;
+using QuabeLor.Business.Planos;
 using QuabeLor.Business.NotasFaltas;
 using QuabeLor.Business.Sistema;
 using QuabeLor.Business.Turmas;
@@ -110,7 +111,21 @@ namespace QuabeLor.Business.Utilizadores
         /// </summary>
         public UtilizadorConta GetForcedConta(ContaTipos tipo)
         {
-            throw new NotImplementedException();
+            return GetForcedConta(tipo, 0);
+        }
+
+        /// <summary>
+        /// The account of this type (and Equitrac sector), created with its plan when missing.
+        /// </summary>
+        public UtilizadorConta GetForcedConta(ContaTipos tipo, long refSectorEquitrac)
+        {
+            UtilizadorConta conta = ContaList.Find(c => c.Tipo == tipo && c.refSectorEquitrac == refSectorEquitrac);
+            if (conta != null) return conta;
+            Plano plano = new Plano(Database) { Nome = (NomeCompleto ?? Nome) + " - " + tipo, Tipo = (int)tipo };
+            if (plano.Insert() <= 0) throw new InvalidOperationException(plano.ErrorMsg());
+            conta = new UtilizadorConta(Database) { refUtilizador = ID, refPlano = plano.ID, Tipo = tipo, refSectorEquitrac = refSectorEquitrac };
+            if (conta.Insert() <= 0) throw new InvalidOperationException(conta.ErrorMsg());
+            return conta;
         }
 
         public Documento Carregamento(bool startTrans, decimal valor)

@@ -9,6 +9,7 @@ namespace QuabeLor.Types.Enums
     {
         Refeicoes = 0,
         SaidaSerieTicketRefeicao = 1,
-        SaidaSerieTicketRefeicaoPessoal = 2
+        SaidaSerieTicketRefeicaoPessoal = 2,
+        Carregamento = 3
     }
 }

@@ -6,6 +6,7 @@ using QuabeLor.Business.SectorEquitracs;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
 using QuabeLor.Sige3.Business;
+using QuabeLor.Types.Enums;
 
 namespace QuabeLor.Business.Utilizadores.Contas
 {
@@ -69,9 +70,50 @@ namespace QuabeLor.Business.Utilizadores.Contas
             return Prioridade;
         }
 
+        /// <summary>
+        /// Issues a one-line document for this account and books valor on its plan (negative
+        /// credits the account), in a transaction when startTrans.
+        /// </summary>
+        private Documento Lancar(bool startTrans, TipoDocumentoSerie serie, DateTime data, string linha, decimal valor, UtilizadorConta destino)
+        {
+            Database.StartTransactionIfStartedByMe(startTrans);
+            try
+            {
+                Documento doc = Documento.Emitir(Database, serie, data, linha, Math.Abs(valor), refUtilizador, ID);
+                Movimento(doc, valor);
+                if (destino != null) destino.Movimento(doc, -valor);
+                Database.CommitIfStartedByMe(startTrans);
+                return doc;
+            }
+            catch
+            {
+                Database.RollbackIfStartedByMe(startTrans);
+                throw;
+            }
+        }
+
+        private void Movimento(Documento doc, decimal valor)
+        {
+            PlanoCC mov = new PlanoCC(Database) { refPlano = refPlano, refDocumento = doc.ID, Data = doc.Data, Descricao = doc.Descricao, Valor = valor };
+            if (mov.Insert() <= 0) throw new InvalidOperationException(mov.ErrorMsg());
+        }
+
+        /// <summary>
+        /// Tops the account up by valor, with a document of the series (the top-up series of the
+        /// settings when none is given).
+        /// </summary>
         public ActionResult<Documento> Carregamento(bool startTrans, decimal valor, TipoDocumentoSerie serie)
         {
-            throw new NotImplementedException();
+            if (valor <= 0) return ActionResult<Documento>.Error("O valor do carregamento tem de ser superior a 0.");
+            try
+            {
+                serie = serie ?? MioApplication.SIGE.Params.Serie.GetSerie(Sige3AppBase.Now, TipoConfiguracaoSerie.Carregamento);
+                return ActionResult<Documento>.NewOk(Lancar(startTrans, serie, Sige3AppBase.Now, "Carregamento", -valor, null));
+            }
+            catch (Exception ex)
+            {
+                return ActionResult<Documento>.Error(ex.Message);
+            }
         }
 
         public Documento CarregamentoMB(bool startTrans, decimal valor, DateTime data, TipoDocumentoSerie serie, string descricao)
@@ -79,14 +121,43 @@ namespace QuabeLor.Business.Utilizadores.Contas
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// Moves valor from this account to the user's Equitrac account of the sector (created
+        /// when missing), with one document.
+        /// </summary>
         public ActionResult<Documento> CarregaContaEquitrac(decimal valor, DateTime data, SectorEquitrac sector)
         {
-            throw new NotImplementedException();
+            if (sector == null) return ActionResult<Documento>.Error("O sector não existe.");
+            if (valor <= 0) return ActionResult<Documento>.Error("O valor do carregamento tem de ser superior a 0.");
+            if (SaldoInv < valor) return ActionResult<Documento>.Error("Saldo insuficiente.");
+            try
+            {
+                UtilizadorConta equitrac = Utilizador.GetForcedConta(ContaTipos.Equitrac, sector.ID);
+                TipoDocumentoSerie serie = MioApplication.SIGE.Params.Serie.GetSerie(data, TipoConfiguracaoSerie.Carregamento);
+                return ActionResult<Documento>.NewOk(Lancar(true, serie, data, "Carregamento Equitrac " + sector.Nome, valor, equitrac));
+            }
+            catch (Exception ex)
+            {
+                return ActionResult<Documento>.Error(ex.Message);
+            }
         }
 
+        /// <summary>
+        /// Gives back the account's balance, leaving it at 0, with a document.
+        /// </summary>
         public RetornarSaldoResult RetornarSaldo(bool startTrans, TipoDocumentoSerie serie)
         {
-            throw new NotImplementedException();
+            RetornarSaldoResult r = new RetornarSaldoResult();
+            try
+            {
+                serie = serie ?? MioApplication.SIGE.Params.Serie.GetSerie(Sige3AppBase.Now, TipoConfiguracaoSerie.Carregamento);
+                r.Documento = Lancar(startTrans, serie, Sige3AppBase.Now, "Devolução de saldo", SaldoInv, null);
+            }
+            catch (Exception ex)
+            {
+                r.ErrorMsg = ex.Message;
+            }
+            return r;
         }
     }
 
