@@ -100,7 +100,7 @@ namespace QuabeLor.Business.Menus
         /// </summary>
         public bool PodeVenderPreVenda(Operador operador, long utilizadorID)
         {
-            throw new NotImplementedException();
+            return PreVenda;
         }
     }
 

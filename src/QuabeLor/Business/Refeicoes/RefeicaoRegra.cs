@@ -55,14 +55,34 @@ namespace QuabeLor.Business.Refeicoes
             _Regra = regra;
         }
 
-        public bool IsMulta(DateTime dia, DateTime agora)
+        /// <summary>
+        /// Until when a meal of that day may be booked: DiasAntecedenciaMarcacao days before, at
+        /// HoraLimiteMarcacao o'clock.
+        /// </summary>
+        public DateTime LimiteMarcacao(DateTime dia)
         {
-            throw new NotImplementedException();
+            return dia.Date.AddDays(-_Regra.DiasAntecedenciaMarcacao).AddHours(_Regra.HoraLimiteMarcacao);
         }
 
+        /// <summary>
+        /// Booking after HoraLimiteMulta o'clock of the booking's last day costs a fine; a rule
+        /// with no fine hour has none.
+        /// </summary>
+        public bool IsMulta(DateTime dia, DateTime agora)
+        {
+            if (_Regra.HoraLimiteMulta <= 0) return false;
+            return agora > dia.Date.AddDays(-_Regra.DiasAntecedenciaMarcacao).AddHours(_Regra.HoraLimiteMulta);
+        }
+
+        /// <summary>
+        /// A meal of that day may be cancelled until DiasAntecedenciaAnulacao days before, at
+        /// HoraLimiteAnulacao o'clock.
+        /// </summary>
         public RefeicaoAnulacaoResult CanCancel(DateTime dia)
         {
-            throw new NotImplementedException();
+            DateTime limite = dia.Date.AddDays(-_Regra.DiasAntecedenciaAnulacao).AddHours(_Regra.HoraLimiteAnulacao);
+            if (Sige3AppBase.Now > limite) return new RefeicaoAnulacaoResult(QuabeLor.Strings.MioResources.Fora_de_prazo);
+            return new RefeicaoAnulacaoResult("");
         }
     }
 

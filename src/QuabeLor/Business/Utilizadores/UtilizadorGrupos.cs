@@ -60,14 +60,22 @@ namespace QuabeLor.Business.Utilizadores
             _Utilizador = utilizador;
         }
 
+        /// <summary>
+        /// The user's own canteen first, then the others the user is given, by name.
+        /// </summary>
         public QuabeLor.Business.Config.RedeSIGE.Refeitorios.RefeitorioList Refeitorios
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                QuabeLor.Business.Config.RedeSIGE.Refeitorios.RefeitorioList lst = new QuabeLor.Business.Config.RedeSIGE.Refeitorios.RefeitorioList(_Utilizador.Database);
+                lst.SelectByUtilizador(_Utilizador.ID, _Utilizador.refRefeitorio);
+                return lst;
+            }
         }
 
         public bool IsValid(QuabeLor.Business.Config.RedeSIGE.Refeitorios.Refeitorio refeitorio)
         {
-            throw new NotImplementedException();
+            return refeitorio != null && Refeitorios.Contains(refeitorio.ID);
         }
     }
 }

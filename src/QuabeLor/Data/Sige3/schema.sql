@@ -819,7 +819,7 @@ LEFT JOIN AcessoPonto p ON p.ID = a.refAcessoPonto
 LEFT JOIN Local l ON l.ID = p.refLocal;
 
 CREATE VIEW IF NOT EXISTS MenuAgendaInfo AS
-SELECT c.ID, c.deleted, ra.Data, ra.refRefeitorio, ra.refPeriodo AS ProdPeriodoID, pp.Nome AS PeriodoNome,
+SELECT c.ID, c.deleted, ra.ID AS RefeicaoAgendaID, ra.Data, ra.refRefeitorio, ra.refPeriodo AS ProdPeriodoID, pp.Nome AS PeriodoNome,
        ra.refProduto AS ProdutoID, p.Nome AS Nome, pc.Nome AS ComponenteNome, c.Tipo
 FROM MenuAgendaComponente c
 JOIN MenuAgenda ma ON ma.ID = c.refMenuAgenda AND ma.deleted = 0

@@ -13,6 +13,7 @@ namespace QuabeLor.Data.Sige3
         {
         }
 
+        public long RefeicaoAgendaID { get; set; }
         public DateTime Data { get; set; }
         public long refRefeitorio { get; set; }
         public long ProdPeriodoID { get; set; }

@@ -32,7 +32,8 @@ namespace QuabeLor.Sige3.Menus
         /// </summary>
         public void SelectEmenta(DateTime data, long refeitorioID)
         {
-            throw new NotImplementedException();
+            Select("Data >= @p0 AND Data < @p1 AND (refRefeitorio = @p2 OR RefeicaoAgendaID IN (SELECT refRefeicaoAgenda FROM RefeicaoAgendaRefeitorio WHERE deleted = 0 AND refRefeitorio = @p2)) ORDER BY ProdPeriodoID, ProdutoID, Tipo, ID",
+                data.Date, data.Date.AddDays(1), refeitorioID);
         }
     }
 }

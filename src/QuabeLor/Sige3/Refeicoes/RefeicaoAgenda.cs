@@ -95,6 +95,14 @@ namespace QuabeLor.Sige3.Refeicoes
         }
 
         /// <summary>
+        /// The meals from the first day to the last, by day, period and product.
+        /// </summary>
+        public void SelectByDatas(DateTime inicio, DateTime fim)
+        {
+            Select("Data >= @p0 AND Data < @p1 ORDER BY Data, refPeriodo, refProduto, ID", inicio.Date, fim.Date.AddDays(1));
+        }
+
+        /// <summary>
         /// The meals of that day served at the canteen, by period and product.
         /// </summary>
         public void SelectRowByDataRefeitorio(DateTime data, long refeitorioID)

@@ -6,6 +6,7 @@ using QuabeLor.Business.Documentos.Tipos;
 using QuabeLor.Business.Menus;
 using QuabeLor.Business.Produtos.Categorias;
 using QuabeLor.Business.Refeicoes;
+using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Utilizadores.Contas;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
@@ -77,9 +78,27 @@ namespace QuabeLor.Business.Produtos.Refeicoes
         {
         }
 
+        /// <summary>
+        /// The user's bookings of that product, period and canteen on that day.
+        /// </summary>
+        public void SelectByUtilizadorDiaPeriodoRefeitorioProduto(long utilizadorID, DateTime dia, long periodoID, long refeitorioID, long produtoID)
+        {
+            Select("refUtilizador = @p0 AND Data >= @p1 AND Data < @p2 AND refPeriodo = @p3 AND refRefeitorio = @p4 AND refProduto = @p5 ORDER BY ID",
+                utilizadorID, dia.Date, dia.Date.AddDays(1), periodoID, refeitorioID, produtoID);
+        }
+
+        /// <summary>
+        /// The same, only the bookings that still have units to cancel.
+        /// </summary>
         public void SelectRowByUtilizadorDataPeriodoRefeitorioProdutoParaAnular(long utilizadorID, DateTime data, long periodoID, long refeitorioID, long produtoID)
         {
-            throw new NotImplementedException();
+            SelectByUtilizadorDiaPeriodoRefeitorioProduto(utilizadorID, data, periodoID, refeitorioID, produtoID);
+            RemoveAll(r => r.Saldo <= 0);
+        }
+
+        public void SelectByUtilizador(long utilizadorID)
+        {
+            Select("refUtilizador = @p0 ORDER BY Data, ID", utilizadorID);
         }
     }
 
@@ -130,14 +149,48 @@ namespace QuabeLor.Business.Produtos.Refeicoes
             _RefeicaoID = refeicaoID;
         }
 
+        /// <summary>
+        /// Whether quantidade of this meal may be sold now to the account: a canteen, the rule's
+        /// booking time and the account's balance for the price of the user's class or of the
+        /// point of sale's price table.
+        /// </summary>
         public RefeicaoVendaResult CanSell(int quantidade, UtilizadorConta conta, ItblRefeitorioList refeitorios)
         {
-            throw new NotImplementedException();
+            if (refeitorios == null || refeitorios.Count == 0) return RefeicaoVendaResult.RefeitorioListNull();
+            if (_Produto == null || _Periodo == null) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.AgendaInvalida, "Agenda inválida.");
+            DateTime limite = _Regra == null ? _Dia : _Regra.GetBusiness().LimiteMarcacao(_Dia);
+            if (Sige3AppBase.Now > limite) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.HorarioExpirado, QuabeLor.Strings.MioResources.Fora_de_prazo);
+            if (conta == null) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.SaldoNaoDisponivel, "O utilizador não tem conta.");
+            Utilizador utilizador = conta.Utilizador;
+            PrecoRefeicao preco = GetPrecoRefeicao(conta, Categoria(ProdutoPrecoCategoriaTipos.UtilizadorClasse, utilizador == null ? 0 : utilizador.refUtilizadorClasse),
+                Categoria(ProdutoPrecoCategoriaTipos.TabelaPreco, MioApplication.SIGE.POS.Params.TabelaPreco == null ? 0 : MioApplication.SIGE.POS.Params.TabelaPreco.ID));
+            if (preco.Total * quantidade > conta.SaldoInv) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.SaldoInsuficienteInv, "Saldo insuficiente.");
+            return new RefeicaoVendaResult(RefeicaoVendaResult.Results.AcrescentaLinha, "");
         }
 
+        /// <summary>
+        /// The product's price category of that kind for that class or table, its fine on only
+        /// when the rule puts a fine on booking now; null when there is none.
+        /// </summary>
+        private ProdutoPrecoCategoria Categoria(ProdutoPrecoCategoriaTipos tipo, long referencia)
+        {
+            if (referencia == 0) return null;
+            ProdutoPrecoCategoria c = ProdutoPrecoCategoriaList.GetByProduto(_Produto)
+                .Find(p => p.Tipo == tipo && (tipo == ProdutoPrecoCategoriaTipos.UtilizadorClasse ? p.refUtilizadorClasse : p.refTabelaPreco) == referencia);
+            if (c != null) c.MultaActiva = c.MultaActiva && _Regra != null && _Regra.GetBusiness().IsMulta(_Dia, Sige3AppBase.Now);
+            return c;
+        }
+
+        /// <summary>
+        /// One meal's price: the class price, else the price table's, else the product's with
+        /// VAT; the category's fine is added when its fine is on.
+        /// </summary>
         public PrecoRefeicao GetPrecoRefeicao(UtilizadorConta conta, ProdutoPrecoCategoria precoClasse, ProdutoPrecoCategoria precoTabela)
         {
-            throw new NotImplementedException();
+            ProdutoPrecoCategoria categoria = precoClasse ?? precoTabela;
+            decimal preco = categoria != null ? categoria.Preco : Math.Round(_Produto.Preco * (1 + _Produto.TaxaIva / 100), 2);
+            decimal multa = categoria != null && categoria.MultaActiva ? categoria.PrecoMulta : 0;
+            return new PrecoRefeicao { PrecoComMulta = preco + multa, Total = preco + multa };
         }
 
         public RefeicaoVendaResult SellTicket(bool startTrans, TipoDocumentoSerie serie, UtilizadorConta conta, ItblRefeitorioList refeitorios, int quantidade, bool verificaSaldo, bool verificaHorario, bool verificaRegras, Operador operador, ProdutoPrecoCategoria precoClasse, ProdutoPrecoCategoria precoTabela, bool gratuita, PrecoRefeicao preco)

@@ -56,6 +56,11 @@ namespace QuabeLor.Business.Config.RedeSIGE.Refeitorios
             return Exists(r => r != null && r.ID == id);
         }
 
+        public void SelectByUtilizador(long utilizadorID, long refRefeitorio)
+        {
+            Select("ID = @p1 OR ID IN (SELECT refRefeitorio FROM UtilizadorRefeitorio WHERE deleted = 0 AND refUtilizador = @p0) ORDER BY ID = @p1 DESC, Nome", utilizadorID, refRefeitorio);
+        }
+
         public static RefeitorioList SelectAll(Database db)
         {
             RefeitorioList lst = new RefeitorioList(db);
