@@ -27,7 +27,7 @@ namespace WebData.Tests
     /// rule that closes bookings at 10:00 of the day before; Ana, of a price class, eats at the first
     /// canteen and has 10.00 on her account.
     /// </summary>
-    public class RefeicaoListagemTests : TestBase
+    public abstract class RefeicaoBase : TestBase
     {
         protected readonly Refeitorio Norte, Sul;
         protected readonly ProdPeriodo Almoco;
@@ -37,7 +37,7 @@ namespace WebData.Tests
         protected readonly UtilizadorConta Conta;
         protected static readonly DateTime Hoje = DateTime.Today;
 
-        public RefeicaoListagemTests()
+        protected RefeicaoBase()
         {
             Norte = Add(new Refeitorio(Db) { Nome = "Cantina Norte" });
             Sul = Add(new Refeitorio(Db) { Nome = "Bar Sul" });
@@ -67,7 +67,10 @@ namespace WebData.Tests
             l.SelectByUtilizadorIDAfterDate(Ana.ID, Hoje.AddDays(de), Hoje.AddDays(ate));
             return l.List;
         }
+    }
 
+    public class RefeicaoListagemTests : RefeicaoBase
+    {
         [Fact]
         public void CanteensAndPeriods()
         {

@@ -1,5 +1,6 @@
 using System;
 using QuabeLor.Regional;
+using QuabeLor.Sige3.Business;
 
 namespace QuabeLor.Multilanguage
 {
@@ -17,7 +18,7 @@ namespace QuabeLor.Multilanguage
 
         public static void FillFromDB()
         {
-            throw new NotImplementedException();
+            _Translations = new Translations(Sige3AppBase.Database);
         }
 
         /// <summary>
@@ -25,7 +26,9 @@ namespace QuabeLor.Multilanguage
         /// </summary>
         public static string Translate(string texto)
         {
-            throw new NotImplementedException();
+            if (_Translations == null || RegionalSettings.SelectedLanguage == null) return texto;
+            Translation t = _Translations.GetTranslationList(RegionalSettings.SelectedLanguage.ExternalID).Find(x => x.Key.Text == texto);
+            return t == null ? texto : t.Text;
         }
     }
 }

@@ -24,9 +24,14 @@ namespace QuabeLor.Regional
             get { return _SelectedLanguage; }
         }
 
+        /// <summary>
+        /// Selects the language with this external ID; an unknown one selects Portuguese.
+        /// </summary>
         public static void SelectLanguageByExternalID(long externalID)
         {
-            throw new NotImplementedException();
+            LanguageList lst = new LanguageList(Sige3AppBase.Database);
+            lst.SelectByExternalID(externalID);
+            _SelectedLanguage = lst.FirstOrDefault() ?? new Language(Sige3AppBase.Database) { ExternalID = externalID, Cultura = "pt-PT", MoneySymbol = "€", DecimalPlaces = 2 };
         }
     }
 
@@ -46,14 +51,39 @@ namespace QuabeLor.Regional
             get { return this; }
         }
 
+        private DateTimeFormatInfo Formato
+        {
+            get { return CultureInfo.GetCultureInfo(string.IsNullOrEmpty(Cultura) ? "pt-PT" : Cultura).DateTimeFormat; }
+        }
+
+        /// <summary>
+        /// The names of the days, Sunday first.
+        /// </summary>
         public string[] DateDays
         {
-            get { throw new NotImplementedException(); }
+            get { return Formato.DayNames; }
         }
 
         public string[] DateMonths
         {
-            get { throw new NotImplementedException(); }
+            get { return Formato.MonthNames; }
+        }
+    }
+
+    public class LanguageList : DataList<Language>
+    {
+        public LanguageList()
+        {
+        }
+
+        public LanguageList(Database db)
+            : base(db)
+        {
+        }
+
+        public void SelectByExternalID(long externalID)
+        {
+            Select("ExternalID = @p0", externalID);
         }
     }
 
@@ -138,9 +168,25 @@ namespace QuabeLor.Regional
     /// </summary>
     public class Translations
     {
+        private readonly List<Translation> _Todas = new List<Translation>();
+
+        public Translations(Database db)
+        {
+            const string sql = "SELECT k.ID AS KeyID, k.Text AS KeyText, t.ID, t.Text, t.refLanguage FROM TranslationText t JOIN TranslationKey k ON k.ID = t.refTranslationKey AND k.deleted = 0 WHERE t.deleted = 0 ORDER BY k.Text";
+            foreach (Dictionary<string, object> linha in db.Query(sql))
+            {
+                Language l = DataObject.Obter<Language>(db, Convert.ToInt64(linha["refLanguage"]));
+                if (l != null)
+                    _Todas.Add(new Translation(l, new Key((string)linha["KeyText"], Convert.ToInt64(linha["KeyID"])), new NewTranslationResult((string)linha["Text"], Convert.ToInt64(linha["ID"]))));
+            }
+        }
+
+        /// <summary>
+        /// The translations of the language with this external ID.
+        /// </summary>
         public List<Translation> GetTranslationList(long languageID)
         {
-            throw new NotImplementedException();
+            return _Todas.FindAll(t => t.Language.ExternalID == languageID);
         }
     }
 }

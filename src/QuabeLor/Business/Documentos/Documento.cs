@@ -104,6 +104,15 @@ namespace QuabeLor.Business.Documentos
         /// </summary>
         public static Documento Emitir(Database db, TipoDocumentoSerie serie, DateTime data, string linha, decimal valor, long refUtilizador, long refUtilizadorConta)
         {
+            return Emitir(db, serie, data, linha, 0, 1, valor, refUtilizador, refUtilizadorConta).Documento;
+        }
+
+        /// <summary>
+        /// The same with the line's product, quantity and unit price; gives back the line.
+        /// </summary>
+        public static DocumentoLinha Emitir(Database db, TipoDocumentoSerie serie, DateTime data, string linha, long refProduto, double quant, decimal precoUnitario, long refUtilizador, long refUtilizadorConta)
+        {
+            decimal valor = precoUnitario * (decimal)quant;
             Documento doc = new Documento(db) { Data = data, Descricao = linha, refUtilizador = refUtilizador, refUtilizadorConta = refUtilizadorConta, Total = valor };
             if (serie != null)
             {
@@ -114,9 +123,9 @@ namespace QuabeLor.Business.Documentos
                 doc.Descricao = serie.Sigla + " " + data.Year + "/" + serie.UltimoNumero;
             }
             if (doc.Insert() <= 0) throw new InvalidOperationException(doc.ErrorMsg());
-            DocumentoLinha l = new DocumentoLinha(db) { refDocumento = doc.ID, Descricao = linha, Quant = 1, PrecoUnitario = valor };
+            DocumentoLinha l = new DocumentoLinha(db) { refDocumento = doc.ID, refProduto = refProduto, Descricao = linha, Quant = quant, PrecoUnitario = precoUnitario };
             if (l.Insert() <= 0) throw new InvalidOperationException(l.ErrorMsg());
-            return doc;
+            return l;
         }
     }
 

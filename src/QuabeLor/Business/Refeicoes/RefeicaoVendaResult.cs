@@ -28,7 +28,8 @@ namespace QuabeLor.Business.Refeicoes
             AgendaDesativada,
             HorarioExpirado,
             SaldoInsuficienteInv,
-            SaldoNaoDisponivel
+            SaldoNaoDisponivel,
+            RefeicoesMultiplas
         }
 
         private Results _Result;

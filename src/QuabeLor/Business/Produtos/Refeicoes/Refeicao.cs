@@ -43,9 +43,12 @@ namespace QuabeLor.Business.Produtos.Refeicoes
             return new Marcacao(this);
         }
 
+        /// <summary>
+        /// The price paid for one unit of this booking.
+        /// </summary>
         public PrecoRefeicao GetPrecoRefeicao()
         {
-            throw new NotImplementedException();
+            return new PrecoRefeicao { Total = Preco, PrecoComMulta = Preco };
         }
     }
 
@@ -193,9 +196,53 @@ namespace QuabeLor.Business.Produtos.Refeicoes
             return new PrecoRefeicao { PrecoComMulta = preco + multa, Total = preco + multa };
         }
 
+        /// <summary>
+        /// Sells quantidade of this meal to the account: a sale document of the series, its amount
+        /// off the account's balance, and the booking at the first canteen, in a transaction when
+        /// startTrans. The price is the one given, else the class's or the price table's (free
+        /// when gratuita). verificaHorario checks the rule's booking time, verificaSaldo the
+        /// balance, verificaRegras a single booking for users without multiple meals.
+        /// </summary>
         public RefeicaoVendaResult SellTicket(bool startTrans, TipoDocumentoSerie serie, UtilizadorConta conta, ItblRefeitorioList refeitorios, int quantidade, bool verificaSaldo, bool verificaHorario, bool verificaRegras, Operador operador, ProdutoPrecoCategoria precoClasse, ProdutoPrecoCategoria precoTabela, bool gratuita, PrecoRefeicao preco)
         {
-            throw new NotImplementedException();
+            RefeitorioList lista = refeitorios as RefeitorioList;
+            if (lista == null || lista.Count == 0 || lista[0] == null) return RefeicaoVendaResult.RefeitorioListNull();
+            if (_Produto == null || _Periodo == null) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.AgendaInvalida, "Agenda inválida.");
+            if (quantidade <= 0) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.Bloqueada, "A quantidade tem de ser superior a 0.");
+            if (verificaHorario && Sige3AppBase.Now > (_Regra == null ? _Dia : _Regra.GetBusiness().LimiteMarcacao(_Dia)))
+                return new RefeicaoVendaResult(RefeicaoVendaResult.Results.HorarioExpirado, QuabeLor.Strings.MioResources.Fora_de_prazo);
+            if (conta == null) return new RefeicaoVendaResult(RefeicaoVendaResult.Results.SaldoNaoDisponivel, "O utilizador não tem conta.");
+            Utilizador utilizador = conta.Utilizador;
+            RefeicaoList marcadas = new RefeicaoList(conta.Database);
+            marcadas.SelectByUtilizadorDiaPeriodoRefeitorioProduto(conta.refUtilizador, _Dia, _Periodo.ID, lista[0].ID, _Produto.ID);
+            if (verificaRegras && (utilizador == null || !utilizador.RefeicoesMultiplas) && (quantidade > 1 || marcadas.Exists(r => r.Saldo > 0)))
+                return new RefeicaoVendaResult(RefeicaoVendaResult.Results.RefeicoesMultiplas, "O utilizador não pode marcar mais do que uma refeição.");
+
+            PrecoRefeicao unidade = preco ?? GetPrecoRefeicao(conta, precoClasse, precoTabela);
+            decimal unitario = gratuita ? 0 : unidade.PrecoComMulta;
+            if (verificaSaldo && unitario * quantidade > conta.SaldoInv)
+                return new RefeicaoVendaResult(RefeicaoVendaResult.Results.SaldoInsuficienteInv, "Saldo insuficiente.");
+
+            conta.Database.StartTransactionIfStartedByMe(startTrans);
+            try
+            {
+                DocumentoLinha linha = Documento.Emitir(conta.Database, serie, Sige3AppBase.Now, _Produto.Nome + " " + _Dia.ToString("dd-MM-yyyy"), _Produto.ID, quantidade, unitario, conta.refUtilizador, conta.ID);
+                conta.Movimento(linha.Documento, unitario * quantidade);
+                Refeicao marcacao = new Refeicao(conta.Database)
+                {
+                    refUtilizador = conta.refUtilizador, refRefeitorio = lista[0].ID, refProduto = _Produto.ID, refPeriodo = _Periodo.ID,
+                    refRefeicaoRegra = _Regra == null ? 0 : _Regra.ID, refDocumentoLinha = linha.ID, Data = _Dia, Quantidade = quantidade,
+                    Preco = unitario, IsMulta = preco == null && (precoClasse ?? precoTabela) != null && (precoClasse ?? precoTabela).MultaActiva
+                };
+                if (marcacao.Insert() <= 0) throw new InvalidOperationException(marcacao.ErrorMsg());
+                conta.Database.CommitIfStartedByMe(startTrans);
+                return new RefeicaoVendaResult(RefeicaoVendaResult.Results.AcrescentaLinha, "");
+            }
+            catch (Exception ex)
+            {
+                conta.Database.RollbackIfStartedByMe(startTrans);
+                return new RefeicaoVendaResult(RefeicaoVendaResult.Results.Bloqueada, ex.Message);
+            }
         }
     }
 

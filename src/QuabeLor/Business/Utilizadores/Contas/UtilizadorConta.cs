@@ -92,7 +92,10 @@ namespace QuabeLor.Business.Utilizadores.Contas
             }
         }
 
-        private void Movimento(Documento doc, decimal valor)
+        /// <summary>
+        /// Books valor of the document on the account's plan (negative credits the account).
+        /// </summary>
+        internal void Movimento(Documento doc, decimal valor)
         {
             PlanoCC mov = new PlanoCC(Database) { refPlano = refPlano, refDocumento = doc.ID, Data = doc.Data, Descricao = doc.Descricao, Valor = valor };
             if (mov.Insert() <= 0) throw new InvalidOperationException(mov.ErrorMsg());

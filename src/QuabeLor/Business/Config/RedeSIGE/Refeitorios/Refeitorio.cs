@@ -28,16 +28,6 @@ namespace QuabeLor.Business.Config.RedeSIGE.Refeitorios
         {
             return Obter<Refeitorio>(Sige3AppBase.Database, id);
         }
-
-        /// <summary>
-        /// This canteen alone, as a list.
-        /// </summary>
-        public ItblRefeitorioList GetAsList()
-        {
-            RefeitorioList lst = new RefeitorioList(Database);
-            lst.Add(this);
-            return lst;
-        }
     }
 
     public class RefeitorioList : DataList<Refeitorio>, ItblRefeitorioList
