@@ -1,5 +1,6 @@
 // Stand-in for the PDF printers (a renderer), which are not part of this library: they write a
-// plain one-page PDF holding the document's own text, its description and its lines.
+// plain one-page PDF holding the document's own text: its description and lines, or the
+// takeaway order's number, user, day, hour and products.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,7 +44,19 @@ namespace QuabeLor.SIGE3.Reports.Takeaways
     {
         public static void Run(string ficheiro, TakeawayEncomendas encomenda)
         {
-            throw new NotImplementedException();
+            QuabeLor.Business.Utilizadores.Utilizador u = QuabeLor.Business.Utilizadores.Utilizador.GetByID(encomenda.refUtilizador);
+            List<string> linhas = new List<string>
+            {
+                "Encomenda " + encomenda.ID,
+                u == null ? "" : u.NomeCompleto ?? u.Nome,
+                encomenda.DataEncomenda.ToString("dd-MM-yyyy") + " " + encomenda.HoraEncomenda.ToString("HH:mm")
+            };
+            foreach (QuabeLor.Data.Sige3.tblTakeawayEncomendaLinha l in encomenda.Linhas)
+            {
+                QuabeLor.Business.Produtos.Produto p = QuabeLor.Business.Produtos.Produto.GetByID(l.refProduto);
+                linhas.Add(l.Quant + " x " + (p == null ? "" : p.Nome));
+            }
+            File.WriteAllBytes(ficheiro, Stubs.Pdf.Escrever(linhas, 420, 595));
         }
     }
 }

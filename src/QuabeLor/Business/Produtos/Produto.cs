@@ -58,9 +58,17 @@ namespace QuabeLor.Business.Produtos
             _Produto = produto;
         }
 
+        /// <summary>
+        /// The product's price with VAT: the class's price when the product has one for that user
+        /// class, else the price table's, else its own.
+        /// </summary>
         public PrecoProduto GetPrecoProduto(QuabeLor.Business.Produtos.Categorias.TabelaPreco tabela, Utilizador utilizador, long refUtilizadorClasse)
         {
-            throw new NotImplementedException();
+            QuabeLor.Business.Produtos.Categorias.ProdutoPrecoCategoriaList categorias = QuabeLor.Business.Produtos.Categorias.ProdutoPrecoCategoriaList.GetByProduto(_Produto);
+            QuabeLor.Business.Produtos.Categorias.ProdutoPrecoCategoria c =
+                categorias.Find(p => p.Tipo == QuabeLor.Business.Produtos.Categorias.ProdutoPrecoCategoriaTipos.UtilizadorClasse && refUtilizadorClasse != 0 && p.refUtilizadorClasse == refUtilizadorClasse)
+                ?? categorias.Find(p => p.Tipo == QuabeLor.Business.Produtos.Categorias.ProdutoPrecoCategoriaTipos.TabelaPreco && tabela != null && p.refTabelaPreco == tabela.ID);
+            return new PrecoProduto { TotalComIVa = c != null ? c.Preco : Math.Round(_Produto.Preco * (1 + _Produto.TaxaIva / 100), 2) };
         }
     }
 

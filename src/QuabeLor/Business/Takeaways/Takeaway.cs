@@ -79,12 +79,12 @@ namespace QuabeLor.Business.Takeaways
 
         public void SelectByDataPostoPeriodo(DateTime dia, long postoID, long periodoID)
         {
-            throw new NotImplementedException();
+            Select("Data >= @p0 AND Data < @p1 AND refPosto = @p2 AND refPeriodo = @p3 ORDER BY ID", dia.Date, dia.Date.AddDays(1), postoID, periodoID);
         }
 
         public static ProdutoQuantidadeList GetProdutosByIDS(string[] ids)
         {
-            throw new NotImplementedException();
+            return ProdutoQuantidadeList.GetProdutosByIDS<TakeawayAgenda>(ids, a => a.refProduto);
         }
     }
 
@@ -123,7 +123,7 @@ namespace QuabeLor.Business.Takeaways
 
         public static ProdutoQuantidadeList GetProdutosByIDS(string[] ids)
         {
-            throw new NotImplementedException();
+            return ProdutoQuantidadeList.GetProdutosByIDS<TakeawayBebidas>(ids, b => b.refProduto);
         }
     }
 
@@ -162,7 +162,20 @@ namespace QuabeLor.Business.Takeaways
 
         public static ProdutoQuantidadeList GetProdutosByIDS(string[] ids)
         {
-            throw new NotImplementedException();
+            return ProdutoQuantidadeList.GetProdutosByIDS<TakeawayAcompanhamento>(ids, a => a.refProduto);
+        }
+    }
+
+    public class TakeawayEncomendaLinhaList : DataList<tblTakeawayEncomendaLinha>
+    {
+        public TakeawayEncomendaLinhaList(Database db)
+            : base(db)
+        {
+        }
+
+        public void SelectByEncomenda(long encomendaID)
+        {
+            Select("refTakeawayEncomendas = @p0 ORDER BY ID", encomendaID);
         }
     }
 
@@ -189,6 +202,25 @@ namespace QuabeLor.Business.Takeaways
 
     public class ProdutoQuantidadeList : List<ProdutoQuantidade>
     {
+        /// <summary>
+        /// The products of the rows named by the IDs, each as many times as its ID is given; IDs
+        /// of no row are left out.
+        /// </summary>
+        internal static ProdutoQuantidadeList GetProdutosByIDS<T>(string[] ids, Func<T, long> produto) where T : DataObject
+        {
+            ProdutoQuantidadeList lst = new ProdutoQuantidadeList();
+            foreach (string id in ids)
+            {
+                long n;
+                T linha = long.TryParse(id, out n) ? DataObject.Obter<T>(Sige3AppBase.Database, n) : null;
+                Produto p = linha == null ? null : Produto.GetByID(produto(linha));
+                if (p == null) continue;
+                ProdutoQuantidade pq = lst.Find(x => x.Produto.ID == p.ID);
+                if (pq == null) lst.Add(new ProdutoQuantidade { Produto = p, Quantidade = 1 });
+                else pq.Quantidade++;
+            }
+            return lst;
+        }
     }
 
     /// <summary>
@@ -210,9 +242,42 @@ namespace QuabeLor.Business.Takeaways
             return Obter<TakeawayEncomendas>(Sige3AppBase.Database, id);
         }
 
+        public TakeawayEncomendaLinhaList Linhas
+        {
+            get
+            {
+                TakeawayEncomendaLinhaList lst = new TakeawayEncomendaLinhaList(Database);
+                lst.SelectByEncomenda(ID);
+                return lst;
+            }
+        }
+
+        /// <summary>
+        /// Stores the user's order for that day, hour, canteen and period with a line for each
+        /// product; the result carries the order's ID.
+        /// </summary>
         public static PosSessionResult Encomendar(ProdutoQuantidadeList agenda, ProdutoQuantidadeList bebidas, ProdutoQuantidadeList acompanhamentos, Utilizador utilizador, DateTime hora, long refeitorioID, long periodoID, bool startTrans, DateTime dia)
         {
-            throw new NotImplementedException();
+            Database db = utilizador.Database;
+            db.StartTransactionIfStartedByMe(startTrans);
+            try
+            {
+                TakeawayEncomendas e = new TakeawayEncomendas(db) { refUtilizador = utilizador.ID, refRefeitorio = refeitorioID, refPeriodo = periodoID, DataEncomenda = dia.Date, HoraEncomenda = hora };
+                if (e.Insert() <= 0) throw new InvalidOperationException(e.ErrorMsg());
+                foreach (ProdutoQuantidadeList lista in new[] { agenda, bebidas, acompanhamentos })
+                    foreach (ProdutoQuantidade pq in lista ?? new ProdutoQuantidadeList())
+                    {
+                        tblTakeawayEncomendaLinha l = new tblTakeawayEncomendaLinha(db) { refTakeawayEncomendas = e.ID, refProduto = pq.Produto.ID, Quant = pq.Quantidade };
+                        if (l.Insert() <= 0) throw new InvalidOperationException(l.ErrorMsg());
+                    }
+                db.CommitIfStartedByMe(startTrans);
+                return new PosSessionResult { ID = e.ID };
+            }
+            catch (Exception ex)
+            {
+                db.RollbackIfStartedByMe(startTrans);
+                return new PosSessionResult { ErrorMsg = ex.Message };
+            }
         }
     }
 }
