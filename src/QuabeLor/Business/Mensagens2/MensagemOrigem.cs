@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
@@ -8,6 +9,7 @@ namespace QuabeLor.Business.Mensagens2
 {
     public enum MensagemTipos
     {
+        Indefinida = 0,
         Informativa = 1,
         Mensagem = 2,
         Pergunta = 3,
@@ -29,6 +31,8 @@ namespace QuabeLor.Business.Mensagens2
     /// </summary>
     public class MensagemOrigem : tblMensagemOrigem
     {
+        private MensagemEnviada _MensagemEnviada;
+
         public MensagemOrigem()
         {
         }
@@ -69,22 +73,70 @@ namespace QuabeLor.Business.Mensagens2
             }
         }
 
-        public string NomePara
+        private List<string> NomesDestinatarios()
         {
-            get { throw new NotImplementedException(); }
-        }
-
-        public string DestinatariosNomeResumido
-        {
-            get { throw new NotImplementedException(); }
+            return Destinatarios.ConvertAll(d =>
+            {
+                Utilizador u = Obter<Utilizador>(Database, d.refDestinatario);
+                return u == null ? "" : u.Nome;
+            });
         }
 
         /// <summary>
-        /// The sender's copy in its sent messages, null once deleted.
+        /// The recipients' names, comma separated.
+        /// </summary>
+        public string NomePara
+        {
+            get { return string.Join(", ", NomesDestinatarios().ToArray()); }
+        }
+
+        /// <summary>
+        /// The first recipient's name and how many others there are.
+        /// </summary>
+        public string DestinatariosNomeResumido
+        {
+            get
+            {
+                List<string> nomes = NomesDestinatarios();
+                if (nomes.Count <= 1) return nomes.Count == 0 ? "" : nomes[0];
+                return nomes[0] + " e mais " + (nomes.Count - 1);
+            }
+        }
+
+        /// <summary>
+        /// The sender's copy in its sent messages, null once deleted. The same object is given
+        /// back, so a change made through it is the one Update saves.
         /// </summary>
         public MensagemEnviada MensagemEnviada
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                if (_MensagemEnviada == null)
+                    _MensagemEnviada = DataList<MensagemEnviada>.Query(Database, "refMensagemOrigem = @p0 ORDER BY ID", ID).Find(m => true);
+                return _MensagemEnviada;
+            }
+        }
+
+        /// <summary>
+        /// Gives the message to each user once, and keeps the sender's copy; false when there is
+        /// no one to give it to.
+        /// </summary>
+        internal bool Entregar(IEnumerable<long> utilizadores)
+        {
+            bool entregue = false;
+            foreach (long id in utilizadores)
+            {
+                if (Destinatarios.Exists(d => d.refDestinatario == id)) continue;
+                MensagemDestino d = new MensagemDestino(Database) { refMensagemOrigem = ID, refDestinatario = id };
+                if (d.Insert() <= 0) throw new InvalidOperationException(d.ErrorMsg());
+                entregue = true;
+            }
+            if (entregue && MensagemEnviada == null)
+            {
+                MensagemEnviada copia = new MensagemEnviada(Database) { refMensagemOrigem = ID };
+                if (copia.Insert() <= 0) throw new InvalidOperationException(copia.ErrorMsg());
+            }
+            return entregue;
         }
 
         public MensagenPerguntaRepostasPossivelList RespostasPossiveis
@@ -99,7 +151,7 @@ namespace QuabeLor.Business.Mensagens2
 
         public bool Enviar(IMessageReceiver destinatario)
         {
-            throw new NotImplementedException();
+            return destinatario != null && destinatario.Enviar(this);
         }
     }
 
@@ -112,6 +164,14 @@ namespace QuabeLor.Business.Mensagens2
         public MensagemOrigemList(Database db)
             : base(db)
         {
+        }
+
+        /// <summary>
+        /// What the user sent and still keeps, newest first.
+        /// </summary>
+        public void SelectEnviadas(long remetenteID)
+        {
+            Select("refRemetente = @p0 AND ID IN (SELECT refMensagemOrigem FROM MensagemEnviada WHERE deleted = 0) ORDER BY DataEnvio DESC, ID DESC", remetenteID);
         }
     }
 
@@ -153,7 +213,7 @@ namespace QuabeLor.Business.Mensagens2
 
         public string NomeDe
         {
-            get { throw new NotImplementedException(); }
+            get { return Origem == null || Origem.Remetente == null ? "" : Origem.Remetente.Nome; }
         }
 
         public void SetLida(DateTime data)
@@ -176,6 +236,14 @@ namespace QuabeLor.Business.Mensagens2
         public void SelectByOrigem(long origemID)
         {
             Select("refMensagemOrigem = @p0 ORDER BY ID", origemID);
+        }
+
+        /// <summary>
+        /// The user's inbox, newest first.
+        /// </summary>
+        public void SelectRecebidas(long destinatarioID)
+        {
+            Select("refDestinatario = @p0 ORDER BY ID DESC", destinatarioID);
         }
     }
 

@@ -75,9 +75,12 @@ namespace QuabeLor.Business.Mensagens2
         {
         }
 
+        /// <summary>
+        /// Who the user may send messages to, by rule.
+        /// </summary>
         public static List<MensagemRegraEnvioDestinatario> GetDestinatarios(Database db, Utilizador remetente)
         {
-            throw new NotImplementedException();
+            return Query(db, "refDestinatarioEscola = @p0 ORDER BY ID", remetente.ID);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using QuabeLor.Business.Mensagens2;
+using QuabeLor.Business.Utilizadores;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
 
@@ -21,9 +22,14 @@ namespace QuabeLor.Business.Turmas
             return Obter<Turma>(db, id);
         }
 
+        /// <summary>
+        /// Gives the message to every user of the class.
+        /// </summary>
         public bool Enviar(MensagemOrigem mensagem)
         {
-            throw new NotImplementedException();
+            UtilizadorList membros = new UtilizadorList(Database);
+            membros.SelectByTurma(this);
+            return mensagem.Entregar(membros.ConvertAll(u => u.ID));
         }
     }
 
@@ -58,9 +64,14 @@ namespace QuabeLor.Business.Turmas
         {
         }
 
+        /// <summary>
+        /// Gives the message to every user of the grade's classes.
+        /// </summary>
         public bool Enviar(MensagemOrigem mensagem)
         {
-            throw new NotImplementedException();
+            UtilizadorList membros = new UtilizadorList(Database);
+            membros.SelectByAnoEscolaridade(ID);
+            return mensagem.Entregar(membros.ConvertAll(u => u.ID));
         }
     }
 }

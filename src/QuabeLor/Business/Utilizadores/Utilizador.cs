@@ -255,27 +255,35 @@ namespace QuabeLor.Business.Utilizadores
 
         public MensagemDestinoList GetMensagens()
         {
-            throw new NotImplementedException();
+            MensagemDestinoList lst = new MensagemDestinoList(Database);
+            lst.SelectRecebidas(ID);
+            return lst;
         }
 
         public MensagemOrigemList GetMensagensEnviadas()
         {
-            throw new NotImplementedException();
+            MensagemOrigemList lst = new MensagemOrigemList(Database);
+            lst.SelectEnviadas(ID);
+            return lst;
         }
 
+        /// <summary>
+        /// The class director of the user's first class with one, or null.
+        /// </summary>
         public Utilizador GetDirectorTurma()
         {
-            throw new NotImplementedException();
+            Turma t = Turmas.Find(x => x.refDirectorTurma != 0);
+            return t == null ? null : Obter<Utilizador>(Database, t.refDirectorTurma);
         }
 
         public Utilizador GetGestorConta()
         {
-            throw new NotImplementedException();
+            return Obter<Utilizador>(Database, refGestorConta);
         }
 
         public bool Enviar(MensagemOrigem mensagem)
         {
-            throw new NotImplementedException();
+            return mensagem.Entregar(new[] { ID });
         }
 
         public static Utilizador GetByID(long id)
@@ -371,6 +379,11 @@ namespace QuabeLor.Business.Utilizadores
         public void SelectByGrupo(UtilizadorGrupo grupo)
         {
             Select("ID IN (SELECT refUtilizador FROM UtilizadorGrupoUtilizador WHERE deleted = 0 AND refUtilizadorGrupo = @p0)", grupo == null ? 0 : grupo.ID);
+        }
+
+        public void SelectByAnoEscolaridade(long anoEscolaridadeID)
+        {
+            Select("ID IN (SELECT refUtilizador FROM TurmaUtilizador WHERE deleted = 0 AND refTurma IN (SELECT ID FROM Turma WHERE deleted = 0 AND refAnoEscolaridade = @p0))", anoEscolaridadeID);
         }
 
         public void SelectByTurma(Turma turma)

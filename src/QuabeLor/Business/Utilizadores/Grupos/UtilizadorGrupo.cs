@@ -32,9 +32,14 @@ namespace QuabeLor.Business.Utilizadores.Grupos
             return Obter<UtilizadorGrupo>(db, id);
         }
 
+        /// <summary>
+        /// Gives the message to every member of the group.
+        /// </summary>
         public bool Enviar(MensagemOrigem mensagem)
         {
-            throw new NotImplementedException();
+            UtilizadorList membros = new UtilizadorList(Database);
+            membros.SelectByGrupo(this);
+            return mensagem.Entregar(membros.ConvertAll(u => u.ID));
         }
     }
 
