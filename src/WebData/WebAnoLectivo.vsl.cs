@@ -37,7 +37,7 @@ namespace WebData
     }
 
 
-    class WebAnoLectivoList : WebListBase<WebAnoLectivo>
+    public class WebAnoLectivoList : WebListBase<WebAnoLectivo>
     {
         public override void SelectAll()
         {
