@@ -69,6 +69,7 @@ namespace WebData
   {
     public void SelectAllItems()
     {
+      Fill(WebMenuTree.SelectArvore(QuabeLor.Sige3.Business.Sige3AppBase.Database));
     }
 
     public override object GetPage(int PageNumber)

@@ -32,7 +32,7 @@ namespace QuabeLor.Business.PortalInformacao
 
         public void SelectByChaveLocalizacao(long chaveLocalizacaoID)
         {
-            throw new NotImplementedException();
+            Select("refChaveLocalizacao = @p0 ORDER BY ID", chaveLocalizacaoID);
         }
     }
 }

@@ -205,9 +205,15 @@ namespace QuabeLor.Business.Utilizadores
             get { return GetHorario(); }
         }
 
+        /// <summary>
+        /// The user's timetable: the classes' when the school year says so, else the user's own.
+        /// </summary>
         public HorarioList GetHorario()
         {
-            throw new NotImplementedException();
+            HorarioList lst = new HorarioList(Database);
+            if (UtilizadorAnoLectivo.UsaHorarioTurma) lst.SelectByTurmas(Turmas);
+            else lst.SelectByUtilizador(this);
+            return lst;
         }
 
         public UtilizadorAcessoList Acessos

@@ -84,12 +84,13 @@ namespace QuabeLor.Business.Utilizadores.Horarios
 
         public void SelectByUtilizador(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            Select("refUtilizador = @p0 ORDER BY DiaDaSemana, Inicio", utilizador.ID);
         }
 
         public void SelectByTurmas(TurmaList turmas)
         {
-            throw new NotImplementedException();
+            string[] ids = turmas.ConvertAll(t => t.ID.ToString(System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Select("refTurma IN (SELECT value FROM json_each(@p0)) ORDER BY DiaDaSemana, Inicio", "[" + string.Join(",", ids) + "]");
         }
 
         /// <summary>

@@ -60,5 +60,24 @@ namespace QuabeLor.Business.Web.Menu
         {
             get { return _Childs; }
         }
+
+        /// <summary>
+        /// The menu's items as a tree: the top-level nodes, each with the items under it, in
+        /// their order.
+        /// </summary>
+        public static List<WebMenuTree> SelectArvore(Database db)
+        {
+            List<MenuItem> itens = DataList<MenuItem>.Query(db, "1 = 1 ORDER BY Ordem, ID");
+            Dictionary<long, WebMenuTree> nos = new Dictionary<long, WebMenuTree>();
+            foreach (MenuItem i in itens) nos[i.ID] = new WebMenuTree { MenuItem = i };
+            List<WebMenuTree> raizes = new List<WebMenuTree>();
+            foreach (MenuItem i in itens)
+            {
+                WebMenuTree pai;
+                if (nos.TryGetValue(i.refMenuItemPai, out pai)) pai.Childs.Add(nos[i.ID]);
+                else raizes.Add(nos[i.ID]);
+            }
+            return raizes;
+        }
     }
 }
