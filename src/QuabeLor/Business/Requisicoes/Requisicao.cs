@@ -1,4 +1,5 @@
 using System;
+using QuabeLor.Business.Produtos;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
@@ -25,14 +26,30 @@ namespace QuabeLor.Business.Requisicoes
             return Obter<Requisicao>(Sige3AppBase.Database, id);
         }
 
+        /// <summary>
+        /// The price of its product for the user's class, 0 when it has none.
+        /// </summary>
         public decimal GetPreco(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            Produto p = Produto.GetByID(refProduto);
+            if (p == null) return 0;
+            return p.GetBusiness().GetPrecoProduto(null, utilizador, utilizador == null ? 0 : utilizador.refUtilizadorClasse).TotalComIVa;
         }
 
+        /// <summary>
+        /// Records the user's request, to be ready DiasDePreparacao days from today; Dados is the
+        /// RequisicaoUtilizador.
+        /// </summary>
         public Result Requerer(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            DateTime agora = Sige3AppBase.Now;
+            RequisicaoUtilizador ru = new RequisicaoUtilizador(Database)
+            {
+                refRequisicao = ID, refUtilizador = utilizador.ID, refRequisicaoUtilizadorEstado = RequisicaoUtilizador.Pedida,
+                DataPedido = agora, DataPrevistaEntrega = agora.Date.AddDays(DiasDePreparacao), Preco = GetPreco(utilizador)
+            };
+            if (ru.Insert() <= 0) return Result.Error(ru.ErrorMsg());
+            return Result.NewOk(ru);
         }
     }
 
@@ -47,9 +64,14 @@ namespace QuabeLor.Business.Requisicoes
         {
         }
 
+        /// <summary>
+        /// What the user may request: every requisition, by name.
+        /// </summary>
         public static RequisicaoList GetByUtilizador(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            RequisicaoList lst = new RequisicaoList(utilizador.Database);
+            lst.Select("1 = 1 ORDER BY Nome");
+            return lst;
         }
     }
 
@@ -72,24 +94,38 @@ namespace QuabeLor.Business.Requisicoes
             return Obter<RequisicaoUtilizador>(Sige3AppBase.Database, id);
         }
 
+        /// <summary>
+        /// The state of a request just made.
+        /// </summary>
+        public const long Pedida = 1;
+
         public string Nome
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                Requisicao r = Obter<Requisicao>(Database, refRequisicao);
+                return r == null ? "" : r.Nome;
+            }
+        }
+
+        public Utilizador Utilizador
+        {
+            get { return Obter<Utilizador>(Database, refUtilizador); }
         }
 
         public long ProcessoUtilizador
         {
-            get { throw new NotImplementedException(); }
+            get { return Utilizador == null ? 0 : Utilizador.Processo; }
         }
 
         public string NomeUtilizador
         {
-            get { throw new NotImplementedException(); }
+            get { return Utilizador == null ? "" : Utilizador.Nome; }
         }
 
         public string PrecoLista
         {
-            get { throw new NotImplementedException(); }
+            get { return MioConv.MoneyToStr(Preco); }
         }
     }
 
@@ -106,7 +142,9 @@ namespace QuabeLor.Business.Requisicoes
 
         public static RequisicaoUtilizadorList SelectByUtilizador(Utilizador utilizador)
         {
-            throw new NotImplementedException();
+            RequisicaoUtilizadorList lst = new RequisicaoUtilizadorList(utilizador.Database);
+            lst.Select("refUtilizador = @p0 ORDER BY DataPedido DESC, ID DESC", utilizador.ID);
+            return lst;
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using QuabeLor.Data;
+using QuabeLor.Business.Produtos.Refeicoes;
 using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
 
 namespace QuabeLor.Business.Senhas
 {
@@ -27,12 +29,20 @@ namespace QuabeLor.Business.Senhas
 
         public string PeriodoNome
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                ProdPeriodo p = Obter<ProdPeriodo>(Database, refPeriodo);
+                return p == null ? "" : p.Nome;
+            }
         }
 
+        /// <summary>
+        /// Stores an active ticket of the user for the period, with its bar code and name.
+        /// </summary>
         public static bool Import(long periodoID, long utilizadorID, DateTime data, string codigo, string nome)
         {
-            throw new NotImplementedException();
+            SenhaCustom s = new SenhaCustom(Sige3AppBase.Database) { refPeriodo = periodoID, refUtilizador = utilizadorID, Data = data, Codigo = codigo, Nome = nome, Status = SenhaEstados.Activa };
+            return s.Insert() > 0;
         }
     }
 
@@ -49,7 +59,7 @@ namespace QuabeLor.Business.Senhas
 
         public void SelectRowByUtilizador(long utilizadorID)
         {
-            throw new NotImplementedException();
+            Select("refUtilizador = @p0 ORDER BY Data DESC, ID DESC", utilizadorID);
         }
     }
 }
