@@ -1,7 +1,8 @@
-// Starts the stand-in HTTP services (ServidorStubs.cs) on 127.0.0.1 at the port given, until
-// the process is stopped: StubServer.exe <port>
+// Starts the stand-in HTTP services (ServidorStubs.cs) on 127.0.0.1 at the port given, over the
+// WebData database file given, until the process is stopped: StubServer.exe <port> <database>
 using System;
 using System.Threading;
+using QuabeLor.Sige3.Business;
 
 namespace Stubs
 {
@@ -9,6 +10,7 @@ namespace Stubs
     {
         public static void Main(string[] args)
         {
+            Sige3AppBase.Start(args[1]);
             using (new ServidorStubs(int.Parse(args[0])))
             {
                 Console.WriteLine("stand-in services on http://127.0.0.1:" + args[0] + "/");

@@ -260,11 +260,19 @@ namespace QuabeLor.Business.Documentos
     public class APIPagamentos
     {
         /// <summary>
-        /// Marks the document named by its ID as paid by a payment operation.
+        /// Pays the document named by its ID with a payment operation: a receipt for the same
+        /// account, crediting valor to it. The receipt, or null when there is no such document.
         /// </summary>
         public static Documento PagarDocumento(string documentoID, decimal valor, string operationID)
         {
-            throw new NotImplementedException();
+            long id;
+            Database db = QuabeLor.Sige3.Business.Sige3AppBase.Database;
+            Documento pago = long.TryParse(documentoID, out id) ? Documento.GetByID(db, id) : null;
+            if (pago == null) return null;
+            UtilizadorConta conta = pago.Conta;
+            Documento recibo = Documento.Emitir(db, null, QuabeLor.Sige3.Business.Sige3AppBase.Now, "Pagamento " + pago.Descricao + " " + operationID, valor, pago.refUtilizador, pago.refUtilizadorConta);
+            if (conta != null) conta.Movimento(recibo, -valor);
+            return recibo;
         }
     }
 

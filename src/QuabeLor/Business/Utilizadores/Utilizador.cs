@@ -128,9 +128,12 @@ namespace QuabeLor.Business.Utilizadores
             return conta;
         }
 
+        /// <summary>
+        /// Tops the user's current account up (created when missing); null when it fails.
+        /// </summary>
         public Documento Carregamento(bool startTrans, decimal valor)
         {
-            throw new NotImplementedException();
+            return GetForcedConta(ContaTipos.Corrente).Carregamento(startTrans, valor, null).Value;
         }
 
         public UtilizadorClasse UtilizadorClasse

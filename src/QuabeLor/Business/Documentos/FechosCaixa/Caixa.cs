@@ -38,7 +38,9 @@ namespace QuabeLor.Business.Documentos.FechosCaixa
         /// </summary>
         public static bool ExecutaAbertura(bool startTrans, Caixa caixa, DateTime data, Operador operador, decimal fundo)
         {
-            throw new NotImplementedException();
+            caixa.Aberta = true;
+            caixa.DataAbertura = data;
+            return caixa.Update();
         }
     }
 }

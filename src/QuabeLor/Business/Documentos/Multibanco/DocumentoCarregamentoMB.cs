@@ -1,6 +1,7 @@
 using System;
 using QuabeLor.Data;
 using QuabeLor.Data.Sige3;
+using QuabeLor.Sige3.Business;
 
 namespace QuabeLor.Business.Documentos.Multibanco
 {
@@ -18,14 +19,18 @@ namespace QuabeLor.Business.Documentos.Multibanco
         {
         }
 
+        /// <summary>
+        /// The document that the payment operation already gave, or null.
+        /// </summary>
         public static Documento DocumentoMovimento(string operationID)
         {
-            throw new NotImplementedException();
+            DocumentoCarregamentoMB m = DataList<DocumentoCarregamentoMB>.Query(Sige3AppBase.Database, "OperationID = @p0 ORDER BY ID", operationID).Find(x => true);
+            return m == null ? null : Documento.GetByID(Sige3AppBase.Database, m.refDocumento);
         }
 
         public static bool InsertMovimento(string operationID, long documentoID)
         {
-            throw new NotImplementedException();
+            return new DocumentoCarregamentoMB(Sige3AppBase.Database) { OperationID = operationID, refDocumento = documentoID }.Insert() > 0;
         }
     }
 }

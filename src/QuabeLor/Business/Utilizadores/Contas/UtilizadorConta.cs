@@ -119,9 +119,22 @@ namespace QuabeLor.Business.Utilizadores.Contas
             }
         }
 
+        /// <summary>
+        /// Tops the account up with a Multibanco payment, on that date and in that series; the
+        /// line is the description given, or "Carregamento Multibanco". Null when it fails.
+        /// </summary>
         public Documento CarregamentoMB(bool startTrans, decimal valor, DateTime data, TipoDocumentoSerie serie, string descricao)
         {
-            throw new NotImplementedException();
+            if (valor <= 0) return null;
+            try
+            {
+                return Lancar(startTrans, serie, data, string.IsNullOrEmpty(descricao) ? "Carregamento Multibanco" : descricao, -valor, null);
+            }
+            catch (Exception ex)
+            {
+                SetErrorMsg(ex.Message);
+                return null;
+            }
         }
 
         /// <summary>
