@@ -65,36 +65,17 @@ namespace QuabeLor
         }
     }
 
-    public class WebResult
+    /// <summary>
+    /// A Result as the web objects answer it.
+    /// </summary>
+    public class WebResult : Result
     {
-        private bool _Ok;
-        private string _Message = "";
-        private object _Dados;
-
-        public bool Ok
-        {
-            get { return _Ok; }
-            set { _Ok = value; }
-        }
-
-        public string Message
-        {
-            get { return _Message; }
-            set { _Message = value; }
-        }
-
-        public object Dados
-        {
-            get { return _Dados; }
-            set { _Dados = value; }
-        }
-
-        public static WebResult NewOk()
+        public static new WebResult NewOk()
         {
             return new WebResult { Ok = true };
         }
 
-        public static WebResult NewOk(object dados)
+        public static new WebResult NewOk(object dados)
         {
             return new WebResult { Ok = true, Dados = dados };
         }
@@ -104,7 +85,7 @@ namespace QuabeLor
             return new WebResult { Ok = true, Dados = dados, Message = message };
         }
 
-        public static WebResult Error(string message)
+        public static new WebResult Error(string message)
         {
             return new WebResult { Ok = false, Message = message };
         }

@@ -42,6 +42,7 @@ namespace WebData.Tests
         {
             Sige3AppBase.Database.Close();
             File.Delete(Ficheiro);
+            File.Delete(Ficheiro + ".plataformamb.json");
         }
     }
 }

@@ -30,17 +30,6 @@ namespace WebData.ApiCarregamento
 		
 		public event AskRechargeCompletedEventHandler AskRechargeCompleted;
 		
-		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/AskRecharge", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public long AskRecharge(int valor, long processo, int tipoutilizador, string Identificador, string telemovel) {
-			object[] results = this.Invoke("AskRecharge", new object[] {
-						valor,
-						processo,
-						tipoutilizador,
-						Identificador,
-						telemovel});
-			return ((long)(results[0]));
-		}
-		
 		public void AskRechargeAsync(int valor, long processo, int tipoutilizador, string Identificador, string telemovel) {
 			this.AskRechargeAsync(valor, processo, tipoutilizador, Identificador, telemovel, null);
 		}
@@ -80,18 +69,8 @@ namespace WebData.ApiCarregamento
 	[System.ComponentModel.DesignerCategoryAttribute("code")]
 	public partial class AskRechargeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
 		
-		private object[] results;
-		
 		internal AskRechargeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
 				base(exception, cancelled, userState) {
-			this.results = results;
-		}
-		
-		public long Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((long)(this.results[0]));
-			}
 		}
 	}
 	
