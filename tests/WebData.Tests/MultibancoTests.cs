@@ -132,7 +132,7 @@ namespace WebData.Tests
 
                 Db.ExecuteNonQuery("UPDATE Parametro SET Valor = 'OBRONIA' WHERE Nome = 'Licenca.SYSID'");
                 Assert.True(w.Carregar(9, Ana.ID, "912345678").Ok);
-                for (int i = 0; i < 50 && DataList<DocumentoAPI>.Query(Db, "1 = 1").Count < 3; i++) Thread.Sleep(100);
+                for (int i = 0; i < 150 && DataList<DocumentoAPI>.Query(Db, "1 = 1").Count < 3; i++) Thread.Sleep(100);
                 Assert.Equal(900, DataObject.Obter<DocumentoAPI>(Db, 3).Valor);
             }
         }

@@ -30,6 +30,17 @@ namespace WebData.ApiCarregamento
 		
 		public event AskRechargeCompletedEventHandler AskRechargeCompleted;
 		
+		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/AskRecharge", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+		public long AskRecharge(int valor, long processo, int tipoutilizador, string Identificador, string telemovel) {
+			object[] results = this.Invoke("AskRecharge", new object[] {
+						valor,
+						processo,
+						tipoutilizador,
+						Identificador,
+						telemovel});
+			return ((long)(results[0]));
+		}
+		
 		public void AskRechargeAsync(int valor, long processo, int tipoutilizador, string Identificador, string telemovel) {
 			this.AskRechargeAsync(valor, processo, tipoutilizador, Identificador, telemovel, null);
 		}
