@@ -75,8 +75,7 @@ namespace WebData.Tests
 
             PlataformaCarregamento.MarcarPago("OP1");
             Assert.Equal("OK", mb.Processar("OP1"));
-            for (int i = 0; i < 50 && DataList<Documento>.Query(Db, "1 = 1").Count == 0; i++) Thread.Sleep(100);
-            Thread.Sleep(200);
+            for (int i = 0; i < 150 && (Db.IsInTransaction || DataList<DocumentoCarregamentoMB>.Query(Db, "1 = 1").Count == 0); i++) Thread.Sleep(100);
             Assert.Equal(20m, Conta.SaldoInv);
             MBCallbackController.CarregarNotThread("OP1");
             Assert.Equal(20m, Conta.SaldoInv);
