@@ -14,11 +14,6 @@ namespace SecurityNS
         [ThreadStatic]
         private static Operador _Operador;
 
-        public static Operador Operador
-        {
-            get { return _Operador; }
-        }
-
         public static void AlterarOperador(Operador operador)
         {
             _Operador = operador;

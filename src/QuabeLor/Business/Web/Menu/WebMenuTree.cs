@@ -25,18 +25,6 @@ namespace QuabeLor.Business.Web.Menu
         }
     }
 
-    public class MenuItemList : DataList<MenuItem>
-    {
-        public MenuItemList()
-        {
-        }
-
-        public MenuItemList(Database db)
-            : base(db)
-        {
-        }
-    }
-
     /// <summary>
     /// A node of the menu tree: an item and the items under it.
     /// </summary>
