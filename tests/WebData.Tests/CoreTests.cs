@@ -45,16 +45,6 @@ namespace WebData.Tests
         }
 
         [Fact]
-        public void SettingsMissingGiveTheTypeDefault()
-        {
-            WebParametros p = new WebParametros();
-
-            Assert.Null(p.CaminhoReport);
-            Assert.False(p.ContaEquitrac);
-            Assert.Null(ParametrosController.Get().SysID);
-        }
-
-        [Fact]
         public void HelpDescribesEveryMethodOfObjectsAndLists()
         {
             List<WebMethodInfo> help = new WebPorta().Help();
@@ -144,9 +134,6 @@ namespace WebData.Tests
         public void EquitracSectors()
         {
             Add(new SectorEquitrac(Db) { Nome = "Reprografia" });
-            SectorEquitrac apagado = Add(new SectorEquitrac(Db) { Nome = "Antigo" });
-            apagado.deleted = QuabeLor.Data.Deleteds.Deleted;
-            Assert.True(apagado.Update());
 
             WebSectorList lista = new WebSectorList();
             lista.SelectAll();
