@@ -257,8 +257,7 @@ namespace WebData
 
                     if (precoProdutoFiltred.Count > 0)
                     {
-                        // The penalty is checked with the booking date as both arguments.
-                        bool isMulta = regraSelected.GetBusiness().IsMulta(data, data);
+                        bool isMulta = regraSelected.GetBusiness().IsMulta(data, Sige3AppBase.Now);
                         precoClasseEmergencia = precoProdutoFiltred[0];
                         precoClasseEmergencia.MultaActiva = isMulta && precoClasseEmergencia.MultaActiva;   // O preço Normal de classe tem de permitir multa
                     }
@@ -663,7 +662,7 @@ namespace WebData
                 {
                     // Unlike AlteracaoPrato, both price kinds take the penalty flag from the
                     // selected rule for this date.
-                    bool isMulta = regraSelected.GetBusiness().IsMulta(data, data);
+                    bool isMulta = regraSelected.GetBusiness().IsMulta(data, Sige3AppBase.Now);
                     precoRefeicao = precoProdutoFiltred[0];
                     precoRefeicao.MultaActiva = isMulta && precoRefeicao.MultaActiva;   // O preço Normal de classe tem de permitir multa
                 }
@@ -681,7 +680,7 @@ namespace WebData
 
                 if (precoProdutoFiltred.Count > 0)
                 {
-                    bool isMulta = regraSelected.GetBusiness().IsMulta(data, data);
+                    bool isMulta = regraSelected.GetBusiness().IsMulta(data, Sige3AppBase.Now);
                     precoRefeicaoEmergencia = precoProdutoFiltred[0];
                     precoRefeicaoEmergencia.MultaActiva = isMulta && precoRefeicaoEmergencia.MultaActiva;   // O preço Normal de classe tem de permitir multa
                 }

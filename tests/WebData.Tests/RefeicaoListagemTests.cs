@@ -126,6 +126,18 @@ namespace WebData.Tests
         }
 
         [Fact]
+        public void ADisabledAgendaAndAnotherCanteenAreNotBookable()
+        {
+            Agenda(3, ativo: false);
+            Agenda(3, Sul);
+
+            Assert.Equal("Agenda indisponível.", RefeicaoController.GetByUtilizador(Ana.ID, Hoje, Hoje.AddDays(5), Norte.ID, Almoco.ID).Single().Estado);
+            WebRefeicaoList sul = new WebRefeicaoList();
+            sul.SelectByUtilizadorIDAfterDateRefeitorio(Ana.ID, Hoje, Hoje.AddDays(5), Sul.ID);
+            Assert.Empty(sul.List);
+        }
+
+        [Fact]
         public void EachStateOfAMeal()
         {
             Agenda(-2); Marcacao(-2, 1, 1);

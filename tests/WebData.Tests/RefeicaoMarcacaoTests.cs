@@ -1,5 +1,6 @@
 using System.Linq;
 using QuabeLor.Business.Planos;
+using QuabeLor.Business.Produtos.Categorias;
 using QuabeLor.Business.Utilizadores.Contas;
 using QuabeLor.Data;
 using QuabeLor.Sige3.Refeicoes;
@@ -39,6 +40,28 @@ namespace WebData.Tests
             Assert.Equal("AgendaDesativada", new WebRefeicaoList().Marca(Ana.ID, Agenda(4, ativo: false).ID, a.Data, Norte.ID, 0, 1));
             Setting("SIGE.Web.WebMultiRefeitorios", "1");
             Assert.Equal("Utilizador sem permissões para o refeitório escolhido.", new WebRefeicaoList().Marca(Ana.ID, a.ID, a.Data, Sul.ID, 0, 1));
+        }
+
+        [Fact]
+        public void TheFineFollowsTheTimeOfBookingAndIsStored()
+        {
+            RefeicaoAgenda a = Agenda(3);
+            Ana.RefeicoesMultiplas = true;
+            Ana.Update();
+            Add(new ProdutoPrecoCategoria(Db) { refProduto = Prato.ID, Tipo = ProdutoPrecoCategoriaTipos.UtilizadorClasse, refUtilizadorClasse = Ana.refUtilizadorClasse, Preco = 1.8m, PrecoMulta = 0.5m, MultaActiva = true });
+            Regra.HoraLimiteMulta = 9;
+            Regra.Update();
+            Assert.Equal("Ok", new WebRefeicaoList().Marca(Ana.ID, a.ID, a.Data, Norte.ID, 0, 1));
+            Assert.Equal("Ok", RefeicaoController.Marca(Ana.ID, a.ID, a.Data, Norte.ID, 0, 1));
+
+            Regra.DiasAntecedenciaMarcacao = 4;
+            Regra.HoraLimiteMarcacao = 48;
+            Regra.HoraLimiteMulta = 1;
+            Regra.Update();
+            Assert.Equal("Ok", new WebRefeicaoList().Marca(Ana.ID, a.ID, a.Data, Norte.ID, 0, 1));
+            Assert.Equal("Ok", RefeicaoController.Marca(Ana.ID, a.ID, a.Data, Norte.ID, 0, 1));
+            Assert.Equal(new[] { 1.8m, 1.8m, 2.3m, 2.3m }, Marcacoes().Select(r => r.Preco));
+            Assert.Equal(new[] { false, false, true, true }, Marcacoes().Select(r => r.IsMulta));
         }
 
         [Fact]

@@ -97,7 +97,9 @@ namespace QuabeLor.Business.Agenda
         /// </summary>
         public static AgendaRefeicaoList GetFromUtilizadorRefeitorio(long utilizadorID, DateTime inicio, DateTime fim, long refeitorioID)
         {
-            return Get(utilizadorID, inicio, fim, r => r == refeitorioID);
+            Utilizador ut = Utilizador.GetByID(utilizadorID);
+            RefeitorioList meus = ut == null ? new RefeitorioList() : ut.GetRefeitorios();
+            return Get(utilizadorID, inicio, fim, r => r == refeitorioID && meus.Contains(r));
         }
 
         private static AgendaRefeicaoList Get(long utilizadorID, DateTime inicio, DateTime fim, Predicate<long> refeitorioValido)
@@ -115,7 +117,7 @@ namespace QuabeLor.Business.Agenda
         {
             AgendaRefeicao a = new AgendaRefeicao
             {
-                AgendaID = ra.ID, Dia = ra.Data, refProduto = ra.refProduto, refPeriodo = ra.refPeriodo, refRefeitorio = refRefeitorio,
+                RefeicaoAgenda = ra, AgendaID = ra.ID, Dia = ra.Data, refProduto = ra.refProduto, refPeriodo = ra.refPeriodo, refRefeitorio = refRefeitorio,
                 refRefeicaoRegra = ra.refRefeicaoRegra, EmentaPrato1 = ra.EmentaPrato1, EmentaPrato2 = ra.EmentaPrato2,
                 EmentaSopa = ra.EmentaSopa, EmentaSobremesa = ra.EmentaSobremesa
             };

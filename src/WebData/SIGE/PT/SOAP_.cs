@@ -123,7 +123,7 @@ namespace WebData.SIGE.PT
                 List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.UtilizadorClasse && classe.ID == p.refUtilizadorClasse);
                 if (knowPrecos.Count > 0)
                 {
-                    bool multa = regra.GetBusiness().IsMulta(data, data);
+                    bool multa = regra.GetBusiness().IsMulta(data, Sige3AppBase.Now);
                     precoClasse = knowPrecos[0];
                     precoClasse.MultaActiva = multa && precoClasse.MultaActiva;
                 }
@@ -134,7 +134,7 @@ namespace WebData.SIGE.PT
                 List<ProdutoPrecoCategoria> knowPrecos = ProdutoPrecoCategoriaList.GetByProduto(ra.Produto).FindAll(p => p.Tipo == ProdutoPrecoCategoriaTipos.TabelaPreco && QuabeLor.Business.MioApplication.SIGE.POS.Params.TabelaPreco.ID == p.refTabelaPreco);
                 if (knowPrecos.Count > 0)
                 {
-                    bool multa = regra.GetBusiness().IsMulta(data, data);
+                    bool multa = regra.GetBusiness().IsMulta(data, Sige3AppBase.Now);
                     precoTabela = knowPrecos[0];
                     precoTabela.MultaActiva = multa && precoTabela.MultaActiva;
                 }

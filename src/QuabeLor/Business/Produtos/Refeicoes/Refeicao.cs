@@ -232,7 +232,7 @@ namespace QuabeLor.Business.Produtos.Refeicoes
                 {
                     refUtilizador = conta.refUtilizador, refRefeitorio = lista[0].ID, refProduto = _Produto.ID, refPeriodo = _Periodo.ID,
                     refRefeicaoRegra = _Regra == null ? 0 : _Regra.ID, refDocumentoLinha = linha.ID, Data = _Dia, Quantidade = quantidade,
-                    Preco = unitario, IsMulta = preco == null && (precoClasse ?? precoTabela) != null && (precoClasse ?? precoTabela).MultaActiva
+                    Preco = unitario, IsMulta = (precoClasse ?? precoTabela) != null && (precoClasse ?? precoTabela).MultaActiva
                 };
                 if (marcacao.Insert() <= 0) throw new InvalidOperationException(marcacao.ErrorMsg());
                 conta.Database.CommitIfStartedByMe(startTrans);
