@@ -105,6 +105,7 @@ namespace WebData
             }
             if ((GrupoActivo != null) && (GrupoActivo.ID!=0))
             {
+                Internal.DataEnvio = Sige3AppBase.Now;
                 long mid =Internal.Insert();
                  bool ok=GrupoActivo.Enviar(Internal);
 

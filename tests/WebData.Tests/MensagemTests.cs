@@ -94,6 +94,7 @@ namespace WebData.Tests
             Assert.Single(Ana.GetMensagens());
             Assert.Equal(2, Bruno.GetMensagens().Count);
             Assert.Single(Gestora.GetMensagens());
+            Assert.True(Gestora.GetMensagens()[0].Origem.DataEnvio > Sige3AppBase.Now.AddMinutes(-1));
 
             long original = Ana.GetMensagens()[0].ID;
             Assert.True(MensagemController.Enviar(Ana.ID, "Re", "Ok", original, Secretaria.ID).Ok);
@@ -144,13 +145,17 @@ namespace WebData.Tests
         public void DeletedMessagesLeaveTheLists()
         {
             MensagemController.Enviar(Rui.ID, "Visita", "Às 9h", 0, Ana.ID);
+            MensagemController.Enviar(Rui.ID, "Teste", "Sexta", 0, Bruno.ID);
             WebMensagem w = new WebMensagem();
 
             Assert.True(w.ApagarRecebida(1));
             Assert.Equal((long)Deleteds.Inativo, Db.ExecuteScalar("SELECT deleted FROM MensagemDestino WHERE ID = 1"));
             Assert.Empty(MensagemController.GetRecebidasByUtilizador(Ana.ID, 10, 0));
+            Assert.Equal(new[] { "Bruno", "Ana" }, MensagemController.GetEnviadasByUtilizador(Rui.ID, 10, 0).Select(m => m.Utilizadores));
+            Assert.Equal(1, MensagemController.GetDetalheEnviada(2).MensagemAnterior);
             Assert.True(w.ApagarEnviada(1));
-            Assert.Empty(MensagemController.GetEnviadasByUtilizador(Rui.ID, 10, 0));
+            Assert.Equal("Teste", MensagemController.GetEnviadasByUtilizador(Rui.ID, 10, 0).Single().Assunto);
+            Assert.Equal(0, MensagemController.GetDetalheEnviada(2).MensagemAnterior);
             Assert.False(w.ApagarEnviada(1));
             Assert.False(w.ApagarRecebida(1));
         }

@@ -21,16 +21,16 @@ namespace QuabeLor.Data
         }
 
         /// <summary>
-        /// The sender's previous message before this one, 0 when there is none.
+        /// The sender's previous message before this one that it still keeps, 0 when there is none.
         /// </summary>
         public long GetIDAnteriorOrigem(long id, long remetente)
         {
-            return Long("SELECT MAX(ID) FROM MensagemOrigem WHERE deleted = 0 AND ID < @p0 AND refRemetente = @p1", id, remetente);
+            return Long("SELECT MAX(ID) FROM MensagemOrigem WHERE deleted = 0 AND ID < @p0 AND refRemetente = @p1 AND ID IN (SELECT refMensagemOrigem FROM MensagemEnviada WHERE deleted = 0)", id, remetente);
         }
 
         public long GetIDProximaOrigem(long id, long remetente)
         {
-            return Long("SELECT MIN(ID) FROM MensagemOrigem WHERE deleted = 0 AND ID > @p0 AND refRemetente = @p1", id, remetente);
+            return Long("SELECT MIN(ID) FROM MensagemOrigem WHERE deleted = 0 AND ID > @p0 AND refRemetente = @p1 AND ID IN (SELECT refMensagemOrigem FROM MensagemEnviada WHERE deleted = 0)", id, remetente);
         }
 
         public long GetIDAnteriorDestino(long id, long destinatario)

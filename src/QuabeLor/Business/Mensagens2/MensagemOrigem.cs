@@ -233,9 +233,12 @@ namespace QuabeLor.Business.Mensagens2
         {
         }
 
+        /// <summary>
+        /// Every recipient of the message, those who deleted it from their inbox (Inativo) too.
+        /// </summary>
         public void SelectByOrigem(long origemID)
         {
-            Select("refMensagemOrigem = @p0 ORDER BY ID", origemID);
+            Select("refMensagemOrigem = @p0 OR (deleted = @p1 AND refMensagemOrigem = @p0) ORDER BY ID", origemID, (int)Deleteds.Inativo);
         }
 
         /// <summary>
