@@ -67,9 +67,16 @@ namespace WebData
 
   public class WebMenuLineList : WebListBase<WebMenuLine>
   {
+    /// <summary>
+    /// Every item, the top level first and then each level under it, so that the data server's
+    /// XML carries the sub-items with their ParentID.
+    /// </summary>
     public void SelectAllItems()
     {
-      Fill(WebMenuTree.SelectArvore(QuabeLor.Sige3.Business.Sige3AppBase.Database));
+      List<WebMenuTree> itens = WebMenuTree.SelectArvore(QuabeLor.Sige3.Business.Sige3AppBase.Database);
+      for (int i = 0; i < itens.Count; i++)
+        itens.AddRange(itens[i].Childs);
+      Fill(itens);
     }
 
     public override object GetPage(int PageNumber)

@@ -65,6 +65,20 @@ namespace WebData.Tests
         }
 
         [Fact]
+        public void AFullWeekListsEachDayInTimeOrder()
+        {
+            DateTime d = new DateTime(2000, 1, 1);
+            for (int dia = 1; dia <= 5; dia++)
+                for (int hora = 8; hora < 15; hora++)
+                    Aula((DayOfWeek)dia, d.AddHours(hora), d.AddHours(hora + 1));
+
+            WebHorarioList l = new WebHorarioList();
+            l.SelectByUtilizadorID(Ana.ID);
+            string[] aulas = l.List.Select(x => x.DiaDaSemana + " " + x.HoraInicio).ToArray();
+            Assert.Equal(aulas.OrderBy(a => a), aulas);
+        }
+
+        [Fact]
         public void InfoBeforeBetweenAndAfterTheDaysClasses()
         {
             DateTime agora = Sige3AppBase.Now;
@@ -148,7 +162,8 @@ namespace WebData.Tests
             Add(new MenuItem(Db) { Nome = "Mensagens", Ordem = 2 });
             WebMenuLineList menu = new WebMenuLineList();
             menu.SelectAllItems();
-            Assert.Equal(new[] { "Refeições", "Mensagens" }, menu.List.Select(x => x.Name));
+            Assert.Equal(new[] { "Refeições", "Mensagens", "Histórico", "Marcar" }, menu.List.Select(x => x.Name));
+            Assert.Equal(new long[] { 0, 0, 1, 1 }, menu.List.Select(x => x.ParentID));
             Assert.Equal(new[] { "Histórico", "Marcar" }, menu.List[0].GetSubItens().List.Select(x => x.Name));
             Assert.Equal(1, menu.List[0].GetSubItens().List[0].ParentID);
 

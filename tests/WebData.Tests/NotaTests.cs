@@ -54,7 +54,7 @@ namespace WebData.Tests
             Assert.Equal(new[] { "Matemática", "Português" }, faltas.Select(f => f.Disciplina));
             Assert.Equal("0000FF", faltas[0].CorBack);
             Assert.Equal(2, faltas[0].FaltasInjustificadas);
-            Assert.Equal(new[] { "4", "0", "-" }, faltas[0].Notas.Select(n => n.Valor));
+            Assert.Equal(new[] { "4", "0" }, faltas[0].Notas.Select(n => n.Valor));
             Assert.Equal("-", faltas[1].Notas.Single(n => n.Periodo == "1º P").Valor);
         }
 

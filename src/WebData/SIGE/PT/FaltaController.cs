@@ -50,6 +50,7 @@ namespace WebData.SIGE.PT
                     faltas.Add(faltaActual);                    
 
                     periodos = NotasPeriodoList.GetAll(Sige3AppBase.Database);
+                    periodos.SelectByUtilizador(utilizadorid, Sige3AppBase.AnoLectivoID);
                 }
 
                 faltaActual.Notas.Add

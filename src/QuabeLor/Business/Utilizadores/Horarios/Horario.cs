@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using QuabeLor.Business.Disciplinas;
 using QuabeLor.Business.Turmas;
 using QuabeLor.Data;
@@ -94,11 +96,13 @@ namespace QuabeLor.Business.Utilizadores.Horarios
         }
 
         /// <summary>
-        /// Sorts by the named property, ascending.
+        /// Sorts by the named property, ascending; items equal by it keep their order.
         /// </summary>
         public void Sort(string propriedade)
         {
-            Sort(new QuabeLor.Forms.Data.DynamicComparer<Horario>(propriedade, typeof(Horario)));
+            List<Horario> ordenados = this.OrderBy(h => h, new QuabeLor.Forms.Data.DynamicComparer<Horario>(propriedade, typeof(Horario))).ToList();
+            Clear();
+            AddRange(ordenados);
         }
     }
 
