@@ -71,7 +71,7 @@ namespace WebData
                 mov.DataHora = pc[i].Data;
                 // The linked document's description wins over the plan row's text when a document
                 // is found.
-                if (mov.Internal != null)
+                if (mov.Internal.DocumentoID != 0)
                     mov.Descricao = mov.Internal.Descricao;
                 else
                     mov.Descricao = pc[i].Descricao;
@@ -233,7 +233,7 @@ namespace WebData
                 WebMovimento mov = new WebMovimento();
                 mov.Internal = GetCachedDocumentoByID(dll, pc[i].refDocumento,pc[i].Descricao);
                 mov.DataHora = pc[i].Data;
-                if (mov.Internal != null)
+                if (mov.Internal.DocumentoID != 0)
                     mov.Descricao = mov.Internal.Descricao;
                 else
                     mov.Descricao = pc[i].Descricao;
@@ -320,7 +320,7 @@ namespace WebData
                     else
                         mov.Saldo = QuabeLor.MioConv.ToStr(-(pc[i].Saldo));
                     mov.DataHora = pc[i].Data;
-                    if (mov.Internal != null)
+                    if (mov.Internal.DocumentoID != 0)
                         mov.Descricao = mov.Internal.Descricao;
                     else
                         mov.Descricao = pc[i].Descricao;

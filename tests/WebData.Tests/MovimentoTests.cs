@@ -43,6 +43,10 @@ namespace WebData.Tests
 
             Assert.True(w.ResetConta(1234, ContaTipos.Corrente).Ok);
             Assert.Equal(0m, UtilizadorController.GetSaldo(ana.ID).Saldo);
+            Add(new PlanoCC(Db) { refPlano = ana.Conta.refPlano, Valor = -0.1m });
+            Add(new PlanoCC(Db) { refPlano = ana.Conta.refPlano, Valor = -0.2m });
+            Add(new PlanoCC(Db) { refPlano = ana.Conta.refPlano, Valor = 0.3m });
+            Assert.Equal(0m, UtilizadorController.GetSaldo(ana.ID).Saldo);
             Assert.True(w.ResetConta(1234, ContaTipos.Corrente).Ok);
             Assert.Equal(3, QuabeLor.Data.DataList<Documento>.Query(Db, "1 = 1").Count);
             Assert.Equal(0m, UtilizadorController.GetSaldo(999).Saldo);
@@ -107,15 +111,17 @@ namespace WebData.Tests
             Documento ft = Add(new Documento(Db) { Descricao = "FT 7", refTerceiro = t.ID, Data = new DateTime(2026, 12, 1) });
             Add(new DocumentoLinha(Db) { refDocumento = ft.ID, Descricao = "Almoço", Quant = 3, PrecoUnitario = 3.333m, TaxaIva = 23 });
             Add(new PlanoCC(Db) { refPlano = p.ID, refDocumento = ft.ID, Data = ft.Data, Descricao = "Fatura", Valor = 12.3m });
+            Add(new PlanoCC(Db) { refPlano = p.ID, Data = ft.Data, Descricao = "Acerto", Valor = 2 });
 
             WebMovimentoList l = new WebMovimentoList();
             l.SelectByTerceiroID(t.ID);
-            WebMovimento m = l.List.Single();
+            Assert.Equal(new[] { "Acerto", "FT 7" }, l.List.Select(x => x.Descricao));
+            Assert.Equal(new[] { "14,30", "12,30" }, l.List.Select(x => x.Saldo));
+            WebMovimento m = l.List[1];
             Assert.Equal(12.3m, m.Montante);
-            Assert.Equal("FT 7", m.Descricao);
             Assert.Equal(12.30m, m.Linhas.List.Single().Total);
             Assert.Equal("Terça", m.DiaDaSemana);
-            Assert.Equal(-12.3m, MovimentoController.GetByTerceiroID(t.ID, 10, 0).Single().Valor);
+            Assert.Equal(new[] { -14.3m, -12.3m }, MovimentoController.GetByTerceiroID(t.ID, 10, 0).Select(x => x.Saldo));
 
             l = new WebMovimentoList();
             l.SelectAll();
@@ -126,8 +132,8 @@ namespace WebData.Tests
         public void MultiportalGathersDocumentsFromEveryCompany()
         {
             string outro = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Add(new Entidade(Db) { Nome = "Sede", Principal = true });
             Add(new Entidade(Db) { Nome = "Externato", Ficheiro = outro });
+            Add(new Entidade(Db) { Nome = "Sede", Principal = true });
             Setting("DocumentosMultiportal", "1");
             Utilizador ana = Ana();
             new WebUtilizador().CarregarConta(1234, ContaTipos.Corrente, 20);
@@ -142,6 +148,7 @@ namespace WebData.Tests
             l.SelectByUtilizadorTipoConta(ana.ID, ContaTipos.Corrente, 0);
 
             Assert.Equal("FT 9", l.List[0].Descricao);
+            Assert.Equal("CR " + Sige3AppBase.Now.Year + "/1", l.List[1].Descricao);
             Assert.Equal(Sige3AppBase.Entidades[0].ID, Sige3AppBase.Database.EntidadeActual.ID);
             File.Delete(outro);
         }

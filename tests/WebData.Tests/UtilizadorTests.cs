@@ -258,6 +258,8 @@ namespace WebData.Tests
             Assert.Equal(35.5m, lido.Conta.Saldo);
             Assert.Equal("Filho", lido.Dependentes.List.Single().Nome);
             Assert.Equal("Conta Rui", new WebContaTerceiro().SelectByTerceiroID(t.ID).Nome);
+            Assert.Equal(0m, new WebContaTerceiro().SelectByTerceiroID(c2.ID).Saldo);
+            Assert.Equal(0m, w.GetByTerceiroID(99).Conta.Saldo);
         }
 
         [Fact]

@@ -8,7 +8,7 @@ using QuabeLor.Data.Sige3;
 namespace QuabeLor.Business.Planos
 {
     /// <summary>
-    /// An account plan; its balance is the sum of its movements (a top-up is negative).
+    /// An account plan; its balance is the sum of its movements in cents (a top-up is negative).
     /// </summary>
     public class Plano : tblPlano
     {
@@ -30,8 +30,8 @@ namespace QuabeLor.Business.Planos
         {
             get
             {
-                object o = Database.ExecuteScalar("SELECT SUM(Valor) FROM PlanoCC WHERE deleted = 0 AND refPlano = @p0", ID);
-                return o == null ? 0 : Convert.ToDecimal(o);
+                object o = Database.ExecuteScalar("SELECT SUM(CAST(ROUND(Valor * 100) AS INTEGER)) FROM PlanoCC WHERE deleted = 0 AND refPlano = @p0", ID);
+                return o == null ? 0 : Convert.ToDecimal(o) / 100;
             }
         }
     }
@@ -82,6 +82,7 @@ namespace QuabeLor.Business.Planos
         public void SelectByPlano(Plano plano)
         {
             Select("refPlano = @p0 ORDER BY Data, ID", plano == null ? 0 : plano.ID);
+            CalcularSaldos();
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace QuabeLor.Business.Terceiros
 
         public Plano Conta
         {
-            get { return Obter<Plano>(Database, refPlano); }
+            get { return Obter<Plano>(Database, refPlano) ?? new Plano(Database); }
         }
 
         public UtilizadorList Dependentes

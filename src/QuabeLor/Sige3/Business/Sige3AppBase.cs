@@ -69,6 +69,8 @@ namespace QuabeLor.Sige3.Business
             _Entidades = new EntidadeList(_Principal);
             _Entidades.SelectAll();
             Entidade actual = _Entidades.Find(e => e.Principal) ?? (_Entidades.Count > 0 ? _Entidades[0] : new Entidade(_Principal));
+            // The main company comes first, so that its documents win a lookup by ID across companies.
+            if (_Entidades.Remove(actual)) _Entidades.Insert(0, actual);
             _Principal.EntidadeActual = actual;
         }
 
