@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using QuabeLor.Business.Documentos;
@@ -90,15 +91,18 @@ namespace WebData.Tests
         }
 
         [Fact]
-        public void DocumentPaymentThroughTheApi()
+        public void DocumentPaymentCallbackPaysOncePerOperation()
         {
             Documento fatura = Documento.Emitir(Db, null, Sige3AppBase.Now, "Fatura", 12, Ana.ID, Conta.ID);
             Conta.Movimento(fatura, 12);
+            File.WriteAllText(Ficheiro + ".plataformamb.json", "[{\"OperationID\":\"OP9\",\"Chave\":\"ESC01_EPAG_" + fatura.ID + "\",\"Valor\":12,\"Pago\":true}]");
 
-            Documento recibo = APIPagamentos.PagarDocumento(fatura.ID.ToString(), 12, "OP9");
+            MBCallbackController.CarregarNotThread("OP9");
+            MBCallbackController.CarregarNotThread("OP9");
 
-            Assert.Equal("Pagamento Fatura OP9", recibo.Descricao);
+            Assert.Equal("Pagamento Fatura OP9", DocumentoCarregamentoMB.DocumentoMovimento("OP9").Descricao);
             Assert.Equal(0m, Conta.SaldoInv);
+            Assert.Equal(2, DataList<Documento>.Query(Db, "1 = 1").Count);
             Assert.Null(APIPagamentos.PagarDocumento("999", 1, "OP9"));
         }
 

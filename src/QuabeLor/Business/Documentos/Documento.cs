@@ -261,7 +261,8 @@ namespace QuabeLor.Business.Documentos
     {
         /// <summary>
         /// Pays the document named by its ID with a payment operation: a receipt for the same
-        /// account, crediting valor to it. The receipt, or null when there is no such document.
+        /// account, crediting valor to it, made once per operation. The receipt, or null when there
+        /// is no such document.
         /// </summary>
         public static Documento PagarDocumento(string documentoID, decimal valor, string operationID)
         {
@@ -269,9 +270,12 @@ namespace QuabeLor.Business.Documentos
             Database db = QuabeLor.Sige3.Business.Sige3AppBase.Database;
             Documento pago = long.TryParse(documentoID, out id) ? Documento.GetByID(db, id) : null;
             if (pago == null) return null;
+            Documento feito = Multibanco.DocumentoCarregamentoMB.DocumentoMovimento(operationID);
+            if (feito != null) return feito;
             UtilizadorConta conta = pago.Conta;
             Documento recibo = Documento.Emitir(db, null, QuabeLor.Sige3.Business.Sige3AppBase.Now, "Pagamento " + pago.Descricao + " " + operationID, valor, pago.refUtilizador, pago.refUtilizadorConta);
             if (conta != null) conta.Movimento(recibo, -valor);
+            Multibanco.DocumentoCarregamentoMB.InsertMovimento(operationID, recibo.ID);
             return recibo;
         }
     }
