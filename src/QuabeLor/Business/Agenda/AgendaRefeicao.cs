@@ -97,9 +97,9 @@ namespace QuabeLor.Business.Agenda
         /// </summary>
         public static AgendaRefeicaoList GetFromUtilizadorRefeitorio(long utilizadorID, DateTime inicio, DateTime fim, long refeitorioID)
         {
-            Utilizador ut = Utilizador.GetByID(utilizadorID);
-            RefeitorioList meus = ut == null ? new RefeitorioList() : ut.GetRefeitorios();
-            return Get(utilizadorID, inicio, fim, r => r == refeitorioID && meus.Contains(r));
+            AgendaRefeicaoList lst = GetFromUtilizador(utilizadorID, inicio, fim);
+            lst.RemoveAll(a => a.refRefeitorio != refeitorioID);
+            return lst;
         }
 
         private static AgendaRefeicaoList Get(long utilizadorID, DateTime inicio, DateTime fim, Predicate<long> refeitorioValido)

@@ -1,5 +1,6 @@
 using System;
 using QuabeLor.Business.Config.Operadores;
+using QuabeLor.Business.Documentos.Multibanco;
 using QuabeLor.Business.Documentos.Tipos;
 using QuabeLor.Business.Utilizadores;
 using QuabeLor.Business.Utilizadores.Contas;
@@ -270,12 +271,12 @@ namespace QuabeLor.Business.Documentos
             Database db = QuabeLor.Sige3.Business.Sige3AppBase.Database;
             Documento pago = long.TryParse(documentoID, out id) ? Documento.GetByID(db, id) : null;
             if (pago == null) return null;
-            Documento feito = Multibanco.DocumentoCarregamentoMB.DocumentoMovimento(operationID);
+            Documento feito = DocumentoCarregamentoMB.DocumentoMovimento(operationID);
             if (feito != null) return feito;
             UtilizadorConta conta = pago.Conta;
             Documento recibo = Documento.Emitir(db, null, QuabeLor.Sige3.Business.Sige3AppBase.Now, "Pagamento " + pago.Descricao + " " + operationID, valor, pago.refUtilizador, pago.refUtilizadorConta);
             if (conta != null) conta.Movimento(recibo, -valor);
-            Multibanco.DocumentoCarregamentoMB.InsertMovimento(operationID, recibo.ID);
+            DocumentoCarregamentoMB.InsertMovimento(operationID, recibo.ID);
             return recibo;
         }
     }

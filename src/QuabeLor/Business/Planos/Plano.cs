@@ -8,7 +8,7 @@ using QuabeLor.Data.Sige3;
 namespace QuabeLor.Business.Planos
 {
     /// <summary>
-    /// An account plan; its balance is the sum of its movements in cents (a top-up is negative).
+    /// An account plan; its balance is the sum of its movements, added up in whole cents (a top-up is negative).
     /// </summary>
     public class Plano : tblPlano
     {
