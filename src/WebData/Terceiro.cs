@@ -64,8 +64,8 @@ namespace WebData
         {
             get
             {
-                if (base.Internal == null) return new Terceiro(Sige3AppBase.Database);
-                else return (Terceiro)base.Internal;
+                if (base.Internal == null) base.Internal = new Terceiro(Sige3AppBase.Database);
+                return (Terceiro)base.Internal;
             }
             set { base.Internal = value; }
         }
@@ -182,7 +182,7 @@ namespace WebData
             }
         }
 
-        private static bool PinGuardadoEmHash(string pinGuardado, string salt)
+        internal static bool PinGuardadoEmHash(string pinGuardado, string salt)
         {
             return pinGuardado != null && pinGuardado.Length == QuabeLor.Utils.Validacao.CalculateSha256(String.Empty, salt).Length;
         }

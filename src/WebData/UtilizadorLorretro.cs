@@ -154,7 +154,10 @@ namespace WebData {
             }
         // criar cartão activo para este utilizador
             UtilizadorLorretro ret = MakeCard (false, utilizador.UtilizadorID, Sige3AppBase.Now);
-            
+            if (!string.IsNullOrEmpty(ret.Erro)) {
+              Sige3AppBase.Database.RollbackIfStartedByMe(true);
+              return Result.Error(ret.Erro);
+            }
 		    Sige3AppBase.Database.CommitIfStartedByMe(true);
 		    return Result.NewOk();
 	    }
@@ -231,8 +234,7 @@ namespace WebData {
 	    try
 	    {
             Utilizador utilizador = new Utilizador( Sige3AppBase.Database );
-            utilizador.Select( UtilizadorID );
-            if (utilizador == null)
+            if (!utilizador.Select( UtilizadorID ))
             {
                 Sige3AppBase.Database.RollbackIfStartedByMe(StartTrans);
                 return new UtilizadorLorretro (Erros.UtilizadorNull);
@@ -308,8 +310,7 @@ namespace WebData {
 	    try
 	    {
             Utilizador utilizador = new Utilizador( Sige3AppBase.Database );
-            utilizador.Select( UtilizadorID );
-            if (utilizador == null)
+            if (!utilizador.Select( UtilizadorID ))
             {
                 Sige3AppBase.Database.RollbackIfStartedByMe(StartTrans);
                 return GetErro (Erros.UtilizadorNull);

@@ -53,7 +53,10 @@ namespace WebData
 
 
             if (Sige3AppBase.Instance.CheckSecurity(QuabeLor.Types.Enums.ActionType.Login, Securities.Sistema.Aplicacoes.AppWeb.ActionName).Ok == false)
+            {
+                Securities.VoltarAOperadorPorDefeito();
                 return WebData.Bases.WebResult<Int64>.NewErro("Acesso Recusado");
+            }
 
             Securities.VoltarAOperadorPorDefeito();
 

@@ -33,8 +33,8 @@ namespace WebData
         {
             get
             {
-                if (((WebBase)this).Internal == null) return new Utilizador(Sige3AppBase.Database);
-                else return (Utilizador)base.Internal;
+                if (((WebBase)this).Internal == null) base.Internal = new Utilizador(Sige3AppBase.Database);
+                return (Utilizador)base.Internal;
             }
             set { base.Internal = value; }
         }
@@ -337,7 +337,7 @@ namespace WebData
         {
             WebUtilizador us = new WebUtilizador();
             Cartao cat = Cartao.GetByCardNumber(Sige3AppBase.Database, cardNumber);
-            us.Internal = cat.Utilizador;
+            us.Internal = cat == null ? null : cat.Utilizador;
             return us;
         }
 
@@ -444,7 +444,7 @@ namespace WebData
 
             if (!string.IsNullOrEmpty(Pass))
             {
-                if (utilizador.Pin == Pass)
+                if (utilizador.Pin == Pass && !WebTerceiro.PinGuardadoEmHash(utilizador.Pin, utilizador.Salt))
                 {
                     if (string.IsNullOrEmpty(utilizador.Salt)) utilizador.Salt = QuabeLor.Utils.Validacao.GenerateSalt();
                     
@@ -603,10 +603,12 @@ namespace WebData
             System.IO.Stream os = req.GetRequestStream();
             os.Write(bytes, 0, bytes.Length);
             os.Close();
-            System.Net.WebResponse resp = req.GetResponse();
-            if (resp == null) return null;
-            System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-            return sr.ReadToEnd().Trim();
+            using (System.Net.WebResponse resp = req.GetResponse())
+            {
+                if (resp == null) return null;
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+                    return sr.ReadToEnd().Trim();
+            }
 
         }
 
@@ -625,7 +627,7 @@ namespace WebData
                 return WebResult<long>.NewErro("Cartão não existe.");
             }
 
-            if (ut.AcesoWeb == Pass)
+            if (ut.AcesoWeb == Pass && !WebTerceiro.PinGuardadoEmHash(ut.AcesoWeb, ut.Salt))
             {
                 if (string.IsNullOrEmpty(ut.Salt)) ut.Salt = QuabeLor.Utils.Validacao.GenerateSalt();
 
@@ -722,6 +724,7 @@ namespace WebData
 
         public void MarcarRegistoUtilizadorSIGEPT(long UID) {
             Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UID);
+            if (ut == null) return;
             ut.UtilizadorRegistadoSIGEPT = true;
             ut.Update();
         }
@@ -729,6 +732,7 @@ namespace WebData
         public void MarcarRegistoEncarregadoSIGEPT(long UID)
         {
             Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UID);
+            if (ut == null) return;
             ut.EncarregadoRegistadoSIGEPT = true;
             ut.Update();
         }

@@ -48,6 +48,11 @@ namespace WebData.Tests
             Assert.Equal("Ocorreu um erro a gravar grupo", r.Message);
             Assert.Empty(QuabeLor.Data.DataList<Utilizador>.Query(Db, "1 = 1"));
             Assert.False(Db.IsInTransaction);
+
+            Db.ExecuteNonQuery("DROP TRIGGER recusa");
+            Db.ExecuteNonQuery("CREATE TRIGGER recusa BEFORE INSERT ON Cartao BEGIN SELECT RAISE(ABORT, 'recusado'); END");
+            Assert.False(UtilizadorLorretro.CreateUser(501, "Maria Costa", "Rua B", "maria@x.pt", "210", "910", "C1").Ok);
+            Assert.Empty(QuabeLor.Data.DataList<Utilizador>.Query(Db, "1 = 1"));
         }
 
         [Fact]
@@ -88,7 +93,7 @@ namespace WebData.Tests
             Assert.Null(QuabeLor.Data.DataObject.Obter<Cartao>(Db, antigo));
             Assert.NotEqual(antigo, Utilizador.GetByID(maria.ID).Cartao.ID);
             Assert.Equal("Só pode efectuar esta operação para utilizadores externos.", UtilizadorLorretro.MakeCard(aluno.ID, DateTime.Today).Erro);
-            Assert.Equal("Grupo não existe", UtilizadorLorretro.MakeCard(aluno.ID + 10, DateTime.Today).Erro);
+            Assert.Equal("Utilizador não existe", UtilizadorLorretro.MakeCard(aluno.ID + 10, DateTime.Today).Erro);
 
             Assert.True(UtilizadorLorretro.SetCardValidity(maria.ID, new DateTime(2027, 12, 31)).Ok);
             Assert.Equal(new DateTime(2027, 12, 31), Utilizador.GetByID(maria.ID).Cartao.DataValidade);

@@ -72,6 +72,7 @@ namespace WebData.Tests
             Assert.Equal(u.ID, new WebUtilizador().GetByUtilizadorProcesso(1234).UtilizadorID);
             Assert.Equal(u.ID, new WebUtilizador().GetByUtilizadorExternaID("EXT-9").UtilizadorID);
             Assert.Equal(5001, new WebUtilizador().GetByUtilizadorID(u.ID).NumeroCartao);
+            Assert.Equal(0, new WebUtilizador().GetByCardNumber(9999).UtilizadorID);
         }
 
         [Fact]
@@ -96,6 +97,8 @@ namespace WebData.Tests
 
             Assert.Equal(new[] { false, false, false, false, true, true }, Registos().Select(r => r.Sucesso));
             Assert.Equal("9999", Registos()[0].Login);
+            Assert.Equal("Pin errado.", w.CheckPassword(5001, lido.Pin).ErrorMessage);
+            Assert.Equal(lido.Pin, Utilizador.GetByID(u.ID).Pin);
         }
 
         [Fact]
@@ -110,6 +113,8 @@ namespace WebData.Tests
             Utilizador lido = Utilizador.GetByID(u.ID);
             Assert.Equal(Validacao.CalculateSha256("2222", lido.Salt), lido.AcesoWeb);
             Assert.True(w.CheckPasswordEncarregado(1234, "2222").Ok);
+            Assert.Equal("Pin errado.", w.CheckPasswordEncarregado(1234, lido.AcesoWeb).ErrorMessage);
+            Assert.Equal(lido.AcesoWeb, Utilizador.GetByID(u.ID).AcesoWeb);
         }
 
         [Fact]
@@ -204,6 +209,7 @@ namespace WebData.Tests
 
             Assert.Equal("Acesso Recusado", s.Login("op", "9999").ErrorMessage);
             Add(new tblOperadorPermissao(Db) { refOperador = op.ID, Tipo = QuabeLor.Types.Enums.ActionType.Login, Accao = "Sistema.Aplicacoes.AppWeb" });
+            Assert.False(Sige3AppBase.Instance.CheckSecurity(QuabeLor.Types.Enums.ActionType.Login, "Sistema.Aplicacoes.AppWeb").Ok);
             Assert.True(s.Login("op", "9999").Ok);
             Assert.Equal("Pin errado.", s.Login("op", "1").ErrorMessage);
             Assert.Equal("Inválido", s.Login("ana", "1111").ErrorMessage);

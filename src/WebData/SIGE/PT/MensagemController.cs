@@ -200,7 +200,7 @@ namespace WebData.SIGE.PT
                 refEmRespostaA = EmRespostaA,
                 refRemetente = utilizadorIDRemetente
             };
-            nm.UpdateOrInsert();
+            if (!nm.UpdateOrInsert()) return Result.Error(nm.ErrorMsg());
             if (nm.Enviar(destinatario)) return Result.NewOk();
             else return Result.Error("Erro a enviar menssagem");
         }

@@ -66,6 +66,7 @@ namespace WebData.SIGE.PT
         public static List<global::Sige.pt.Business.DataObjects.Refeitorio> GetRefeitorios(Int64 UtilizadorID)
         {
             Utilizador ut = Utilizador.GetByID(UtilizadorID);
+            if (ut == null) return new List<global::Sige.pt.Business.DataObjects.Refeitorio>();
             return ut.Refeitorios.Refeitorios.ConvertAll(p => new global::Sige.pt.Business.DataObjects.Refeitorio() { ID = p.ID, Name = p.Nome });
         }
 

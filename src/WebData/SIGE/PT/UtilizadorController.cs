@@ -64,6 +64,7 @@ namespace WebData.SIGE.PT
         public static QuabeLor.Core.Result MarcarRegistoUtilizadorSIGEPT(long UID, bool Value)
         {
             Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UID);
+            if (ut == null) return QuabeLor.Core.Result.Error("UtilizadorID desconhecido");
             ut.UtilizadorRegistadoSIGEPT = Value;
             // The flag is saved right away; a failed save returns the entity's error message.
             if (!ut.Update()) return QuabeLor.Core.Result.Error(ut.ErrorMsg());
@@ -73,6 +74,7 @@ namespace WebData.SIGE.PT
         public static QuabeLor.Core.Result MarcarRegistoEncarregadoSIGEPT(long UID, bool Value)
         {
             Utilizador ut = Utilizador.GetByID(Sige3AppBase.Database, UID);
+            if (ut == null) return QuabeLor.Core.Result.Error("UtilizadorID desconhecido");
             ut.EncarregadoRegistadoSIGEPT = Value;
             if (!ut.Update()) return QuabeLor.Core.Result.Error(ut.ErrorMsg());
             return QuabeLor.Core.Result.NewOk();
