@@ -92,6 +92,8 @@ namespace WebData
         {
             long vReturn = 1;
             QuabeLor.Business.Utilizadores.Utilizador pUtilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(utilizadorID) as QuabeLor.Business.Utilizadores.Utilizador;
+            if (pUtilizador == null)
+                return WebResult.Error(QuabeLor.Strings.MioResources.Utilizador_nao_existe);
             if (QuabeLor.Business.Licences.Licenca.SYSID == "OBRONIA")
             {
                 ApiCarregamento.Service1 cli = new WebData.ApiCarregamento.Service1();
@@ -106,10 +108,10 @@ namespace WebData
                 try
                 {
                     string uri = QuabeLor.Business.MioApplication.SIGE.POS.Params.UrlCarregamentoAPI + "/PedidoCarregamento/AskRecharge?valor={0}&processo={1}&tipoutilizador={2}&Identificador={3}&telemovel={4}&tipo={5}&chanel={6}";
-                    WebRequest req = WebRequest.Create(string.Format(uri, (int)(value * 100),pUtilizador.Processo, pUtilizador.TipoAsInt, QuabeLor.Business.MioApplication.PostoNome, telemovel,0,"03"));
-                    System.IO.Stream ReceiveStream = req.GetResponse().GetResponseStream();
-                    System.IO.StreamReader sr = new System.IO.StreamReader(ReceiveStream);
-                    sRes = sr.ReadToEnd();
+                    WebRequest req = WebRequest.Create(string.Format(uri, (int)(value * 100),pUtilizador.Processo, pUtilizador.TipoAsInt, QuabeLor.Business.MioApplication.PostoNome, Uri.EscapeDataString(telemovel),0,"03"));
+                    using (WebResponse resp = req.GetResponse())
+                    using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+                        sRes = sr.ReadToEnd();
                 }
                 catch (Exception ex)
                 {
@@ -172,6 +174,8 @@ namespace WebData
                         documento.DataEstado = QuabeLor.Sige3.Business.Sige3AppBase.Now;
                         documento.Update();
                     }
+                    else
+                        return WebResult.Error(QuabeLor.Strings.MioResources.MBWay_Ocorreu_erro_transacao);
 
                     return WebResult.NewOk(transferenciaid, QuabeLor.Strings.MioResources.CarregamentoEfectuado);
                 }
@@ -190,10 +194,12 @@ namespace WebData
             {
                 string uri = QuabeLor.Business.MioApplication.SIGE.POS.Params.UrlCarregamentoAPI + "/PedidoCarregamento/AnularTransacao?tid="+transferenciaid+"&chanel="+"03";
                 WebRequest req = WebRequest.Create(uri);
-                System.IO.Stream ReceiveStream = req.GetResponse().GetResponseStream();
-                System.IO.StreamReader sr = new System.IO.StreamReader(ReceiveStream);
-                string ss = sr.ReadToEnd();
-                return WebResult.NewOk();
+                using (WebResponse resp = req.GetResponse())
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
+                {
+                    string ss = sr.ReadToEnd();
+                    return WebResult.NewOk();
+                }
             }
             catch (Exception ex)
             {

@@ -102,11 +102,17 @@ namespace WebData
                 // rows come from there.
                 QuabeLor.Sige3.Business.Sige3AppBase.MudarEntidadeSeNecessarioPrincipal();
                 // These same checks appear in both branches because in this one they must run
-                // after the switch to the main company.
+                // after the switch to the main company, and each return switches back.
                 if (!conta.Select(ContaID) || conta.Utilizador == null)
+                {
+                    QuabeLor.Sige3.Business.Sige3AppBase.MudarEntidade(last);
                     return;
+                }
                 if (conta.Utilizador.UtilizadorID != ut.UtilizadorID)
+                {
+                    QuabeLor.Sige3.Business.Sige3AppBase.MudarEntidade(last);
                     return;
+                }
                 item = QuabeLor.Business.Planos.PlanoCCList.SelectByUtilizador(
                                             QuabeLor.Sige3.Business.Sige3AppBase.Database, conta);
                 item.SortById();

@@ -142,6 +142,8 @@ namespace WebData.Tests
             Sige3AppBase.Start(Ficheiro);
             QuabeLor.Data.Database externato = new QuabeLor.Data.Database(outro);
             Add(new Documento(externato) { Descricao = "FT 9", refUtilizador = ana.ID, Data = Sige3AppBase.Now });
+            Assert.Equal(ana.ID, Add(new Utilizador(externato) { NomeCompleto = "Ana Silva" }).ID);
+            Add(new tblParametro(externato) { Nome = "DocumentosMultiportal", Valor = "1" });
             externato.Close();
 
             WebMovimentoList l = new WebMovimentoList();
@@ -150,6 +152,10 @@ namespace WebData.Tests
             Assert.Equal("FT 9", l.List[0].Descricao);
             Assert.Equal("CR " + Sige3AppBase.Now.Year + "/1", l.List[1].Descricao);
             Assert.Equal(Sige3AppBase.Entidades[0].ID, Sige3AppBase.Database.EntidadeActual.ID);
+
+            Sige3AppBase.MudarEntidade(Sige3AppBase.Entidades[1]);
+            new WebMovimentoList().SelectByUtilizadorIDContaID(ana.ID, conta.ID + 9);
+            Assert.Equal("Externato", Sige3AppBase.Database.EntidadeActual.Nome);
             File.Delete(outro);
         }
 

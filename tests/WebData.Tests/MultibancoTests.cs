@@ -130,6 +130,9 @@ namespace WebData.Tests
                 Assert.Equal(QuabeLor.Strings.MioResources.MovimentoCancelado, w.GetEstado(1).Message);
                 Db.ExecuteNonQuery("UPDATE DocumentoAPI SET Estado = '123' WHERE ID = 1");
                 Assert.Equal(QuabeLor.Strings.MioResources.OperacaoFinanceiraNaoEncontrada, w.GetEstado(1).Message);
+                Db.ExecuteNonQuery("UPDATE DocumentoAPI SET Estado = '000', Valor = 0 WHERE ID = 1");
+                Assert.Equal(QuabeLor.Strings.MioResources.MBWay_Ocorreu_erro_transacao, w.GetEstado(1).Message);
+                Db.ExecuteNonQuery("UPDATE DocumentoAPI SET Estado = '123' WHERE ID = 1");
 
                 Assert.Equal(2L, new Multibancos.WebCGDMBWay().Carregar(8, Ana.ID, "912345678", QuabeLor.Business.APIPagamentoTipos.MBWay).Dados);
 

@@ -39,7 +39,7 @@ namespace WebData.Multibancos
 
 
                 var json = JsonConvert.SerializeObject(requestObj);
-                var jsonconv = Encoding.ASCII.GetBytes(json);
+                var jsonconv = Encoding.UTF8.GetBytes(json);
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/json;";
 
@@ -47,8 +47,9 @@ namespace WebData.Multibancos
                 {
                     requestStream.Write(jsonconv, 0, jsonconv.Length);
                 }
-                var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                respose = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                using (var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (var reader = new StreamReader(httpResponse.GetResponseStream()))
+                    respose = reader.ReadToEnd();
 
             }
             catch (Exception ex)
