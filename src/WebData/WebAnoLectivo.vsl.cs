@@ -51,6 +51,7 @@ namespace WebData
         public override object GetPage(int PageNumber)
         {
             WebAnoLectivoList wl = new WebAnoLectivoList();
+            wl.NumerodePaginas = NumerodePaginas;
             wl.AddRange(GetPage(this, PageNumber));
             return wl;
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using WebData.Bases;
 using System.Reflection;
 using System.Xml.Serialization;
@@ -36,7 +37,7 @@ namespace WebData
 
         public WebMethodInfo MethodHelp(string MethodName)
         {
-            var mi = this.GetType().GetMethod(MethodName);
+            var mi = this.GetType().GetMethods().FirstOrDefault(m => m.Name == MethodName);
             return new WebMethodInfo(){Info = mi};
         }
 

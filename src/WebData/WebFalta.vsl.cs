@@ -58,6 +58,7 @@ namespace WebData
         public override object GetPage(int PageNumber)
         {
             WebFaltaList wl = new WebFaltaList();
+            wl.NumerodePaginas = NumerodePaginas;
             wl.AddRange(GetPage(this, PageNumber));
             return wl;
         }

@@ -105,6 +105,7 @@ namespace WebData
         public override object GetPage(int PageNumber)
         {
             WebMensagemDestinatarioList lista = new WebMensagemDestinatarioList();
+            lista.NumerodePaginas = NumerodePaginas;
             lista.AddRange(GetPage(this, PageNumber));
             return lista;
         }

@@ -26,6 +26,7 @@ namespace WebData
         /// </summary>
         public void Init(MethodInfo value)
         {
+            _Info = value;
             _Name = value.Name;
             _Parameters = GetParList(value);
             _ReturnType = value.ReturnType.Name;

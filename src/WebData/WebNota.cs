@@ -35,6 +35,7 @@ namespace WebData
         public override object GetPage(int PageNumber)
         {
             WebNotaList wl = new WebNotaList();
+            wl.NumerodePaginas = NumerodePaginas;
             wl.AddRange(GetPage(this, PageNumber));
             return wl;
         }

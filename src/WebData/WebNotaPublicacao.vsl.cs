@@ -12,11 +12,12 @@ namespace WebData
         public override object GetPage(int PageNumber)
         {
             WebNotaPublicacaoList wl = new WebNotaPublicacaoList();
+            wl.NumerodePaginas = NumerodePaginas;
             wl.AddRange(GetPage(this, PageNumber));
             return wl;
         }
 
-        public virtual void SelectAll()
+        public override void SelectAll()
         {
             NotasPublicacaoList listr = new NotasPublicacaoList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
             listr.SelectAll();

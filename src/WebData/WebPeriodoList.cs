@@ -15,11 +15,12 @@ namespace WebData {
     /// </summary>
     public override object GetPage(int PageNumber) {
       WebPeriodoList ret = new WebPeriodoList();
+      ret.NumerodePaginas = NumerodePaginas;
       ret.AddRange(GetPage(this, PageNumber));
       return ret;
     }
 
-    public virtual void SelectAll() {
+    public override void SelectAll() {
       QuabeLor.Business.NotasFaltas.NotasPeriodoList list = new QuabeLor.Business.NotasFaltas.NotasPeriodoList(Sige3AppBase.Database);
       list.SelectAll();
       this.Fill(list);

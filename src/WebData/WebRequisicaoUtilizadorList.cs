@@ -34,7 +34,7 @@ namespace WebData
         {
             RequisicaoUtilizador ru = RequisicaoUtilizador.GetByID(ID);
             RequisicaoUtilizadorList db = new RequisicaoUtilizadorList(Sige3AppBase.Database);
-            db.Add(ru);
+            if (ru != null) db.Add(ru);
             Fill(db);
         }
     }

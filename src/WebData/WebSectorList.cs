@@ -18,8 +18,9 @@ namespace WebData
         public override object GetPage(int PageNumber) 
         { 
             WebSectorList d = new WebSectorList(); 
-            // Builds a separate list holding only the requested page, so the caller gets a new
-            // WebSectorList and this full list stays unchanged.
+            d.NumerodePaginas = NumerodePaginas;
+            // Builds a separate list holding only the requested page and the full list's page
+            // count, so the caller gets a new WebSectorList and this full list stays unchanged.
             d.AddRange(WebListBase<WebSector>.GetPage(this, PageNumber)); 
             return d; 
         } 

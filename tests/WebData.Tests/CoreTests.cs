@@ -70,6 +70,7 @@ namespace WebData.Tests
             Assert.Equal(2, lista.NumerodePaginas);
             Assert.Equal(15, ((WebSectorList)lista.GetPage(0)).List.Count);
             Assert.Equal(2, ((WebSectorList)lista.GetPage(1)).List.Count);
+            Assert.Equal(2, ((WebSectorList)lista.GetPage(1)).NumerodePaginas);
             Assert.Throws<System.Exception>(() => lista.GetPage(2));
 
             lista.Sort("Nome", "desc");
@@ -94,8 +95,14 @@ namespace WebData.Tests
                 new WebTakeawayPosto { ID = 2, Nome = "Bar" },
                 new WebTakeawayPosto { ID = 1, Nome = "Cantina" }
             });
+            int avisos = 0;
+            lista.ListChanged += (s, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.Reset) avisos++; };
             lista.Sort("ID", System.ComponentModel.ListSortDirection.Ascending);
+            Assert.Equal(1, avisos);
             lista.Save(ficheiro);
+            lista[0].ID = 3;
+            lista.Sort();
+            Assert.Equal("Bar", lista[0].Nome);
 
             SortableBindingList<WebTakeawayPosto> lida = new SortableBindingList<WebTakeawayPosto>(new List<WebTakeawayPosto>());
             lida.Load(ficheiro);

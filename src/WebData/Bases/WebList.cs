@@ -42,7 +42,7 @@ namespace WebData
 
         public WebMethodInfo MethodHelp(string MethodName)
         {
-            var mi = this.GetType().GetMethod(MethodName);
+            var mi = this.GetType().GetMethods().FirstOrDefault(m => m.Name == MethodName);
             return WebMethodInfo.Get(mi);
         }
 
@@ -137,7 +137,7 @@ namespace WebData
 
 		public static List<T> GetPage(WebListBase<T> list, int PageNumber)
 		{
-			if(PageNumber * _LinesPerPage > list._List.Count)
+			if(PageNumber > 0 && PageNumber * _LinesPerPage >= list._List.Count)
 				throw new Exception("Numero de Pagina Inválido");
 			int start = PageNumber * _LinesPerPage;
 			int end = start + _LinesPerPage;
@@ -201,7 +201,7 @@ namespace WebData
 
     public class WebPortaList : WebListBase<WebPorta>
     {
-        public void SelectAll()
+        public override void SelectAll()
         {
             AcessoPontoList lst = new AcessoPontoList(QuabeLor.Sige3.Business.Sige3AppBase.Database);
             lst.SelectAll();

@@ -22,10 +22,8 @@ namespace QuabeLor.Forms.Data
     /// <summary>
     /// Original, sorted list of items
     /// This list is used to reset the original view
-    /// Make sure this is static list and just one instance
-    /// is shared for each type
     /// </summary>
-    static List<T> originalList = new List<T>();
+    List<T> originalList = new List<T>();
 
     IList<T> actualList = null;
     SortableBindingList<T> actualSortableBindingList;
@@ -58,9 +56,7 @@ namespace QuabeLor.Forms.Data
     }
 
     /// <summary>
-    /// originalList is static, so it is shared by every list with the same T. It is replaced only
-    /// when it is empty or when the first incoming item has a different runtime type; otherwise the
-    /// earlier contents are kept.
+    /// Each list keeps its own originalList: the items it was created with.
     /// </summary>
     private void InitOriginalList(IList<T> list)
     {
@@ -92,12 +88,12 @@ namespace QuabeLor.Forms.Data
       //If not, grid updates and links aren't removed
       for (int i = 0; i < count; i++)
       {
-        actualList.RemoveAt(0);
+        RemoveAt(0);
       }
 
       //Now add items back from original List
       for (int i = 0; i < originalList.Count; i++)
-        actualList.Add(originalList[i]);
+        Add(originalList[i]);
       actualSortableBindingList = new SortableBindingList<T>(originalList);
     }
 
@@ -145,6 +141,7 @@ namespace QuabeLor.Forms.Data
       if (items != null)
       {
         ds = direction;
+        _lastProperty = property;
 
         if (ds == ListSortDirection.Ascending)
           ASCFIX = "ASC";
@@ -161,8 +158,9 @@ namespace QuabeLor.Forms.Data
           // order unchanged, but the list is still marked as sorted. The comparer receives a text
           // such as "Name DESC".
           dc = new DynamicComparer<T>(String.Format("{0} {1}", property.Name, ASCFIX), actualItemType);
-          // Sorting the inner list directly raises no ListChanged event here.
+          // The inner list is sorted directly, so one Reset tells bound grids the new order.
           items.Sort(dc);
+          OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         _isSorted = true;
