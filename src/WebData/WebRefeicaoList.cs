@@ -489,9 +489,10 @@ namespace WebData
             }
             catch (Exception e)
             {
-                // Exceptions are logged and swallowed, so callers cannot tell a failure from an
-                // empty result.
+                // Exceptions are logged and reported in ErrorMessage, with Valid false.
                 MioApplicationBase.Log(e.ToString());
+                ErrorMessage = e.Message;
+                Valid = false;
             }
         }
 
@@ -807,6 +808,7 @@ namespace WebData
 
             while (i < Quantidade)
             {
+                res = null;
                 foreach (Refeicao refs
                          in rl)
                 {

@@ -123,6 +123,12 @@ namespace WebData.Tests
             global::Refeicao item = RefeicaoController.GetByUtilizador(Ana.ID, Hoje, Hoje.AddDays(5), Norte.ID, Almoco.ID).Single();
             Assert.Equal("Por Marcar", item.Estado);
             Assert.Equal(RefeicaoEstados.Disponivel, item.EstadoEnum);
+
+            RefeicaoAgenda almocoDasDoze = Agenda(4);
+            almocoDasDoze.Data = Hoje.AddDays(4).AddHours(12);
+            almocoDasDoze.Update();
+            Assert.Equal("Ok", RefeicaoController.Marca(Ana.ID, almocoDasDoze.ID, almocoDasDoze.Data, Norte.ID, 0, 1));
+            Assert.True(RefeicaoController.GetByUtilizador(Ana.ID, Hoje.AddDays(4), Hoje.AddDays(5), Norte.ID, Almoco.ID).Single().PodeCancelar);
         }
 
         [Fact]

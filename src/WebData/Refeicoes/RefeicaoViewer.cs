@@ -342,7 +342,7 @@ namespace WebData.Refeicoes
 
                 if (_ar == null || _ementas == null || _ementas.Count == 0)
                 {
-                    _AlergenicoSopa = "";
+                    _AlergenicoSobremesa = "";
                     return "";
                 }
 
@@ -415,9 +415,8 @@ namespace WebData.Refeicoes
             else
                 rl = _ut.Refeicoes.GetRefeicoesParaConsumo(_ar.Refeitorio, _ar.Periodo, DataHora);
 
-            // Keeps only bookings whose date equals DataHora exactly, so a time part on DataHora
-            // removes every entry.
-            rl.RemoveAll(p => p.Data.Date != DataHora);
+            // Keeps only bookings on DataHora's day, whatever its time of day.
+            rl.RemoveAll(p => p.Data.Date != DataHora.Date);
 
             _PodeVender = rl.Count > 0;
 
@@ -449,9 +448,9 @@ namespace WebData.Refeicoes
             {
                 if (_Preco != null) return _Preco.Value;
 
-                // A schedule with no period, a missing user or a missing canteen gives 0; this
-                // value is not cached.
-                if (_ar.refPeriodo == 0) return 0;
+                // A missing schedule, one with no period, a missing user or a missing canteen gives
+                // 0; this value is not cached.
+                if (_ar == null || _ar.refPeriodo == 0) return 0;
 
                 if (_ut == null) return 0;
 
