@@ -47,7 +47,7 @@ namespace WebData
         public void SelectByUtilizadorID(long UtilizadorID)
         {
             FaltasUtilizadorList listr = new FaltasUtilizadorList(Sige3AppBase.Database);
-            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID) as QuabeLor.Business.Utilizadores.Utilizador;
+            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
             if (utilizador == null)
                 return;
             listr.SelectByUtilizadorID(UtilizadorID);

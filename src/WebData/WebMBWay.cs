@@ -91,7 +91,7 @@ namespace WebData
         public WebResult Carregar(decimal value, long utilizadorID, string telemovel)
         {
             long vReturn = 1;
-            QuabeLor.Business.Utilizadores.Utilizador pUtilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(utilizadorID) as QuabeLor.Business.Utilizadores.Utilizador;
+            QuabeLor.Business.Utilizadores.Utilizador pUtilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(utilizadorID);
             if (pUtilizador == null)
                 return WebResult.Error(QuabeLor.Strings.MioResources.Utilizador_nao_existe);
             if (QuabeLor.Business.Licences.Licenca.SYSID == "OBRONIA")
@@ -158,14 +158,14 @@ namespace WebData
                 }
                 else if (documento.Estado =="003" || documento.Estado == "000")
                 {
-                    QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(documento.refUtilizador) as QuabeLor.Business.Utilizadores.Utilizador;
+                    QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(documento.refUtilizador);
                     if (utilizador == null)
                         return WebResult.Error(QuabeLor.Strings.MioResources.Utilizador_nao_existe);
 
                     // SE a caixa está fechada abrir
                     if (!QuabeLor.Business.MioApplication.SIGE.Params.Caixa.IsInCaixaAberta())
                     {
-                        FechoCaixa.ExecutaAbertura(true, QuabeLor.Business.MioApplication.SIGE.Params.Caixa, QuabeLor.Sige3.Business.Sige3AppBase.Now, (Operador)null, 0);
+                        FechoCaixa.ExecutaAbertura(true, QuabeLor.Business.MioApplication.SIGE.Params.Caixa, QuabeLor.Sige3.Business.Sige3AppBase.Now, null, 0);
                     }
                     QuabeLor.Business.Documentos.Documento doc = utilizador.Carregamento(true, (decimal)documento.Valor / 100);
                     if (doc != null)

@@ -129,14 +129,14 @@ namespace WebData
                 case 1:
                     Result resut = PlataformaCarregamento.CarregarUtilizadorNow(listr[0], valor);
                     if (resut.Ok)
-                        return WebDSResult.NewOk((object)(((PedidoReferenciaResponse)resut.Dados).Entidade + "," + ((PedidoReferenciaResponse)resut.Dados).Referencia));
+                        return WebDSResult.NewOk(((PedidoReferenciaResponse)resut.Dados).Entidade + "," + ((PedidoReferenciaResponse)resut.Dados).Referencia);
                     else
                         return WebDSResult.Error(resut.Message);
 
                 case 4:
                     Result resutc  = PlataformaCarregamento.CarregarUtilizador(listr[0], valor,"");
                     if (resutc.Ok)
-                        return WebDSResult.NewOk((object)((CarregamentoPagamentoResponse)resutc.Dados).Url);
+                        return WebDSResult.NewOk(((CarregamentoPagamentoResponse)resutc.Dados).Url);
                     else
                         return WebDSResult.Error(resutc.Message);
                 case 5:

@@ -12,7 +12,7 @@ namespace WebData
         public void SelectByUtilizadorID(long UtilizadorID)
         {
             NotasUtilizadorList listr = new NotasUtilizadorList(Sige3AppBase.Database);
-            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID) as QuabeLor.Business.Utilizadores.Utilizador;
+            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
             if (utilizador == null)
                 return;
             listr.SelectByUtilizador(UtilizadorID);
@@ -24,7 +24,7 @@ namespace WebData
         public void SelectByUtilizadorAnoLectivo(long UtilizadorID, int Ano)
         {
             NotasUtilizadorList listr = new NotasUtilizadorList(Sige3AppBase.Database);
-            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID) as QuabeLor.Business.Utilizadores.Utilizador;
+            QuabeLor.Business.Utilizadores.Utilizador utilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(Sige3AppBase.Database, UtilizadorID);
             if (utilizador == null)
                 return;
             listr.SelectByUtilizadorAnoLectivo(UtilizadorID, Ano);

@@ -17,8 +17,7 @@ namespace WebData {
     new public QuabeLor.Business.NotasFaltas.NotasPeriodo Internal{ get { return (QuabeLor.Business.NotasFaltas.NotasPeriodo)base.Internal; }set {base.Internal = value; } }
 
     public string Nome {
-      // Nome is read through the tblNotasPeriodo type rather than through NotasPeriodo.
-      get { return ((tblNotasPeriodo)Internal).Nome; }
+      get { return Internal.Nome; }
       set {  }
     }
 

@@ -470,9 +470,8 @@ namespace WebData
                 {
                     if (_MenuAgenda == null)
                     {
-                        // Lazy lookup from the meal's agenda; the cast assumes Internal.Agenda is
-                        // a corAgendaRefeicao and throws InvalidCastException otherwise.
-                        _MenuAgenda = MenuAgenda.GetByRefeicaoAgenda(((corAgendaRefeicao)Internal.Agenda).AgendaID);                    
+                        // Lazy lookup from the meal's agenda.
+                        _MenuAgenda = MenuAgenda.GetByRefeicaoAgenda(Internal.Agenda.AgendaID);                    
 
                     }
 

@@ -122,7 +122,7 @@ namespace WebData
                     // this blank meal.
                     refeicao = new Refeicao(Sige3AppBase.Database);
                     foreach (Refeicao refs
-                             in u.Refeicoes.GetRefeicoes() as RefeicaoList)
+                             in u.Refeicoes.GetRefeicoes())
                     {
                         // A booking qualifies only if it still has balance and matches the
                         // canteen, product, period and day of the old agenda. Its canteen must
@@ -822,7 +822,7 @@ namespace WebData
                 
                 // Returned as soon as no candidate with balance is left. Any cancellations already
                 // made in this call remain.
-                if ((object)res == null)
+                if (res == null)
                 {
                     return RefeicaoAnulacaoResult.MarcacoesInsuficientes().ErrorMsg;
                 }

@@ -33,7 +33,7 @@ namespace WebData
         {
             get
             {
-                if (((WebBase)this).Internal == null) base.Internal = new Utilizador(Sige3AppBase.Database);
+                if (base.Internal == null) base.Internal = new Utilizador(Sige3AppBase.Database);
                 return (Utilizador)base.Internal;
             }
             set { base.Internal = value; }

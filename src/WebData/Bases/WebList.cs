@@ -98,7 +98,7 @@ namespace WebData
 				get 
 				{ 
 					if (_NumerodePaginas == 0)
-						return (int)Math.Ceiling((double)_List.Count / (double)_LinesPerPage);
+						return (int)Math.Ceiling((double)_List.Count / _LinesPerPage);
 					else 
 						return _NumerodePaginas;
 				} 

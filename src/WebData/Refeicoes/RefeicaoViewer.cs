@@ -389,7 +389,7 @@ namespace WebData.Refeicoes
 
             QuabeLor.Sige3.Utilizadores.Utilizador_Refeicoes SDOutl = _ut.GetRefeicoes();
 
-            RefeicaoAnulacaoResult a = SDOutl.CanCancel((QuabeLor.Business.Refeicoes.ItblRefeicaoRegra)_ar.RefeicaoRegra, this.DataHora, true, true);
+            RefeicaoAnulacaoResult a = SDOutl.CanCancel(_ar.RefeicaoRegra, this.DataHora, true, true);
 
             _CanCancelar = a;
             return _CanCancelar;
@@ -474,13 +474,13 @@ namespace WebData.Refeicoes
                     {
                         Refeicao r = rl[0];
 
-                        if ((r.GetMarcacao().DocumentoLinha.Documento as QuabeLor.Business.Documentos.Documento).Conta != null)
-                            _Conta = (r.GetMarcacao().DocumentoLinha.Documento as QuabeLor.Business.Documentos.Documento).Conta.TipoAsStr;
+                        if (r.GetMarcacao().DocumentoLinha.Documento.Conta != null)
+                            _Conta = r.GetMarcacao().DocumentoLinha.Documento.Conta.TipoAsStr;
                         _Quantidade = rl.Count;
                         // Unit price paid is the line total with VAT divided by the line quantity,
                         // e.g. 9.00 for 3 units gives 3.00; Quantidade becomes the number of
                         // bookings found.
-                        return (r.GetMarcacao().DocumentoLinha as QuabeLor.Business.Documentos.DocumentoLinha).TotalComIva / (int)(r.GetMarcacao().DocumentoLinha as QuabeLor.Business.Documentos.DocumentoLinha).Quant;
+                        return r.GetMarcacao().DocumentoLinha.TotalComIva / (int)r.GetMarcacao().DocumentoLinha.Quant;
                     }
                 }
 

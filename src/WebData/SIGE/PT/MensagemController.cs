@@ -106,8 +106,8 @@ namespace WebData.SIGE.PT
             Init(pcc, wt);
             
             wt.Conteudo = pcc.Text;
-            wt.MensagemAnterior = (long)Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorOrigem(pcc.ID, pcc.refRemetente);
-            wt.MensagemSeguinte = (long)Sige3AppBase.Database.PropertiesProvider.GetIDProximaOrigem(pcc.ID, pcc.refRemetente);
+            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorOrigem(pcc.ID, pcc.refRemetente);
+            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaOrigem(pcc.ID, pcc.refRemetente);
             wt.IDRemetente = pcc.refRemetente;
 
             return wt;
@@ -120,8 +120,8 @@ namespace WebData.SIGE.PT
 
             Init(pcc, wt);
             wt.Conteudo = pcc.Origem.Text;
-            wt.MensagemAnterior = (long)Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorDestino(pcc.ID, pcc.refDestinatario);
-            wt.MensagemSeguinte = (long)Sige3AppBase.Database.PropertiesProvider.GetIDProximaDestino(pcc.ID, pcc.refDestinatario);
+            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorDestino(pcc.ID, pcc.refDestinatario);
+            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaDestino(pcc.ID, pcc.refDestinatario);
             wt.IDRemetente = pcc.Origem.refRemetente;
 
             return wt;

@@ -24,7 +24,7 @@ namespace WebData.SIGE.PT
             mlist.SelectByPlano(t.Conta);
             mlist.SortById();
 
-            for (int i = (int)(mlist.Count - 1); i >= 0; i--)
+            for (int i = mlist.Count - 1; i >= 0; i--)
             {
                 lista.Add(Convert(mlist[i]));
             }
@@ -50,7 +50,7 @@ namespace WebData.SIGE.PT
             mlist.CalcularSaldos();
 
 
-            for (int i = (int)(mlist.Count - 1); i >= 0; i--)
+            for (int i = mlist.Count - 1; i >= 0; i--)
             {
                 lista.Add(Convert(mlist[i]));
             }

@@ -162,7 +162,7 @@ namespace WebData.SIGE.PT
             while (desmarcadas < Quantidade)
             {
                 QuabeLor.Business.Produtos.Refeicoes.Refeicao refeicao = new QuabeLor.Business.Produtos.Refeicoes.Refeicao(Sige3AppBase.Database);
-                foreach (QuabeLor.Business.Produtos.Refeicoes.Refeicao r in ut.Refeicoes.GetRefeicoes() as QuabeLor.Business.Produtos.Refeicoes.RefeicaoList)
+                foreach (QuabeLor.Business.Produtos.Refeicoes.Refeicao r in ut.Refeicoes.GetRefeicoes())
                 {
                     if (r.Saldo > 0 && RefeitorioID == r.refRefeitorio && r.refProduto == ra.refProduto && r.refPeriodo == ra.refPeriodo && MioCompare.Dates(data, r.Data) == 0 && VerificaRefeitorios(r.refRefeitorio, ra))
                     {
