@@ -106,10 +106,8 @@ namespace WebData
             if ((GrupoActivo != null) && (GrupoActivo.ID!=0))
             {
                 Internal.DataEnvio = Sige3AppBase.Now;
-                long mid =Internal.Insert();
-                 bool ok=GrupoActivo.Enviar(Internal);
-
-                return ok;
+                Internal.Insert();
+                return GrupoActivo.Enviar(Internal);
             }
             else
             {

@@ -90,7 +90,6 @@ namespace WebData
 
         public WebResult Carregar(decimal value, long utilizadorID, string telemovel)
         {
-            long vReturn = 1;
             QuabeLor.Business.Utilizadores.Utilizador pUtilizador = QuabeLor.Business.Utilizadores.Utilizador.GetByID(utilizadorID);
             if (pUtilizador == null)
                 return WebResult.Error(QuabeLor.Strings.MioResources.Utilizador_nao_existe);
@@ -122,8 +121,7 @@ namespace WebData
                 Result<long> retval = JsonConvert.DeserializeObject<Result<long>>(sRes);
                 if (retval.Ok)
                 {
-                    vReturn = retval.Value;
-                    return WebResult.NewOk(vReturn);
+                    return WebResult.NewOk(retval.Value);
                 }
                 else
                 {
@@ -197,7 +195,7 @@ namespace WebData
                 using (WebResponse resp = req.GetResponse())
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream()))
                 {
-                    string ss = sr.ReadToEnd();
+                    sr.ReadToEnd();
                     return WebResult.NewOk();
                 }
             }

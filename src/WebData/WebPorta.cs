@@ -20,8 +20,7 @@ namespace WebData
         {
             WSAcessoPonto porta = WSAcessoPonto.GetByID(pontoid);
             if(porta == null) return false;
-            bool result = porta.OpenDoor("");
-            return result;
+            return porta.OpenDoor("");
         }
     }
 }

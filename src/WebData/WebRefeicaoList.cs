@@ -693,8 +693,7 @@ namespace WebData
             // Lowest priority found so far. Starting at 1000 means accounts with a priority of
             // 1000 or more are never chosen.
             int jj = 1000;
-            UtilizadorConta ucx = new UtilizadorConta(Sige3AppBase.Database);
-            ucx = ut.Conta;
+            UtilizadorConta ucx = ut.Conta;
             // With a single account, the main account is always charged.
             if (ut.ContaList.Count > 1)
             {

@@ -74,8 +74,7 @@ namespace WebData
             ListT js = new ListT();
             js.AddRange(GetPage(this, PageNumber));
             js.NumerodePaginas = this.NumerodePaginas;
-            object o = js;
-            return o;
+            return js;
         }
 
         #region IWebObject interface

@@ -389,9 +389,7 @@ namespace WebData.Refeicoes
 
             QuabeLor.Sige3.Utilizadores.Utilizador_Refeicoes SDOutl = _ut.GetRefeicoes();
 
-            RefeicaoAnulacaoResult a = SDOutl.CanCancel(_ar.RefeicaoRegra, this.DataHora, true, true);
-
-            _CanCancelar = a;
+            _CanCancelar = SDOutl.CanCancel(_ar.RefeicaoRegra, this.DataHora, true, true);
             return _CanCancelar;
         }
 
@@ -404,8 +402,6 @@ namespace WebData.Refeicoes
         public bool PodeAnular()
         {
             if (_PodeVender != null) return _PodeVender.Value;
-
-            RefeicaoRegra rr = RefeicaoRegra.GetByID(QuabeLor.Sige3.Business.Sige3AppBase.Database, this.RegraID);
 
             RefeicaoList rl = null;
 
@@ -525,13 +521,10 @@ namespace WebData.Refeicoes
                 // win, and each winner lowers the bar further.
                 int prioridade = 1000;
 
-                UtilizadorConta VendeContaPrioritaria = new QuabeLor.Business.Utilizadores.Contas.UtilizadorConta(QuabeLor.Sige3.Business.Sige3AppBase.Database);
-
                 // Starting price uses the user's main account; priority accounts below may replace
                 // it.
                 _Preco =
                 pr.GetPrecoRefeicao(_ut.Conta, ppc, ppc2).PrecoComMulta;
-                UtilizadorConta conta_preco = _ut.Conta;
 
                 _Quantidade = 1;
 
@@ -551,7 +544,6 @@ namespace WebData.Refeicoes
                             _Preco = pr.GetPrecoRefeicao(wconta, ppc, ppc2).PrecoComMulta;
                             prioridade = wconta.ContaPrioridade();
 
-                            conta_preco = wconta;
                             _Conta = wconta.TipoAsStr;
 
                             // Quantidade is how many units the balance covers, e.g. balance 10.00

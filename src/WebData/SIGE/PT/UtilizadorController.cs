@@ -29,9 +29,7 @@ namespace WebData.SIGE.PT
             // The image is stored as a bitmap and is always sent as base64-encoded JPEG.
             ut.ImagemBmp.Save(ms, ImageFormat.Jpeg);
 
-            byte[] bmpBlob = ms.ToArray();
-
-            return Convert.ToBase64String(bmpBlob);
+            return Convert.ToBase64String(ms.ToArray());
         }
 
         public static string GetNome(long UtilizadorID)
