@@ -40,8 +40,7 @@ namespace WebData
     }
     public bool Valido
     {
-      // An access counts as valid only when ValidacaoAcesso is 0.
-      get { return Internal.ValidacaoAcesso == 0; }
+      get { return Internal.ValidacaoAcesso == (int)QuabeLor.Types.Enums2.AccessValidation.Validate; }
       set { }
     }
   }

@@ -134,13 +134,13 @@ namespace WebData
                     return false;
                 switch (Tipo)
                 {
-                    case 1:
+                    case (int)MensagemTipos.Informativa:
                         return item.RegraEnvio.Informativa;
-                    case 2:
+                    case (int)MensagemTipos.Mensagem:
                         return item.RegraEnvio.Mensagem;
-                    case 3:
+                    case (int)MensagemTipos.Pergunta:
                         return item.RegraEnvio.Pergunta;
-                    case 4:
+                    case (int)MensagemTipos.Comunicado:
                         return item.RegraEnvio.Comunicado;
                     default:
                         return false;
