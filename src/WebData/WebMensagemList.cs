@@ -19,10 +19,10 @@ namespace WebData
 
         public void SelectByRemetenteID(long DestinatarioID)
         {
-            Utilizador DestinatarioEscola = Utilizador.GetByID(Sige3AppBase.Database, DestinatarioID);
-            if (DestinatarioEscola == null)
+            Utilizador Remetente = Utilizador.GetByID(Sige3AppBase.Database, DestinatarioID);
+            if (Remetente == null)
                 return;
-            Fill(GetMensagens(DestinatarioEscola.GetMensagensEnviadas()));
+            Fill(GetMensagens(Remetente.GetMensagensEnviadas()));
         }
 
         public override object GetPage(int PageNumber)

@@ -440,9 +440,9 @@ namespace WebData
 
                     // Holidays are matched by calendar date only. Days without one get the text
                     // "false", as in GetFeriado.
-                    Feriado fff = fl2.Find(p => p.Data.Date == r.DataHora.Date);
-                    if (fff != null)
-                        r.Feriado = fff.Nome;
+                    Feriado feriado = fl2.Find(p => p.Data.Date == r.DataHora.Date);
+                    if (feriado != null)
+                        r.Feriado = feriado.Nome;
                     else
                         r.Feriado = "false";
 
@@ -692,7 +692,7 @@ namespace WebData
             PrecoRefeicao prp = produtoRefeicao.GetPrecoRefeicao(ut.Conta, precoRefeicao, precoRefeicaoEmergencia);
             // Lowest priority found so far. Starting at 1000 means accounts with a priority of
             // 1000 or more are never chosen.
-            int jj = 1000;
+            int prioridade = 1000;
             UtilizadorConta ucx = ut.Conta;
             // With a single account, the main account is always charged.
             if (ut.ContaList.Count > 1)
@@ -707,12 +707,12 @@ namespace WebData
                     {
                         if (ra.Produto.GetPlanoAtivo(uc.Tipo))
                         {
-                            if (uc.ContaPrioridade() < jj)
+                            if (uc.ContaPrioridade() < prioridade)
                             {
                                 if (produtoRefeicao.GetPrecoRefeicao(uc, precoRefeicao, precoRefeicaoEmergencia).Total <= uc.SaldoInv)
                                 {
                                     prp = produtoRefeicao.GetPrecoRefeicao(uc, precoRefeicao, precoRefeicaoEmergencia);
-                                    jj = uc.ContaPrioridade();
+                                    prioridade = uc.ContaPrioridade();
                                     ucx = uc;
                                 }
                             }

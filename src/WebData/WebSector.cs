@@ -10,9 +10,9 @@ namespace WebData
         public WebSector()
         { }
 
-        public WebSector(SectorEquitrac ano)
+        public WebSector(SectorEquitrac sector)
         {
-            Internal = ano;
+            Internal = sector;
         }
 
         [XmlIgnore]

@@ -387,13 +387,13 @@ namespace WebData.Refeicoes
         {
             if (_CanCancelar != null) return _CanCancelar;
 
-            QuabeLor.Sige3.Utilizadores.Utilizador_Refeicoes SDOutl = _ut.GetRefeicoes();
+            QuabeLor.Sige3.Utilizadores.Utilizador_Refeicoes refeicoesUtilizador = _ut.GetRefeicoes();
 
-            _CanCancelar = SDOutl.CanCancel(_ar.RefeicaoRegra, this.DataHora, true, true);
+            _CanCancelar = refeicoesUtilizador.CanCancel(_ar.RefeicaoRegra, this.DataHora, true, true);
             return _CanCancelar;
         }
 
-        private bool? _PodeVender = null;
+        private bool? _PodeAnular = null;
 
         /// <summary>
         /// True when the user has bookings for this period on this meal's date; the result is
@@ -401,7 +401,7 @@ namespace WebData.Refeicoes
         /// </summary>
         public bool PodeAnular()
         {
-            if (_PodeVender != null) return _PodeVender.Value;
+            if (_PodeAnular != null) return _PodeAnular.Value;
 
             RefeicaoList rl = null;
 
@@ -414,9 +414,9 @@ namespace WebData.Refeicoes
             // Keeps only bookings on DataHora's day, whatever its time of day.
             rl.RemoveAll(p => p.Data.Date != DataHora.Date);
 
-            _PodeVender = rl.Count > 0;
+            _PodeAnular = rl.Count > 0;
 
-            return _PodeVender.Value;
+            return _PodeAnular.Value;
         }
 
         /// <summary>

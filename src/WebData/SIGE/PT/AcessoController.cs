@@ -19,17 +19,17 @@ namespace WebData.SIGE.PT
 
         public static Sige.pt.Business.DataObjects.Acesso Convert(UtilizadorAcesso ua)
         {
-            var aceesso = new Sige.pt.Business.DataObjects.Acesso();
+            var acesso = new Sige.pt.Business.DataObjects.Acesso();
 
-            aceesso.Data = ua.Data;
-            aceesso.PontoAcesso = ua.PontoAcessoNome;
-            aceesso.ID = ua.ID;
-            aceesso.Local = ua.LocalNome;
-            aceesso.Sentido = ua.InOut;
-            aceesso.Resultado = ua.Motivo;
-            aceesso.Autorizado = ua.TipoAcesso == QuabeLor.Types.Enums2.AccessValidation.Validate;
+            acesso.Data = ua.Data;
+            acesso.PontoAcesso = ua.PontoAcessoNome;
+            acesso.ID = ua.ID;
+            acesso.Local = ua.LocalNome;
+            acesso.Sentido = ua.InOut;
+            acesso.Resultado = ua.Motivo;
+            acesso.Autorizado = ua.TipoAcesso == QuabeLor.Types.Enums2.AccessValidation.Validate;
 
-            return aceesso;
+            return acesso;
         }
     }
 }

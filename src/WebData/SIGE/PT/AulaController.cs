@@ -34,20 +34,20 @@ namespace WebData.SIGE.PT
             return horario.ConvertAll(Convert);
         }
 
-        public static Sige.pt.Business.DataObjects.Aula Convert(Horario ua)
+        public static Sige.pt.Business.DataObjects.Aula Convert(Horario horario)
         {
-            var aceesso = new Sige.pt.Business.DataObjects.Aula();
-            aceesso.Dia = ua.DiaDaSemana;
-            aceesso.ID = ua.ID;
-            aceesso.Disciplina = ua.DisciplinaNome;
-            aceesso.HoraInicio = ua.Inicio.ToShortTimeString();
-            aceesso.HoraFim = ua.Fim.ToShortTimeString();
-            aceesso.Sala = string.Join(",", ua.Salas.ConvertAll(p => p.SalaNome).ToArray());
-            aceesso.CorBack = (ua.DisciplinaBackColor.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6, '0');
-            aceesso.CorTexto = (ua.DisciplinaTextColor.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6, '0');
-            aceesso.Sigla = ua.DisciplinaSigla;
+            var aula = new Sige.pt.Business.DataObjects.Aula();
+            aula.Dia = horario.DiaDaSemana;
+            aula.ID = horario.ID;
+            aula.Disciplina = horario.DisciplinaNome;
+            aula.HoraInicio = horario.Inicio.ToShortTimeString();
+            aula.HoraFim = horario.Fim.ToShortTimeString();
+            aula.Sala = string.Join(",", horario.Salas.ConvertAll(p => p.SalaNome).ToArray());
+            aula.CorBack = (horario.DisciplinaBackColor.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6, '0');
+            aula.CorTexto = (horario.DisciplinaTextColor.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6, '0');
+            aula.Sigla = horario.DisciplinaSigla;
 
-            return aceesso;
+            return aula;
         }
     }
 }

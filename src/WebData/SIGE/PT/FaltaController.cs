@@ -79,16 +79,16 @@ namespace WebData.SIGE.PT
             return faltas;
         }
 
-		public static Falta Convert(NotasUtilizador ua)
+		public static Falta Convert(NotasUtilizador nota)
 		{
-            var aceesso = new Falta();
-            aceesso.ID = ua.ID;
-            aceesso.Disciplina = ua.DisciplinaNome;
-            aceesso.FaltasInjustificadas = ua.FaltasInjustificadas;
-            aceesso.FaltasJustificadas =  ua.FaltasJustificadas;
-            aceesso.CorBack = (ua.Disciplina.ColorBack.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6,'0');
+            var falta = new Falta();
+            falta.ID = nota.ID;
+            falta.Disciplina = nota.DisciplinaNome;
+            falta.FaltasInjustificadas = nota.FaltasInjustificadas;
+            falta.FaltasJustificadas =  nota.FaltasJustificadas;
+            falta.CorBack = (nota.Disciplina.ColorBack.ToArgb() & 0xFFFFFF).ToString("X").PadLeft(6,'0');
 
-            return aceesso;
+            return falta;
 		}
     }
 }

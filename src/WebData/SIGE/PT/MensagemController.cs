@@ -69,60 +69,60 @@ namespace WebData.SIGE.PT
             else return Result.Error(d.ErrorMsg());
         }
 
-        static void Init(MensagemDestino pcc, Mensagem wm)
+        static void Init(MensagemDestino mensagem, Mensagem wm)
         {
-            wm.ID = pcc.ID;
-            wm.Data = pcc.Origem.DataEnvio;
-            wm.Assunto = pcc.Assunto;
-            wm.Tipo = pcc.Origem.refMensagemTipo;
-            wm.Utilizadores = pcc.NomeDe;
-            wm.Lida = pcc.DataLeitura >= new DateTime(2013, 1, 1);
+            wm.ID = mensagem.ID;
+            wm.Data = mensagem.Origem.DataEnvio;
+            wm.Assunto = mensagem.Assunto;
+            wm.Tipo = mensagem.Origem.refMensagemTipo;
+            wm.Utilizadores = mensagem.NomeDe;
+            wm.Lida = mensagem.DataLeitura >= new DateTime(2013, 1, 1);
         }
-        static void Init(MensagemOrigem pcc, Mensagem wm)
+        static void Init(MensagemOrigem mensagem, Mensagem wm)
         {
-            wm.ID = pcc.ID;
-            wm.Data = pcc.DataEnvio;
-            wm.Assunto = pcc.Assunto;
-            wm.Tipo = pcc.refMensagemTipo;
-            wm.Utilizadores = pcc.NomePara;
+            wm.ID = mensagem.ID;
+            wm.Data = mensagem.DataEnvio;
+            wm.Assunto = mensagem.Assunto;
+            wm.Tipo = mensagem.refMensagemTipo;
+            wm.Utilizadores = mensagem.NomePara;
             wm.Lida = true;
         }
-        static Mensagem Convert(MensagemOrigem pcc)
+        static Mensagem Convert(MensagemOrigem mensagem)
         {
             Mensagem wt = new Mensagem();
-            Init(pcc, wt);
+            Init(mensagem, wt);
             return wt;
         }
-        static Mensagem Convert(MensagemDestino pcc)
+        static Mensagem Convert(MensagemDestino mensagem)
         {
             Mensagem wt = new Mensagem();
-            Init(pcc, wt);
+            Init(mensagem, wt);
             return wt;
         }
-        static MensagemDetalhe ConvertDetalhe(MensagemOrigem pcc)
+        static MensagemDetalhe ConvertDetalhe(MensagemOrigem mensagem)
         {
             MensagemDetalhe wt = new MensagemDetalhe();
-            if (pcc == null) return null;
-            Init(pcc, wt);
+            if (mensagem == null) return null;
+            Init(mensagem, wt);
             
-            wt.Conteudo = pcc.Text;
-            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorOrigem(pcc.ID, pcc.refRemetente);
-            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaOrigem(pcc.ID, pcc.refRemetente);
-            wt.IDRemetente = pcc.refRemetente;
+            wt.Conteudo = mensagem.Text;
+            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorOrigem(mensagem.ID, mensagem.refRemetente);
+            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaOrigem(mensagem.ID, mensagem.refRemetente);
+            wt.IDRemetente = mensagem.refRemetente;
 
             return wt;
         }
 
-        static MensagemDetalhe ConvertDetalhe(MensagemDestino pcc)
+        static MensagemDetalhe ConvertDetalhe(MensagemDestino mensagem)
         {
             MensagemDetalhe wt = new MensagemDetalhe();
-            if (pcc == null) return null;
+            if (mensagem == null) return null;
 
-            Init(pcc, wt);
-            wt.Conteudo = pcc.Origem.Text;
-            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorDestino(pcc.ID, pcc.refDestinatario);
-            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaDestino(pcc.ID, pcc.refDestinatario);
-            wt.IDRemetente = pcc.Origem.refRemetente;
+            Init(mensagem, wt);
+            wt.Conteudo = mensagem.Origem.Text;
+            wt.MensagemAnterior = Sige3AppBase.Database.PropertiesProvider.GetIDAnteriorDestino(mensagem.ID, mensagem.refDestinatario);
+            wt.MensagemSeguinte = Sige3AppBase.Database.PropertiesProvider.GetIDProximaDestino(mensagem.ID, mensagem.refDestinatario);
+            wt.IDRemetente = mensagem.Origem.refRemetente;
 
             return wt;
         }
