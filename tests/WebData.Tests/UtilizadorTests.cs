@@ -140,7 +140,7 @@ namespace WebData.Tests
         public void CardAndProfileChanges()
         {
             Utilizador u = Aluno();
-            Cartao c = CartaoDe(u, 5001, Sige3AppBase.Now.AddDays(30));
+            CartaoDe(u, 5001, Sige3AppBase.Now.AddDays(30));
             dbEscalao escalao = Add(new dbEscalao(Db) { Nome = "A" });
             WebUtilizador w = new WebUtilizador();
 

@@ -132,24 +132,16 @@ namespace QuabeLor.Business.Produtos.Refeicoes
     public class ProdutoRefeicao
     {
         private readonly DateTime _Dia;
-        private readonly ItblRefeitorioList _Refeitorios;
         private readonly ProdPeriodo _Periodo;
         private readonly Produto _Produto;
         private readonly RefeicaoRegra _Regra;
-        private readonly MenuAgenda _MenuAgenda;
-        private readonly RefeicaoAgenda _Agenda;
-        private readonly long _RefeicaoID;
 
         public ProdutoRefeicao(DateTime dia, ItblRefeitorioList refeitorios, ProdPeriodo periodo, Produto produto, RefeicaoRegra regra, MenuAgenda menuAgenda = null, RefeicaoAgenda agenda = null, long refeicaoID = 0)
         {
             _Dia = dia;
-            _Refeitorios = refeitorios;
             _Periodo = periodo;
             _Produto = produto;
             _Regra = regra;
-            _MenuAgenda = menuAgenda;
-            _Agenda = agenda;
-            _RefeicaoID = refeicaoID;
         }
 
         /// <summary>
